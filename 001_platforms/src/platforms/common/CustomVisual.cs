@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+
+namespace MobileComponents
+{
+    public class CustomVisual : IVisual
+    {
+        public CustomVisual()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MobileComponents
+{
+    public enum RefrigerationState
+    {
+        Default,
+        Normal,
+        Warning,
+        Alarm
+    }
+}

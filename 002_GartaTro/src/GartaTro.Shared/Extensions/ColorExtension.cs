@@ -1,0 +1,15 @@
+using GartaTro.Enums;
+using Xamarin.Forms;
+
+namespace GartaTro.Extensions
+{
+    public static class ColorExtension
+    {
+        public static ColorIntensityEnum GetColorIntensity(Color color)
+        {
+            var cieBrightness = 1 - ((0.299 * color.R) + (0.587 * color.G) + (0.114 * color.B / 255));
+
+            return cieBrightness < 0.5 ? ColorIntensityEnum.Dark : ColorIntensityEnum.Light;
+        }
+    }
+}

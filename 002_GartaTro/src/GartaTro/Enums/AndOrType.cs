@@ -1,0 +1,8 @@
+namespace GartaTro.Enums
+{
+    public enum AndOrType
+    {
+        And,
+        Or
+    }
+}

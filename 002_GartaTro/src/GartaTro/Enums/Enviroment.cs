@@ -1,0 +1,10 @@
+namespace GartaTro.Enums
+{
+    public enum Enviroment
+    {
+        Dev,
+        Qa,
+        Uat,
+        Prod
+    }
+}

@@ -1,0 +1,9 @@
+namespace GartaTro.Enums
+{
+    public enum TemperatureUnit
+    {
+        Celsius = 0,
+
+        Fahrenheit = 1
+    }
+}

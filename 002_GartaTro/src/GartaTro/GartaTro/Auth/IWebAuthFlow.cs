@@ -1,0 +1,11 @@
+using System;
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+
+namespace GartaTro.Auth
+{
+    public interface IWebAuthFlow
+    {
+        Task<WebAuthenticatorResult> AuthenticateAsync(Uri url, Uri callbackUrl);
+    }
+}

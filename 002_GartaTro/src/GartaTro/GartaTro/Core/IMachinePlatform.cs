@@ -1,0 +1,9 @@
+namespace GartaTro.Core
+{
+    public interface IMachinePlatform
+    {
+        string ExternalStoragePath { get; }
+
+        bool IsExternalStorageAvailable();
+    }
+}

@@ -1,0 +1,9 @@
+namespace GartaTro.Enums
+{
+    public enum ColorIntensityEnum
+    {
+        Dark,
+
+        Light
+    }
+}

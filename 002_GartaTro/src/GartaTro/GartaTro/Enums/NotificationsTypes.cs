@@ -1,0 +1,9 @@
+namespace GartaTro.Enums
+{
+    public enum NotificationsTypes
+    {
+        Alert = 1,
+
+        Alarm = 2
+    }
+}

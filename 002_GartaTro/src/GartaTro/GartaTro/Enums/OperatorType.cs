@@ -1,0 +1,11 @@
+namespace GartaTro.Enums
+{
+    public enum OperatorType
+    {
+        Equals = 0,
+
+        LessThan = 1,
+
+        GreaterThan = 2
+    }
+}

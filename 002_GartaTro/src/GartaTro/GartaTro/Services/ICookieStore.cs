@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace GartaTro.Services
+{
+    public interface ICookieStore
+    {
+        Task<bool> ClearAsync();
+    }
+}

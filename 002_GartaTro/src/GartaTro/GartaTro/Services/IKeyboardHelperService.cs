@@ -1,0 +1,7 @@
+namespace GartaTro.Services
+{
+    public interface IKeyboardHelperService
+    {
+        void DismissKeyboard();
+    }
+}

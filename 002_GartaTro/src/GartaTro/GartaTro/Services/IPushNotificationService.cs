@@ -1,0 +1,8 @@
+namespace GartaTro.Services
+{
+    public interface IPushNotificationService
+    {
+        void SendRegistrationToServer(string Token);
+        void Unregister();
+    }
+}

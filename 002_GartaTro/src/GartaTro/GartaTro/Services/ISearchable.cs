@@ -1,0 +1,7 @@
+namespace GartaTro.Services
+{
+    public interface ISearchable
+    {
+        string SearchText { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace GartaTro.Views
+{
+    public class Tab : Button
+    {
+        public Tab()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace GartaTro.Visual
+{
+    public class CustomVisual : IVisual
+    {
+        public CustomVisual()
+        {
+        }
+    }
+}

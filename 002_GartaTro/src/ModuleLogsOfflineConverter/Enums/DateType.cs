@@ -1,0 +1,11 @@
+namespace GartaTro.ModuleLogsOfflineConverter
+{
+    public enum DateType
+    {
+        IsDateOnly = 1,
+
+        IsTimeOnly = 2,
+
+        IsDateTime = 3
+    }
+}

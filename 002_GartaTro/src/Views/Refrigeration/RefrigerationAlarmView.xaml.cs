@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace GartaTro.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class RefrigerationAlarmView : ContentView
+    {
+        public RefrigerationAlarmView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,444 @@
+using System;
+using Plugin.CurrentActivity;
+using Autofac;
+using Android.Bluetooth;
+using System.Linq;
+using System.Collections.Generic;
+using GartaTro.Enums;
+using UK.CO.Calbevo.Thermalib;
+using GartaTro.Models;
+using GartaTro.Extensions;
+using GlobalConstants = GartaTro.Constants.GlobalConstants;
+using static UK.CO.Calbevo.Thermalib.ThermaLib;
+using GartaTro.Services;
+using GartaTro.Logger;
+using State = Android.Bluetooth.State;
+using DeviceUnit = GartaTro.Enums.DeviceUnit;
+using Newtonsoft.Json;
+
+namespace GartaTro.Droid.Services
+{
+    public class ThermalDeviceService : ThermaLib.ClientCallbacksBase, IThermalDeviceService
+    {
+        readonly UK.CO.Calbevo.Thermalib.ThermaLib mThermaLib;
+        List<ThermalDeviceModel> ThermalDeviceList { get; }
+        internal static ThermalDeviceService CurrentInstance { get; set; }
+        IDevice device;
+        IDeviceService deviceService;
+        private readonly ThermalDeviceModel thermalDeviceModel = new ThermalDeviceModel();
+        public Action<State> BluetoothStateChanged;
+        Java.Lang.Object mThermaLibCallbackHandle;
+        ILoggerService logService;
+        public ThermalDeviceService()
+        {
+            logService = App.DiContainer.Resolve<ILoggerService>();
+            mThermaLib = ThermaLib.Instance(CrossCurrentActivity.Current.AppContext);
+            ThermalDeviceList = new List<ThermalDeviceModel>();
+            BluetoothStateChanged = ExecuteBluetoothStateChanged;
+            CurrentInstance = this;
+
+        }
+        public override void OnDeviceReady(IDevice device, long timestamp)
+        {
+            if (device != null)
+            {
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.DeviceNameFound, device.SerialNumber.PadRight(1) + device.DeviceName.PadRight(1) + device.DeviceAddress));
+                base.OnDeviceReady(device, timestamp);
+                deviceService?.OnDeviceReady(new ThermalDeviceModel
+                {
+                    SerialNumber = device.SerialNumber,
+                    DeviceIdentifier = device.Identifier,
+                    DeviceAddress = device.DeviceAddress,
+                    IsConnected = device.IsConnected,
+                    IsReady = device.IsReady,
+                });
+            }
+        }
+
+        public override void OnDeviceConnectionStateChanged(IDevice device, DeviceConnectionState newState, long timestamp)
+        {
+            try
+            {
+                base.OnDeviceConnectionStateChanged(device, newState, timestamp);
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.DeviceConnectionStateChangedCalled, device?.SerialNumber ?? string.Empty, device?.DeviceName ?? string.Empty, newState.ToString()));
+                deviceService?.OnDeviceConnectionStateChanged(new ThermalDeviceModel()
+                {
+                    SerialNumber = device.SerialNumber,
+                    DeviceAddress = device.DeviceAddress,
+                    IsConnected = device.IsConnected,
+                    DeviceIdentifier = device.Identifier,
+                    IsReady = device.IsReady,
+                    DeviceState = GetDeviceState(newState),
+                });
+            }
+            catch (Exception ex)
+            {
+                logService.LogException(ex);
+            }
+        }
+
+        public override void OnNewDevice(IDevice device, long timestamp)
+        {
+            base.OnNewDevice(device, timestamp);
+            App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.OnNewDeviceCalled, device?.SerialNumber ?? string.Empty, device?.DeviceName ?? string.Empty));
+            this.device = device;
+            PerformOnScanComplete();
+        }
+
+        public override void OnScanComplete(int transport, ThermaLib.ScanResult scanResult, int numDevices, string errorMsg)
+        {
+            base.OnScanComplete(transport, scanResult, numDevices, errorMsg);
+            App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.OnScanCompleteCalled, ""));
+            PerformOnScanComplete();
+        }
+        public override void OnDeviceNotificationReceived(IDevice p0, int p1, byte[] p2, long p3)
+        {
+            try
+            {
+                base.OnDeviceNotificationReceived(p0, p1, p2, p3);
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.OnDeviceNotificationReceivedCalled, p0?.DeviceName ?? string.Empty, p0?.SerialNumber ?? string.Empty));
+                thermalDeviceModel.Reading = p0.Sensors?.FirstOrDefault()?.Reading ?? 0f;
+                thermalDeviceModel.DeviceUnit = GetUnitType(p0);
+                thermalDeviceModel.DeviceIdentifier = p0.Identifier;
+                deviceService?.OnDeviceNotificationReceived(thermalDeviceModel);
+            }
+            catch (Exception e)
+            {
+                logService.LogException(e);
+            }
+        }
+
+        public override void OnDeviceUpdated(IDevice p0, long p1)
+        {
+            try
+            {
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.Reading, p0?.Sensors?.FirstOrDefault()?.Reading.ToString() ?? "0"));
+                thermalDeviceModel.DeviceIdentifier = p0.Identifier;
+                thermalDeviceModel.Reading = p0.Sensors?.FirstOrDefault()?.Reading ?? 0f;
+                thermalDeviceModel.DeviceUnit = GetUnitType(p0);
+                thermalDeviceModel.DeviceState = GetDeviceState(p0.ConnectionState);
+                deviceService?.OnDeviceNotificationReceived(thermalDeviceModel);
+            }
+            catch (Exception ex)
+            {
+                logService.LogException(ex);
+            }
+        }
+
+        public override void OnUnexpectedDeviceDisconnection(IDevice p0, string p1, ClientCallbacksDeviceDisconnectionReason p2, long p3)
+        {
+            App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.UnexpectedDeviceDisconnectionCalled, p0?.DeviceName ?? string.Empty, p0?.SerialNumber ?? string.Empty));
+            deviceService?.OnUnexpectedDeviceDisconnection(new ThermalDeviceModel()
+            {
+                ThermalDeviceDisconnectionReason = GetReasonOfDisconnection(p2),
+                DeviceName = p0.DeviceName,
+                DeviceAddress = p0.DeviceAddress,
+                SerialNumber = p0.SerialNumber,
+                DeviceIdentifier = p0.Identifier,
+                IsDeviceUnexpectedlyDisconnected = true,
+            });
+        }
+
+        public void SendInstance(IDeviceService deviceService)
+        {
+            this.deviceService = deviceService;
+        }
+
+        public void StartDeviceScan(int scanTimeOut)
+        {
+            try
+            {
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.DeviceScanStarted, ""));
+                mThermaLib?.StartScanForDevices(1, scanTimeOut);
+            }
+            catch (Exception ex)
+            {
+                logService.LogException(ex);
+            }
+        }
+
+        public void StopDeviceScan()
+        {
+            if (IsBluetoothDeviceEnabled())
+            {
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.StopDeviceScanCalled, ""));
+                mThermaLib?.StopScanForDevices();
+            }
+        }
+
+        public bool ToggleDeviceConnection()
+        {
+            if (device?.IsConnected == false)
+            {
+                device.RequestConnection();
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.ConnectionStatus, device.SerialNumber.PadRight(1) + device.DeviceName.PadRight(1) + device.DeviceAddress + GlobalConstants.EventLogConstants.ConnectionRequest));
+                device?.RequestConnection();
+            }
+            else
+            {
+                device.RequestDisconnection();
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.ConnectionStatus, device.SerialNumber.PadRight(1) + device.DeviceName.PadRight(1) + device.DeviceAddress + GlobalConstants.EventLogConstants.DisconnectionRequest));
+                device?.RequestDisconnection();
+            }
+            return device?.IsConnected ?? false;
+        }
+
+        private void PerformOnScanComplete()
+        {
+            try
+            {
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.PerformScanCompleteCalled, JsonConvert.SerializeObject(ThermalDeviceList)));
+                ThermalDeviceList.Clear();
+                var devices = mThermaLib.DeviceList?.Where(a => a.ConnectionState != DeviceConnectionState.Unavailable).ToList();
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.PerformScanCompleteAfterFilterDeviceList, JsonConvert.SerializeObject(devices)));
+                foreach (var item in devices)
+                {
+                    ThermalDeviceList.Add(new ThermalDeviceModel
+                    {
+                        DeviceName = item.DeviceName,
+                        BatteryLevel = item.BatteryLevel,
+                        DeviceAddress = item.DeviceAddress,
+                        SerialNumber = item.SerialNumber,
+                        IsConnected = item.IsConnected,
+                        DeviceState = GetDeviceState(item.ConnectionState),
+                        IsReady = item.IsReady,
+                        Reading = item.Sensors.FirstOrDefault()?.Reading ?? 0f,
+                        DeviceUnit = GetUnitType(item),
+                        IsDeviceUnexpectedlyDisconnected = false,
+                    });
+                }
+                deviceService?.OnScanComplete(ThermalDeviceList);
+            }
+            catch (Exception ex)
+            {
+                logService.LogException(ex);
+            }
+        }
+
+        public DeviceUnit GetUnitType(IDevice device)
+        {
+            if (UK.CO.Calbevo.Thermalib.DeviceUnit.Celsius == device.Unit)
+            {
+                return DeviceUnit.Celsius;
+            }
+            else if (UK.CO.Calbevo.Thermalib.DeviceUnit.Fahrenheit == device.Unit)
+            {
+                return DeviceUnit.Fahrenheit;
+            }
+            return DeviceUnit.None;
+        }
+
+        public DeviceState GetDeviceState(DeviceConnectionState deviceConnectionState)
+        {
+
+            if (DeviceConnectionState.Connecting == deviceConnectionState)
+            {
+                return DeviceState.Connecting;
+            }
+            else if (DeviceConnectionState.Disconnected == deviceConnectionState)
+            {
+                return DeviceState.Disconnected;
+            }
+            else if (DeviceConnectionState.Connected == deviceConnectionState)
+            {
+                return DeviceState.Connected;
+            }
+            else if (DeviceConnectionState.Disconnecting == deviceConnectionState)
+            {
+                return DeviceState.Disconnecting;
+            }
+            else
+            {
+                return DeviceState.None;
+            }
+        }
+
+        public bool IsDeviceConnected()
+        {
+            try
+            {
+                App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.IsDeviceConnectedCalled, ""));
+                if (DeviceConnectionState.Connected == device?.ConnectionState)
+                {
+                    device?.Refresh();
+                    PerformOnScanComplete();
+                    return true;
+                }
+                return false;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public ThermalDeviceDisconnectionReasonEnum GetReasonOfDisconnection(ClientCallbacksDeviceDisconnectionReason clientCallbacksDeviceDisconnectionReason)
+        {
+            if (clientCallbacksDeviceDisconnectionReason == ClientCallbacksDeviceDisconnectionReason.Shutdown)
+            {
+                return ThermalDeviceDisconnectionReasonEnum.Shutdown;
+            }
+            else if (clientCallbacksDeviceDisconnectionReason == ClientCallbacksDeviceDisconnectionReason.NoBluetooth)
+            {
+                return ThermalDeviceDisconnectionReasonEnum.NoBluetooth;
+            }
+            else if (clientCallbacksDeviceDisconnectionReason == ClientCallbacksDeviceDisconnectionReason.User)
+            {
+                return ThermalDeviceDisconnectionReasonEnum.User;
+            }
+            else if (clientCallbacksDeviceDisconnectionReason == ClientCallbacksDeviceDisconnectionReason.Unexpected)
+            {
+                return ThermalDeviceDisconnectionReasonEnum.Unexpected;
+            }
+            else
+            {
+                return ThermalDeviceDisconnectionReasonEnum.None;
+            }
+        }
+
+        public bool IsBluetoothDeviceEnabled()
+        {
+            var value = BluetoothAdapter.DefaultAdapter?.IsEnabled ?? false;
+            App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.IsBluetoothDeviceEnabledCalled, value.ToString()));
+            return value;
+        }
+
+        public void ExecuteBluetoothStateChanged(State bluetoothState)
+        {
+            App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.ExecuteBluetoothStateChangedCalled, bluetoothState.ToString()));
+            if (State.Off == bluetoothState)
+            {
+                StopDeviceScan();
+            }
+            deviceService?.OnBluetoothStateChanged((int)bluetoothState);
+        }
+
+        public void RegisterCallback()
+        {
+            mThermaLibCallbackHandle = mThermaLib.RegisterCallbacks(this, "GartaTroBluetoothThermometer");
+        }
+
+        public void DeregisterCallback()
+        {
+            if (mThermaLibCallbackHandle != null)
+            {
+                mThermaLib.DeregisterCallbacks(mThermaLibCallbackHandle);
+                mThermaLibCallbackHandle = null;
+            }
+        }
+
+        public void ConnectDevice(string DeviceID, int TimeOutInSecs = 0)
+        {
+            var p0 = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+            if (TimeOutInSecs == 0)
+            {
+                if (p0 != null && !p0.IsConnected)
+                {
+                    p0?.RequestConnection();
+                }
+            }
+            else
+            {
+                p0?.RequestConnection(TimeOutInSecs);
+            }
+        }
+
+        public void DisconnectDevice(string DeviceID)
+        {
+            var p0 = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+            if (p0 != null && p0.IsConnected)
+            {
+                p0?.RequestDisconnection();
+            }
+        }
+
+        public DeviceUnit GetDisplayUnit(string DeviceID)
+        {
+            var displayUnit = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID)?.TemperatureDisplayUnit;
+            if (displayUnit == UK.CO.Calbevo.Thermalib.DeviceUnit.Fahrenheit)
+            {
+                return DeviceUnit.Fahrenheit;
+            }
+            else if (displayUnit == UK.CO.Calbevo.Thermalib.DeviceUnit.Celsius)
+            {
+                return DeviceUnit.Celsius;
+            }
+            return DeviceUnit.None;
+        }
+
+        public void SetDisplayUnit(DeviceUnit deviceUnit, string DeviceID)
+        {
+            var p0 = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+
+            switch (deviceUnit)
+            {
+                case DeviceUnit.Celsius:
+                    p0.TemperatureDisplayUnit = UK.CO.Calbevo.Thermalib.DeviceUnit.Celsius;
+                    break;
+
+                case DeviceUnit.Fahrenheit:
+                    p0.TemperatureDisplayUnit = UK.CO.Calbevo.Thermalib.DeviceUnit.Fahrenheit;
+                    break;
+            }
+
+            p0.Refresh();
+            deviceService?.OnDeviceUnitChanged();
+        }
+
+        public int GetAutoOFFInterval(string DeviceID)
+        {
+            return (mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID)?.AutoOffInterval).Value;
+        }
+
+        public void SetAutoOFFInterval(string DeviceID, double ValueInMinutes)
+        {
+            var r0 = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+
+            if (r0 != null && r0.HasFeature(1))
+            {
+                r0.AutoOffInterval = Convert.ToInt32(ValueInMinutes);
+            }
+        }
+
+        public int GetMeasureInterval(string DeviceID)
+        {
+            return (mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID)?.MeasurementInterval).Value;
+        }
+
+        public void SetMeasureInterval(string DeviceID, int ValueInSecs)
+        {
+            var v0 = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+            if (v0 != null)
+            {
+                v0.MeasurementInterval = ValueInSecs;
+            }
+        }
+
+        public List<ThermalDeviceModel> GetDeviceList()
+        {
+            List<ThermalDeviceModel> deviceList = new List<ThermalDeviceModel>();
+
+            foreach (var a in mThermaLib?.DeviceList)
+            {
+                deviceList.Add(new ThermalDeviceModel
+                {
+                    DeviceName = a?.DeviceName,
+                    BatteryLevel = a.BatteryLevel,
+                    DeviceAddress = a?.DeviceAddress,
+                    DeviceIdentifier = a?.Identifier,
+                    IsReady = a.IsReady,
+                    IsConnected = a.IsConnected,
+                    Reading = a.Sensors?.FirstOrDefault()?.Reading ?? 0,
+                    DeviceUnit = GetUnitType(a),
+                    DeviceState = GetDeviceState(a.ConnectionState),
+                });
+            }
+            return deviceList;
+        }
+
+        public void ClearDeviceList()
+        {
+            mThermaLib?.DeviceList?.Clear();
+        }
+    }
+}
