@@ -1,6 +1,6 @@
 using Autofac;
 using MobileComponents;
-using MobileComponents.Services;
+// using MobileComponents.Services; (no such namespace in the first commit)
 using MobileComponents.SharedConstants;
 using Newtonsoft.Json;
 using GartaTro.Auth;
@@ -20,9 +20,22 @@ using Microsoft.AppCenter.Crashes;
 using Microsoft.AppCenter.Distribute;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using GartaTro.API;
+// using GartaTro.DataAccess; (merged from the api-android App part; no such namespace in the first commit)
+using IdentityModel.OidcClient.Browser;
+using GartaTro.Core;
+using GartaTro.ViewModels;
+using GartaTro.Models;
+// using GartaTro.DataAccess.DTO; (merged from the api-android App part; no such namespace in the first commit)
+using GartaTro.Modules;
+using MonkeyCache.LiteDB;
+using MonkeyCache;
+using System.Net.Http;
 
 namespace GartaTro
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class App : Application
     {
         #region Class Variables

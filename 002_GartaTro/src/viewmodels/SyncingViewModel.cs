@@ -192,7 +192,7 @@ namespace GartaTro.ViewModels
                     return this.FetchAndUpdateCounter(() => cacheProxy.FetchItemAsync<LocationModel>(datapoint, siteId, null, true), datapoint);
 
                 case Resource.SiteDetail:
-                    return this.FetchAndUpdateCounter(() => cacheProxy.FetchItemAsync<Site>(datapoint, clientId, null, true), datapoint);
+                    return this.FetchAndUpdateCounter(() => cacheProxy.FetchItemAsync<Site>(datapoint, siteId, null, true), datapoint);
 
                 case Resource.ClientDetails:
                     return this.FetchAndUpdateCounter(() => cacheProxy.FetchItemAsync<ClientDetailModel>(datapoint, clientId, null, true), datapoint);

@@ -312,7 +312,7 @@ namespace GartaTro.ViewModels
             {
                 InputText = Convert.ToString(Math.Round(output, 1));
             }
-            else if (TemperatureType == (int)Enums.TemperatureUnit.Farhenheint)
+            else if (TemperatureType == (int)Enums.TemperatureUnit.Fahrenheit)
             {
                 output = UnitConverters.CelsiusToFahrenheit(output);
             }

@@ -5,7 +5,7 @@ namespace GartaTro.Extensions
 {
     public static class ColorExtension
     {
-        public static ColorIntensityEnum GetColorIntensity(Color color)
+        public static ColorIntensityEnum GetColorIntensity(this Color color)
         {
             var cieBrightness = 1 - ((0.299 * color.R) + (0.587 * color.G) + (0.114 * color.B / 255));
 

@@ -10,11 +10,11 @@ namespace GartaTro.Cache
     {
         void RegisterMessageHandlers(IMessagingCenter messagingCenter);
 
-        Task<bool> SaveAndPostItemAsync<T>(Resource item, string id, T data);
+        Task<bool> SaveAndPostItemAsync<T>(Resource resource, string id = null, T item = default);
 
         Task<bool> PostDataOnline<T>(Resource item, T data);
 
-        Task<ResponseModel<T>> FetchItemAsync<T>(Resource item, string id, object param = null, bool IgnoreCache = false);
+        Task<ResponseModel<T>> FetchItemAsync<T>(Resource item, string id, object param = null, bool IgnoreCache = false, bool forceRefresh = false, bool isFetchedFromCacheOnly = false);
 
         Task<ResponseModel<PhotoData>> FetchPhotoItemAsync(string id, object param);
 

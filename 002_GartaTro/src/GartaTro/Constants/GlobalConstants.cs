@@ -8,7 +8,7 @@ namespace GartaTro
     /// <summary>
     /// Global constatns for app
     /// </summary>
-    public class GlobalConstants
+    public static partial class GlobalConstants
     {
 
         public class StorageConstantKeys
@@ -114,7 +114,7 @@ namespace GartaTro
             public const string UpdateSessionLabelforModule = "UpdateSessionLabelText";
         }
 
-        public class MessagingCenterMessageKeys
+        public static partial class MessagingCenterMessageKeys
         {
             /// <summary>
             /// Key for messaging center
@@ -124,7 +124,7 @@ namespace GartaTro
             /// <summary>
             /// Key for messaging center
             /// </summary>
-            public const string ModulesSynced = "Modules_Synced";
+            // public const string ModulesSynced = "Modules_Synced"; (the key is kept once, in GartaTro/GartaTro/GlobalConstants.cs)
 
             /// <summary>
             /// Key for messaging center

@@ -5,7 +5,7 @@ using System.Threading;
 
 namespace GartaTro
 {
-    public static class GlobalConstants
+    public static partial class GlobalConstants
     {
         public const string versioningConstant = "v";
         public static readonly int StartInstructionOrder = 1;
@@ -90,7 +90,7 @@ namespace GartaTro
             public static readonly string GlobalModuleLogsIdMapper = "GlobalModuleLogsIdMapper";
         }
 
-        public static class MessagingCenterMessageKeys
+        public static partial class MessagingCenterMessageKeys
         {
             public static readonly string LoginRequired = "LoginRequired";
             public static readonly string LoginSucceeded = "LoginSucceeded";
@@ -241,6 +241,12 @@ namespace GartaTro
             public static readonly string FetchItemOnlineStarted = $"Fetching Item From Online {Started}";
             public static readonly string FetchItemOnlineFinished = $"Fetching Item From Online {Finished}";
             public static readonly string IsSuccess = "Is Success ";
+            public static readonly string ViewModelInitialized = $"View Model Initialized {Called}";
+        }
+
+        public enum BluetoothState
+        {
+            StateOff = 10,
         }
 
         public static class FileExtensionConstants

@@ -60,7 +60,7 @@ namespace GartaTro.ViewModels
 			   item.DismmisedOn = selectedNotificationItem.DismmisedOn;
 			   return item;
 		   })?.ToList();
-			await cacheStorage.SaveAsync(GlobalConstants.CacheKey.AllNotifications.GenerateCacheKey(tokenStore.SiteId), allNotifications.Data);
+			await cacheStorage.SaveAsync(GlobalConstants.CacheKey.AllNotifications.GenerateCacheKey(tokenStore.SiteId), allNotifications);
 
 			App.Instance.IsLoaderVisible = true;
 			await cacheProxy.SaveAndPostItemAsync<NotificationsListDisplayModel>(GartaTro.Enums.Resource.NotificationAlarm, item: selectedNotificationItem);

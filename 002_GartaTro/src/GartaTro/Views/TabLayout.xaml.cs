@@ -57,7 +57,7 @@ namespace GartaTro.Views
                 };
             }
 
-            observableCollection.ForEach(x => x.Style = layout.UnselectedTabStyle);
+            observableCollection.ToList().ForEach(x => x.Style = layout.UnselectedTabStyle);
             observableCollection.ElementAt(0).Style = layout.SelectedTabStyle;
         }
 
@@ -92,7 +92,7 @@ namespace GartaTro.Views
             TabLayout currentTabs = (TabLayout)bindable;
 
             // render unselected
-            currentTabs.Tabs.ForEach(x => x.Style = currentTabs.UnselectedTabStyle);
+            currentTabs.Tabs.ToList().ForEach(x => x.Style = currentTabs.UnselectedTabStyle);
             currentTabs.Tabs.ElementAt(newIndex).Style = currentTabs.SelectedTabStyle;
         }
 

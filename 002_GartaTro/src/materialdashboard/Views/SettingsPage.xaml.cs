@@ -28,7 +28,7 @@ namespace GartaTro.Views
 
         async void ExecuteGoToDetailsPageAction(SettingsModel selecteditem)
         {
-            if (selecteditem.SettingsType == SettingsType.BluetoothDevices)
+            if (selecteditem.SettingsType == Enums.SettingsType.Bluetooth)
             {
                 await Navigator.GoToPageAsync<BluetoothDeviceListPage>(false);
             }
@@ -37,7 +37,7 @@ namespace GartaTro.Views
                 await Navigator.GoToPageWithVmAsync<SettingDetailsPage, SettingsDetailsViewModel>(new List<TypedParameter>
                 {
                     new TypedParameter(typeof(SettingsModel), selecteditem)
-                }, isPopModal: false);
+                }, isModal: false);
             }
 
         }

@@ -3,7 +3,7 @@ using MobileComponents;
 using GartaTro.Converters;
 using GartaTro.Core;
 using GartaTro.Locale;
-using GartaTro.Model;
+// using GartaTro.Model; (no such namespace in the first commit)
 using GartaTro.ViewModels;
 using System;
 using Xamarin.Forms;
@@ -13,25 +13,19 @@ namespace GartaTro.Views.BLEDevice
 {
     public partial class DeviceSettingsPage : InstructionBasePage
     {
+        // The named elements built by InitializeComponent below (the page has no XAML half);
+        // the tap handlers are the ones in GartaTro/Views/BLEDevice/DeviceSettingsPage.xaml.cs.
+        private DeviceSettingsPage CurrentPage;
+        private FooterNavView footerNavView;
+        private RadioButton CUnit;
+        private RadioButton FUnit;
+        private Picker AutoIntervalPicker;
+        private Picker MeasureIntervalPicker;
+        private Frame AutoOFFFrame;
+
         public DeviceSettingsPage()
         {
             InitializeComponent();
-        }
-
-        public void ValueTransmssionTapped(object sender, EventArgs e)
-        {
-            if (CurrentPage.BindingContext is BLEDeviceSettingsViewModel viewModel)
-            {
-                viewModel.ValueTransmissionCheckedCommand.Execute(default);
-            }
-        }
-
-        public void AutoOFFIntervalTapped(object sender, EventArgs e)
-        {
-            if (CurrentPage.BindingContext is BLEDeviceSettingsViewModel viewModel)
-            {
-                viewModel.AutoOffCheckedCommand.Execute(default);
-            }
         }
 
         private void InitializeComponent()
@@ -66,7 +60,7 @@ namespace GartaTro.Views.BLEDevice
             var contentView = new ContentView
             {
                 Resources = resources,
-                ControlTemplate = FindResource<ControlTemplate>("BasePageLayoutTemplate"),
+                ControlTemplate = (ControlTemplate)Resources["BasePageLayoutTemplate"],
                 Content = pageLayout
             };
 
@@ -237,7 +231,7 @@ namespace GartaTro.Views.BLEDevice
         {
             var label = new Label
             {
-                FontFamily = FindResource<string>("SemiBoldFont"),
+                FontFamily = FindResource<OnPlatform<string>>("SemiBoldFont"),
                 FontSize = 22,
                 Text = Translate(textKey),
                 VerticalTextAlignment = TextAlignment.Center

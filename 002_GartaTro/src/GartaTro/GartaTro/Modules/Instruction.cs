@@ -54,6 +54,8 @@ namespace GartaTro.Modules
         public bool IsTraceable { get; set; }
         public int ListID { get; set; }
         public double TimeInMinutes { get; set; }
+        public string HookList { get; set; }
+        public List<Option> SubOptions { get; set; }
 
     }
 }

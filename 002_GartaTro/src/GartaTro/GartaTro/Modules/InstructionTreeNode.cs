@@ -220,12 +220,12 @@ namespace GartaTro.Modules
                 return currentNode;
             }
 
-            if (currentNode.Parent != null && currentNode.Parent.InstructionData.InstructionTypeID == (int)Enums.EnInstructionType.Looping)
+            if (currentNode.Parent != null && currentNode.Parent.InstructionData.InstructionTypeID == (int)InstructionTypeID.Loop)
             {
                 return currentNode.HeadNode;
             }
 
-            if (currentNode.Parent != null && currentNode.Parent.InstructionData.InstructionTypeID == (int)Enums.EnInstructionType.Traceability)
+            if (currentNode.Parent != null && currentNode.Parent.InstructionData.InstructionTypeID == (int)InstructionTypeID.Traceability)
             {
                 return currentNode.HeadNode;
             }

@@ -56,7 +56,7 @@ namespace GartaTro.ViewModels
         // Executes the InProgress module
         private async Task ExecuteInProgressModule(ModuleLogModel logModel)
         {
-            InstructionLogModel OpenEnd = logModel.InstructionsOutput?.Find(x => x.InstructionTypeID == (int)InstructionType.OpenEnd);
+            InstructionLogModel OpenEnd = logModel.InstructionsOutput?.Find(x => x.InstructionTypeID == (int)InstructionTypeID.Timer);
             
             if (OpenEnd != null)
             {

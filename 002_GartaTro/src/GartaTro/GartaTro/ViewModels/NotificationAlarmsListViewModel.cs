@@ -61,7 +61,7 @@ namespace GartaTro.ViewModels
 		private async Task PerformListSort(bool val = false)
 		{
 			var apiData = await cacheProxy.FetchItemAsync<List<NotificationsListDisplayModel>>(Resource.Notifications, tokenStore.SiteId.ToString(), forceRefresh: true);
-			var data = apiData?.Data?.Where(a => a.NotificationTypeID == (int)NotificationTypes.Alarm).DistinctBy(x => x.NotificationID);
+			var data = apiData?.Data?.Where(a => a.NotificationTypeID == (int)NotificationsTypes.Alarm).GroupBy(x => x.NotificationID).Select(x => x.First());
 			var result = val ?
 				data?.OrderByDescending(a => a.IsDismissed != true).ThenByDescending(a => a.RaisedOn).ToList() :
 				data?.Where(a => a.IsDismissed != true).OrderByDescending(a => a.RaisedOn).ToList();
@@ -74,7 +74,7 @@ namespace GartaTro.ViewModels
 		{
 			MessagingCenter.Subscribe<string, NotificationsListDisplayModel>(GlobalConstants.MessagingCenterMessageKeys.NotificationMessageCenterKey, GlobalConstants.MessagingCenterMessageKeys.NotificationMessageCenterSubscriberKey, (sender, data) =>
 			   {
-				   if (data.NotificationTypeID == (int)NotificationTypes.Alarm)
+				   if (data.NotificationTypeID == (int)NotificationsTypes.Alarm)
 				   {
 					   if (!AlarmListItems.Any(a => a.NotificationID == data?.NotificationID))
 					   {

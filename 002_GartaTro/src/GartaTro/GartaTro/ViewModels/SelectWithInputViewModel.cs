@@ -75,6 +75,10 @@ namespace GartaTro.ViewModels
             }
         }
 
+        public bool IsOtherText { get; set; }
+
+        public bool IsInputOptional { get; set; }
+
         public ICommand AddButtonCommand { get; set; }
 
         public bool AddButtonEnabled
@@ -109,7 +113,7 @@ namespace GartaTro.ViewModels
         // Save the data to logs
         internal void SaveInputs()
         {
-            SaveLog(InputList.Count > 1 ? InputList.Join(", ") : InputList.FirstOrDefault());
+            SaveLog(InputList.Count > 1 ? string.Join(", ", InputList) : InputList.FirstOrDefault());
         }
     }
     #endregion

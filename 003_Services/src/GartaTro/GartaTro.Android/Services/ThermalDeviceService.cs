@@ -8,7 +8,7 @@ using GartaTro.Enums;
 using UK.CO.Calbevo.Thermalib;
 using GartaTro.Models;
 using GartaTro.Extensions;
-using GlobalConstants = GartaTro.Constants.GlobalConstants;
+using GlobalConstants = GartaTro.GlobalConstants;
 using static UK.CO.Calbevo.Thermalib.ThermaLib;
 using GartaTro.Services;
 using GartaTro.Logger;
@@ -225,7 +225,7 @@ namespace GartaTro.Droid.Services
             {
                 return DeviceUnit.Fahrenheit;
             }
-            return DeviceUnit.None;
+            return DeviceUnit.Unknown;
         }
 
         public DeviceState GetDeviceState(DeviceConnectionState deviceConnectionState)
@@ -249,7 +249,7 @@ namespace GartaTro.Droid.Services
             }
             else
             {
-                return DeviceState.None;
+                return DeviceState.UnknownState;
             }
         }
 
@@ -292,7 +292,7 @@ namespace GartaTro.Droid.Services
             }
             else
             {
-                return ThermalDeviceDisconnectionReasonEnum.None;
+                return ThermalDeviceDisconnectionReasonEnum.Unknown;
             }
         }
 
@@ -363,7 +363,7 @@ namespace GartaTro.Droid.Services
             {
                 return DeviceUnit.Celsius;
             }
-            return DeviceUnit.None;
+            return DeviceUnit.Unknown;
         }
 
         public void SetDisplayUnit(DeviceUnit deviceUnit, string DeviceID)

@@ -7,6 +7,7 @@ using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(Button), typeof(CircularButtonRenderer), new[] { typeof(MobileComponents.CustomVisual) })]
 namespace MobileComponents.Droid
 {
     public class CircularButtonRenderer : Xamarin.Forms.Platform.Android.AppCompat.ButtonRenderer

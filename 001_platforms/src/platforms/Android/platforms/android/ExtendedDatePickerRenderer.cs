@@ -5,6 +5,7 @@ using System.ComponentModel;
 using MobileComponents.platforms.android;
 using Android.Content;
 
+[assembly: ExportRenderer(typeof(ExtendedDatePicker), typeof(ExtendedDatePickerRenderer))]
 namespace MobileComponents.platforms.android
 {
     public class ExtendedDatePickerRenderer : DatePickerRenderer

@@ -1,4 +1,5 @@
 using Autofac;
+using Autofac.Core;
 using NLog;
 using GartaTro.API;
 using GartaTro.Auth;
@@ -154,7 +155,7 @@ namespace GartaTro.Services
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     nextPage.UpdateFooterHasNext();
-                    await NavigatorService.PushPageAsync(nextPage, isAnimated: true);
+                    await NavigatorService.PushPageAsync(nextPage, animate: true);
                 });
             }
         }
@@ -164,7 +165,7 @@ namespace GartaTro.Services
             var viewModel = App.DiContainer.Resolve<PhotoLogViewModel>();
             var logPage = new PhotoLogPage(viewModel){ NavTitleText = title };
 
-            await NavigatorService.PushPageAsync(logPage, isAnimated: true);
+            await NavigatorService.PushPageAsync(logPage, animate: true);
             viewModel.GetAllImages(photoData);
         }
 
@@ -443,7 +444,7 @@ namespace GartaTro.Services
             else if (inst?.InstructionTypeID == (int)InstructionTypeID.Temperature && inst is Instruction)
             {
                 var type = inst.InstructionLog?.TemperatureType;
-                if (type == (int)TempUnitType.Fahrenheit)
+                if (type == (int)TemperatureUnit.Fahrenheit)
                 {
                     return double.Parse(value.ToString()).ToCelsius();
                 }

@@ -194,7 +194,7 @@ namespace GartaTro.ViewModels
 
         private async Task<List<ModuleLogModel>> GetOfflineProcessedData(ModuleLogRequestModel reqModel, List<ModuleLogModel> responseData, bool isOffline) {
             var inProgressModuleLogs = await this.cacheProxy.FetchItemAsync<List<ModuleLogModel>>(Resource.InProgressModuleLogs, reqModel.ModuleID);
-            var filteredModuleLogs = inProgressModuleLogs?.Data?.Where(c => c.CreatedOn.ToLocalTime().Date >= reqModel.FromDateTime.Date && c.CreatedOn.ToLocalTime().Date <= reqModel.ToDateTime.Date && !c.IsSynced && c.Status == (int)ModuleLogStatus.InComplete)?.Select(x => x)?.ToList();
+            var filteredModuleLogs = inProgressModuleLogs?.Data?.Where(c => c.CreatedOn.ToLocalTime().Date >= reqModel.FromDateTime.Date && c.CreatedOn.ToLocalTime().Date <= reqModel.ToDateTime.Date && !c.IsSynced && c.Status == (int)ModuleLogStatus.Incomplete)?.Select(x => x)?.ToList();
             if (!filteredModuleLogs.IsNullOrEmpty())
             {
                 foreach (var log in filteredModuleLogs)

@@ -107,7 +107,7 @@ namespace GartaTro.ViewModels
         {
             try
             {
-                if (SelectedItem.NotificationTypeID == (int)NotificationType.AreYouThere)
+                if (SelectedItem.NotificationTypeID == (int)NotificationsTypes.Alarm)
                 {
                     GoToReasonPage?.Invoke(SelectedItem);
                 }
@@ -115,7 +115,7 @@ namespace GartaTro.ViewModels
                 {
                     // update in cache
                     CachedNotificationsList.Find(ss => ss.NotificationID == SelectedItem.NotificationID).IsDismissed = true;
-                    await cacheStorage.SaveAsync<List<NotificationsListDisplayModel>>(GlobalConstants.CacheKey.AllNotifications.GenerateCacheKey(tokenStore.SiteId), CachedNotificationsList);
+                    await cacheStorage.SaveAsync(GlobalConstants.CacheKey.AllNotifications.GenerateCacheKey(tokenStore.SiteId), new ResponseModel<List<NotificationsListDisplayModel>> { Data = CachedNotificationsList, IsSuccess = true });
 
                     App.Instance.IsLoaderVisible = true;
                     await cacheProxy.SaveAndPostItemAsync<int>(Resource.NotificationAlert, null, SelectedItem.NotificationID);

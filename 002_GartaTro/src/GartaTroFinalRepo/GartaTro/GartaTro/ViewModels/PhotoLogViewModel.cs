@@ -69,7 +69,7 @@ namespace GartaTro.ViewModels
                 ImageList = fieldNames.Select(x => new PhotoLogDisplayModel()
                 {
                     FileName = x,
-                    Photo = ImageSource.FromResource(PngConstants.DownloadIcon, null),
+                    Photo = ImageSource.FromResource(PngConstants.DownloadIcon),
                     IsDownloaded = false
                 }).ToObservable();
                 var allPhotosFromDb = photoDb.GetPhotos(fieldNames.ToList());

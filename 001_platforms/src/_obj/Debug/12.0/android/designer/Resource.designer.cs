@@ -6,6 +6,13 @@ namespace MobileComponents {
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
 		
+		public partial class Drawable {
+			
+			public static int circularShadow = 2131165184;
+			
+			public static int rippleEffect = 2131165185;
+		}
+		
 		public partial class Styleable {
 			
 			private Styleable() {

@@ -1,0 +1,7 @@
+namespace GartaTro.Models
+{
+    public class GatewayModel
+    {
+        public PremisesModel Premises { get; set; }
+    }
+}

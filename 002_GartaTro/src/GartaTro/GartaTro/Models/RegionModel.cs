@@ -1,0 +1,7 @@
+namespace GartaTro.Models
+{
+    public class RegionModel
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GartaTro.Models
+{
+    public class UnitOfMeasurementModel
+    {
+        public string UmAbbreviated { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace GartaTro.Modules
+{
+    public class Option
+    {
+    }
+}

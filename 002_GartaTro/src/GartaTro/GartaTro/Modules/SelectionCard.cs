@@ -1,0 +1,7 @@
+namespace GartaTro.Modules
+{
+    public class SelectionCard
+    {
+        public string SelectionType { get; set; }
+    }
+}

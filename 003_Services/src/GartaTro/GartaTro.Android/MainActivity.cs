@@ -1,0 +1,44 @@
+using Android.App;
+using Android.Bluetooth;
+using Android.Content;
+using Android.OS;
+using Autofac;
+using GartaTro.Droid.Services;
+using GartaTro.Services;
+using Plugin.CurrentActivity;
+using Xamarin.Essentials;
+using Xamarin.Forms.Platform.Android;
+
+namespace GartaTro.Droid
+{
+    [Activity(MainLauncher = true)]
+    public class MainActivity : FormsAppCompatActivity
+    {
+        public static string NotificationExtra { get; set; }
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            CrossCurrentActivity.Current.Init(this, savedInstanceState);
+            Xamarin.Forms.Forms.Init(this, savedInstanceState);
+
+            if (string.IsNullOrEmpty(Preferences.Get(GlobalConstants.PreferencesKey.AzureDeviceToken, string.Empty)))
+            {
+                PushReceiver.OnNewToken(System.Guid.NewGuid().ToString("N"));
+            }
+
+            var app = new App();
+            app.containerBuilder.RegisterType<ThermalDeviceService>().As<IThermalDeviceService>().SingleInstance();
+            app.containerBuilder.RegisterType<StatusBarColorService>().As<IStatusBarColorService>().SingleInstance();
+            app.containerBuilder.RegisterType<PushNotificationService>().As<IPushNotificationService>().SingleInstance();
+            app.containerBuilder.RegisterType<CookieStore>().As<ICookieStore>().SingleInstance();
+            app.containerBuilder.RegisterType<LocalNotificationService>().As<ILocalNotificationService>().SingleInstance();
+            app.InitApplication(NotificationExtra);
+
+            RegisterReceiver(new BluetoothStateReceiver(), new IntentFilter(BluetoothAdapter.ActionStateChanged));
+
+            LoadApplication(app);
+        }
+    }
+}

@@ -1,0 +1,306 @@
+// Stand-in for the phone: plays Android for the app. It starts the launcher activity on its UI thread,
+// drives the life cycle, and turns typed commands into the user's touches and the world's events.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Android.App;
+using GartaTro.Droid.Services;
+using Xamarin.Forms;
+
+namespace DeviceHost
+{
+    public class Phone
+    {
+        readonly UiThread ui = new UiThread();
+        readonly Instrumentation android = new Instrumentation();
+        Activity activity;
+
+        public Phone(string dataDirectory)
+        {
+            // Android keeps an app's files in its own folder: the app's Personal/MyDocuments folder is there too.
+            Directory.CreateDirectory(Path.Combine(dataDirectory, "Documents"));
+            Environment.SetEnvironmentVariable("HOME", dataDirectory);
+            Xamarin.Essentials.Platform.AppDataDirectory = dataDirectory;
+            Xamarin.Forms.Device.MainThreadPost = ui.Post;
+            SynchronizationContext.SetSynchronizationContext(null);
+        }
+
+        // What the phone shows beside the app: notifications, and the address last opened in the browser.
+        static List<string> Notices()
+        {
+            var notices = new List<string>();
+            lock (LocalNotificationService.Shown)
+            {
+                notices.AddRange(LocalNotificationService.Shown.Select(n => "notification: " + n));
+            }
+            if (Xamarin.Essentials.Launcher.LastOpened != null)
+            {
+                notices.Add("opened: " + Xamarin.Essentials.Launcher.LastOpened);
+            }
+            return notices;
+        }
+
+        // Android launches the activity marked MainLauncher.
+        public void Start()
+        {
+            var type = AppDomain.CurrentDomain.GetAssemblies()
+                .Concat(new[] { Assembly.Load("GartaTro.Android") })
+                .SelectMany(a => a.GetTypes())
+                .First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            ui.Invoke(() =>
+            {
+                activity = (Activity)Activator.CreateInstance(type);
+                android.CallActivityOnCreate(activity, null);
+                android.CallActivityOnResume(activity);
+            });
+            Settle();
+        }
+
+        public string Show()
+        {
+            return ui.Invoke(() => Screen.Render(Notices()));
+        }
+
+        // Runs one command and returns the screen after it.
+        public string Execute(string line)
+        {
+            var words = line.Trim().Split(new[] { ' ' }, 2);
+            var verb = words[0].ToLowerInvariant();
+            var rest = words.Length > 1 ? words[1].Trim() : "";
+            string error = null;
+            try
+            {
+                switch (verb)
+                {
+                    case "":
+                    case "show":
+                        break;
+                    case "tap":
+                        ui.Invoke(() => Tap(rest));
+                        break;
+                    case "type":
+                        ui.Invoke(() => TypeText(rest));
+                        break;
+                    case "pick":
+                        ui.Invoke(() => Pick(rest));
+                        break;
+                    case "back":
+                        ui.Invoke(Back);
+                        break;
+                    case "wait":
+                        Wait(rest);
+                        break;
+                    case "push":
+                        Hooks.Push(rest);
+                        break;
+                    case "probe":
+                        var probe = rest.Split(' ');
+                        Hooks.Probe(probe[0], double.Parse(probe[1], System.Globalization.CultureInfo.InvariantCulture));
+                        break;
+                    case "bluetooth":
+                        Hooks.Bluetooth(rest == "on");
+                        break;
+                    case "network":
+                        Hooks.Network(rest == "on");
+                        break;
+                    case "sleep":
+                        ui.Invoke(() => android.CallActivityOnPause(activity));
+                        break;
+                    case "resume":
+                        ui.Invoke(() => android.CallActivityOnResume(activity));
+                        break;
+                    default:
+                        error = "unknown command: " + verb;
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                error = (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message;
+            }
+            Settle();
+            var screen = Show();
+            return error == null ? screen : screen + "? " + error + Environment.NewLine;
+        }
+
+        // Waits until the UI thread has had nothing to do for a short while.
+        public void Settle()
+        {
+            var quiet = 0;
+            var deadline = DateTime.UtcNow.AddSeconds(5);
+            while (quiet < 3 && DateTime.UtcNow < deadline)
+            {
+                Thread.Sleep(100);
+                quiet = ui.IsIdle ? quiet + 1 : 0;
+            }
+        }
+
+        void Wait(string rest)
+        {
+            var seconds = 10.0;
+            var words = rest.Split(' ');
+            if (words.Length > 1 && double.TryParse(words.Last(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var given))
+            {
+                seconds = given;
+                rest = string.Join(" ", words.Take(words.Length - 1));
+            }
+            var deadline = DateTime.UtcNow.AddSeconds(seconds);
+            while (!Show().Contains(rest))
+            {
+                if (DateTime.UtcNow > deadline)
+                {
+                    throw new TimeoutException("not on screen after " + seconds + " s: " + rest);
+                }
+                Thread.Sleep(200);
+            }
+        }
+
+        static bool Same(string a, string b)
+        {
+            return string.Equals(a?.Trim(), b, StringComparison.OrdinalIgnoreCase);
+        }
+
+        // What a touch names: an element's text first, then its x:Name, then its icon, then a list item holding the text.
+        ScreenItem Find(string target, Func<ScreenItem, bool> filter)
+        {
+            var items = Screen.Items().Where(filter).ToList();
+            return items.FirstOrDefault(i => !i.Line.StartsWith("- item") && Same(i.Text, target))
+                ?? items.FirstOrDefault(i => Same(Screen.NameOf(i.Element), target))
+                ?? items.FirstOrDefault(i => Same(i.Icon, target))
+                ?? items.FirstOrDefault(i => i.Line.StartsWith("- item") && i.Text != null && i.Text.IndexOf(target, StringComparison.OrdinalIgnoreCase) >= 0)
+                ?? throw new InvalidOperationException("nothing to touch named " + target);
+        }
+
+        void Tap(string target)
+        {
+            var alert = Page.CurrentAlert;
+            if (alert != null)
+            {
+                if (string.Equals(target, alert.Accept, StringComparison.OrdinalIgnoreCase) || string.Equals(target, alert.Cancel, StringComparison.OrdinalIgnoreCase))
+                {
+                    alert.Answer(string.Equals(target, alert.Accept, StringComparison.OrdinalIgnoreCase) && alert.Accept != null);
+                    return;
+                }
+                throw new InvalidOperationException("an alert is open");
+            }
+            var item = Find(target, i => true);
+            if (item.Line.StartsWith("- item"))
+            {
+                if (item.List is ListView listView)
+                {
+                    listView.SendItemTapped(item.ListItem);
+                }
+                else if (item.List is CollectionView collectionView)
+                {
+                    collectionView.SendItemTapped(item.ListItem);
+                }
+                return;
+            }
+            for (var element = item.Element; element != null && !(element is Page); element = element.Parent)
+            {
+                switch (element)
+                {
+                    case Button button:
+                        button.SendClicked();
+                        return;
+                    case CheckBox checkBox:
+                        checkBox.IsChecked = !checkBox.IsChecked;
+                        return;
+                    case View view when Screen.Tappable(view):
+                        foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                        {
+                            gesture.SendTapped(view);
+                        }
+                        return;
+                    case ViewCell cell when item.ListItem != null:
+                        if (item.List is ListView list)
+                        {
+                            list.SendItemTapped(item.ListItem);
+                        }
+                        else
+                        {
+                            ((CollectionView)item.List).SendItemTapped(item.ListItem);
+                        }
+                        return;
+                }
+                // A stand-in control that takes a touch itself (the signature pad draws a stroke).
+                var touch = element.GetType().GetMethod("Touch", Type.EmptyTypes);
+                if (touch != null)
+                {
+                    touch.Invoke(element, null);
+                    return;
+                }
+            }
+            throw new InvalidOperationException(target + " does not take a touch");
+        }
+
+        void TypeText(string rest)
+        {
+            var items = Screen.Items().Where(i => i.Element is InputView).ToList();
+            foreach (var item in items)
+            {
+                var input = (InputView)item.Element;
+                foreach (var name in new[] { Screen.NameOf(input), input.Placeholder, input.Text })
+                {
+                    if (!string.IsNullOrEmpty(name) && rest.StartsWith(name + " ", StringComparison.OrdinalIgnoreCase))
+                    {
+                        input.Text = rest.Substring(name.Length + 1);
+                        return;
+                    }
+                }
+            }
+            throw new InvalidOperationException("no entry for: " + rest);
+        }
+
+        void Pick(string rest)
+        {
+            foreach (var item in Screen.Items())
+            {
+                var name = Screen.NameOf(item.Element);
+                if (string.IsNullOrEmpty(name) || !rest.StartsWith(name + " ", StringComparison.OrdinalIgnoreCase))
+                {
+                    continue;
+                }
+                var value = rest.Substring(name.Length + 1);
+                switch (item.Element)
+                {
+                    case Picker picker:
+                        var index = picker.Items.ToList().FindIndex(i => string.Equals(i, value, StringComparison.OrdinalIgnoreCase));
+                        if (index < 0)
+                        {
+                            throw new InvalidOperationException("no item " + value);
+                        }
+                        picker.SelectedIndex = index;
+                        return;
+                    case DatePicker datePicker:
+                        datePicker.Date = DateTime.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+                        return;
+                    case TimePicker timePicker:
+                        timePicker.Time = TimeSpan.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+                        return;
+                }
+            }
+            throw new InvalidOperationException("nothing to pick from: " + rest);
+        }
+
+        void Back()
+        {
+            var alert = Page.CurrentAlert;
+            if (alert != null)
+            {
+                alert.Answer(false);
+                return;
+            }
+            var top = Application.Current.TopPage;
+            if (top is MasterDetailPage masterDetail && masterDetail.IsPresented)
+            {
+                masterDetail.IsPresented = false;
+                return;
+            }
+            top.SendBackButtonPressed();
+        }
+    }
+}

@@ -1,0 +1,146 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GartaTro.Tests
+{
+    // Starts the server stand-in and the phone (stubs/Device) as the README does, and types commands at the phone.
+    public sealed class PhoneSession : IDisposable
+    {
+        static readonly string Root = FindRoot();
+        Process phone;
+        Process server;
+        public readonly string DataDirectory = Path.Combine(Path.GetTempPath(), "gartatro-test-" + Guid.NewGuid().ToString("N"));
+
+        public PhoneSession(bool withServer = true, string account = "store", string tokenLifetime = "90")
+        {
+            if (withServer)
+            {
+                StartServer(account, tokenLifetime);
+            }
+            StartPhone();
+        }
+
+        public void StartPhone()
+        {
+            phone = Start("stubs/Device/bin/Debug/net10.0/Device.dll", "--data " + Path.Combine(DataDirectory, "phone"));
+            Screen = ReadScreen();
+        }
+
+        // The user closes the app and opens it again.
+        public void RestartPhone()
+        {
+            phone.StandardInput.WriteLine("quit");
+            phone.WaitForExit();
+            StartPhone();
+        }
+
+        public string Screen { get; private set; }
+
+        public void StartServer(string account = "store", string tokenLifetime = "90")
+        {
+            server = Start("stubs/Server/bin/Debug/net10.0/Server.dll", "--data " + Path.Combine(DataDirectory, "server") + " --account " + account + " --token-lifetime " + tokenLifetime);
+            server.BeginOutputReadLine();
+            using (var client = new HttpClient())
+            {
+                for (var i = 0; i < 100; i++)
+                {
+                    try
+                    {
+                        if (client.GetAsync("http://127.0.0.1:5081/.well-known/openid-configuration").Result.IsSuccessStatusCode)
+                        {
+                            return;
+                        }
+                    }
+                    catch (AggregateException)
+                    {
+                    }
+                    Thread.Sleep(100);
+                }
+            }
+            throw new TimeoutException("the server did not start");
+        }
+
+        public void StopServer()
+        {
+            if (server != null && !server.HasExited)
+            {
+                server.Kill(true);
+                server.WaitForExit();
+            }
+        }
+
+        // Types one command and returns the screen printed after it.
+        public string Do(string command)
+        {
+            phone.StandardInput.WriteLine(command);
+            Screen = ReadScreen();
+            return Screen;
+        }
+
+        public string Wait(string text, int seconds = 30)
+        {
+            Do("wait " + text + " " + seconds);
+            Assert.DoesNotContain("? not on screen", Screen);
+            return Screen;
+        }
+
+        string ReadScreen()
+        {
+            var text = new StringBuilder();
+            string line;
+            while ((line = phone.StandardOutput.ReadLine()) != null && line != "----")
+            {
+                text.AppendLine(line);
+            }
+            Assert.True(line != null, "the phone stopped:\n" + text);
+            return text.ToString();
+        }
+
+        static Process Start(string dll, string arguments)
+        {
+            var info = new ProcessStartInfo("dotnet", Path.Combine(Root, dll) + " " + arguments)
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = false,
+                UseShellExecute = false,
+            };
+            return Process.Start(info);
+        }
+
+        static string FindRoot()
+        {
+            var directory = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(directory.FullName, "GartaTro.sln")))
+            {
+                directory = directory.Parent;
+            }
+            return directory.FullName;
+        }
+
+        public void Dispose()
+        {
+            if (!phone.HasExited)
+            {
+                phone.Kill(true);
+                phone.WaitForExit();
+            }
+            StopServer();
+            try
+            {
+                Directory.Delete(DataDirectory, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+    }
+}

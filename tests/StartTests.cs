@@ -1,0 +1,45 @@
+using GartaTro.Locale;
+using Xunit;
+
+namespace GartaTro.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void J1_SplashRoutesToLoginThenSyncThenDashboard()
+        {
+            using (var phone = new PhoneSession())
+            {
+                Assert.Contains("=== LoginPage", phone.Wait("Store"));
+                phone.Do("tap Store");
+                phone.Wait("SyncingPage");
+
+                phone.RestartPhone();
+                phone.Wait("SyncingPage");
+                phone.Wait("[Button: " + Strings.Global_Next + "]");
+                phone.Do("tap " + Strings.Global_Next);
+                phone.Wait("DashboardPage");
+
+                phone.RestartPhone();
+                phone.Wait("DashboardPage");
+            }
+        }
+
+        [Fact]
+        public void J2_OtherAccountIsRefusedAndNoNetworkIsSaid()
+        {
+            using (var phone = new PhoneSession(account: "other"))
+            {
+                phone.Do("tap Store");
+                Assert.Contains(Strings.Global_Unauthorised, phone.Wait("ALERT"));
+                phone.Do("tap " + Strings.Global_Ok);
+                phone.RestartPhone();
+                Assert.Contains("=== LoginPage", phone.Screen);
+
+                phone.Do("network off");
+                phone.Do("tap Store");
+                Assert.Contains(Strings.Global_InternetConnectionError, phone.Wait("ALERT"));
+            }
+        }
+    }
+}
