@@ -28,21 +28,45 @@ namespace GartaTro.Tests
             StartPhone();
         }
 
-        public void StartPhone()
+        // options: more of the device's start options, e.g. "--notification JSON" (a tapped push notification).
+        public void StartPhone(string options = "")
         {
-            phone = Start("stubs/Device/bin/Debug/net10.0/Device.dll", "--data " + Path.Combine(DataDirectory, "phone"));
+            phone = Start("stubs/Device/bin/Debug/net10.0/Device.dll", "--data " + Path.Combine(DataDirectory, "phone") + " " + options);
             Screen = ReadScreen();
         }
 
         // The user closes the app and opens it again.
-        public void RestartPhone()
+        public void RestartPhone(string options = "")
         {
             phone.StandardInput.WriteLine("quit");
             phone.WaitForExit();
-            StartPhone();
+            StartPhone(options);
         }
 
         public string Screen { get; private set; }
+
+        // Signed in as the store, synced, and on the dashboard.
+        public static PhoneSession OnDashboard(string tokenLifetime = "90")
+        {
+            var phone = new PhoneSession(tokenLifetime: tokenLifetime);
+            phone.Wait("Store");
+            phone.Do("tap Store");
+            phone.TapWhenEnabled("Next");
+            phone.Wait("DashboardPage");
+            return phone;
+        }
+
+        // Waits until the button is there and enabled, then taps it.
+        public void TapWhenEnabled(string button)
+        {
+            Wait("[Button: " + button + "]");
+            for (var i = 0; i < 300 && Screen.Contains("[Button: " + button + "] (disabled)"); i++)
+            {
+                Thread.Sleep(200);
+                Do("show");
+            }
+            Do("tap " + button);
+        }
 
         public void StartServer(string account = "store", string tokenLifetime = "90")
         {
@@ -113,6 +137,8 @@ namespace GartaTro.Tests
                 RedirectStandardError = false,
                 UseShellExecute = false,
             };
+            // Many servers on one machine must not run out of file watchers.
+            info.Environment["DOTNET_hostBuilder__reloadConfigOnChange"] = "false";
             return Process.Start(info);
         }
 

@@ -16,8 +16,7 @@ namespace GartaTro.Tests
 
                 phone.RestartPhone();
                 phone.Wait("SyncingPage");
-                phone.Wait("[Button: " + Strings.Global_Next + "]");
-                phone.Do("tap " + Strings.Global_Next);
+                phone.TapWhenEnabled(Strings.Global_Next);
                 phone.Wait("DashboardPage");
 
                 phone.RestartPhone();

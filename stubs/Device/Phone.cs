@@ -163,7 +163,8 @@ namespace DeviceHost
             return string.Equals(a?.Trim(), b, StringComparison.OrdinalIgnoreCase);
         }
 
-        // What a touch names: an element's text first, then its x:Name, then its icon, then a list item holding the text.
+        // What a touch names: an element's text first, then its x:Name, then its icon, then a list item holding the text,
+        // then the element's printed line ("[ ]": an unnamed check box).
         ScreenItem Find(string target, Func<ScreenItem, bool> filter)
         {
             var items = Screen.Items().Where(filter).ToList();
@@ -171,6 +172,7 @@ namespace DeviceHost
                 ?? items.FirstOrDefault(i => Same(Screen.NameOf(i.Element), target))
                 ?? items.FirstOrDefault(i => Same(i.Icon, target))
                 ?? items.FirstOrDefault(i => i.Line.StartsWith("- item") && i.Text != null && i.Text.IndexOf(target, StringComparison.OrdinalIgnoreCase) >= 0)
+                ?? items.FirstOrDefault(i => Same(i.Line, target))
                 ?? throw new InvalidOperationException("nothing to touch named " + target);
         }
 
@@ -209,7 +211,7 @@ namespace DeviceHost
                     case CheckBox checkBox:
                         checkBox.IsChecked = !checkBox.IsChecked;
                         return;
-                    case View view when Screen.Tappable(view):
+                    case View view when Screen.Tappable(view) && !view.InputTransparent:
                         foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
                         {
                             gesture.SendTapped(view);
@@ -247,7 +249,13 @@ namespace DeviceHost
                 {
                     if (!string.IsNullOrEmpty(name) && rest.StartsWith(name + " ", StringComparison.OrdinalIgnoreCase))
                     {
-                        input.Text = rest.Substring(name.Length + 1);
+                        var value = rest.Substring(name.Length + 1);
+                        // The numeric keyboard has only digits, a sign and a decimal point.
+                        if (input.Keyboard == Keyboard.Numeric && value.Any(c => !char.IsDigit(c) && c != '-' && c != '.' && c != ','))
+                        {
+                            throw new InvalidOperationException("the numeric keyboard has no key for: " + value);
+                        }
+                        input.Text = value;
                         return;
                     }
                 }
@@ -257,9 +265,16 @@ namespace DeviceHost
 
         void Pick(string rest)
         {
-            foreach (var item in Screen.Items())
+            var items = Screen.Items();
+            var open = Screen.OpenPicker();
+            if (open != null)
             {
-                var name = Screen.NameOf(item.Element);
+                items.Add(new ScreenItem { Element = open });
+            }
+            foreach (var item in items)
+            {
+                // An unnamed picker is named by what it shows (its value, else its title).
+                var name = Screen.NameOf(item.Element) ?? Screen.TextOf(item.Element) ?? (item.Element as Picker)?.Title;
                 if (string.IsNullOrEmpty(name) || !rest.StartsWith(name + " ", StringComparison.OrdinalIgnoreCase))
                 {
                     continue;
@@ -274,6 +289,7 @@ namespace DeviceHost
                             throw new InvalidOperationException("no item " + value);
                         }
                         picker.SelectedIndex = index;
+                        picker.Unfocus();
                         return;
                     case DatePicker datePicker:
                         datePicker.Date = DateTime.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
@@ -292,6 +308,12 @@ namespace DeviceHost
             if (alert != null)
             {
                 alert.Answer(false);
+                return;
+            }
+            var open = Screen.OpenPicker();
+            if (open != null)
+            {
+                open.Unfocus();
                 return;
             }
             var top = Application.Current.TopPage;

@@ -1,5 +1,6 @@
 // Stand-in for the phone: `Device --data DIR` starts the app, prints the screen, and reads one command a line
-// (show, tap, type, pick, back, wait, push, probe, bluetooth, network, sleep, resume, quit; see README.md).
+// (show, tap, type, pick, back, wait, push, probe, bluetooth, network, sleep, resume, quit; see README.md);
+// `--notification JSON` starts it as a tapped push notification does.
 using System;
 using System.IO;
 
@@ -17,6 +18,11 @@ namespace DeviceHost
                 if (args[i] == "--data")
                 {
                     data = args[i + 1];
+                }
+                if (args[i] == "--notification")
+                {
+                    // The intent extra of a tapped system notification.
+                    GartaTro.Droid.MainActivity.NotificationExtra = args[i + 1];
                 }
             }
             var phone = new Phone(Path.GetFullPath(data));

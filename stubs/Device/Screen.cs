@@ -68,6 +68,12 @@ namespace DeviceHost
             }
         }
 
+        // A hidden picker that took the focus, among the elements named in the last walk: its choices are open.
+        public static Picker OpenPicker()
+        {
+            return names.Keys.OfType<Picker>().FirstOrDefault(p => p.IsFocused && !p.IsVisible);
+        }
+
         public static List<ScreenItem> Items()
         {
             names.Clear();
@@ -92,6 +98,11 @@ namespace DeviceHost
             foreach (var notice in notices)
             {
                 text.AppendLine("* " + notice);
+            }
+            var picker = OpenPicker();
+            if (picker != null)
+            {
+                text.AppendLine("!! PICKER: " + Describe(picker, TextOf(picker), null));
             }
             var alert = Page.CurrentAlert;
             if (alert != null)
@@ -121,7 +132,15 @@ namespace DeviceHost
             }
             if (element is ListView listView)
             {
+                if (listView.Header is Element header)
+                {
+                    Walk(header, childDepth, items, listItem, list);
+                }
                 Items(listView, listView.Items, listView.ItemViews, childDepth, items);
+                if (listView.Footer is Element footer)
+                {
+                    Walk(footer, childDepth, items, listItem, list);
+                }
                 return;
             }
             if (element is CollectionView collectionView && collectionView.ItemViews.Count > 0)
@@ -194,6 +213,8 @@ namespace DeviceHost
             {
                 case Label _:
                     return string.IsNullOrWhiteSpace(text) ? null : (Tappable(element) ? "[" + text + "]" : text);
+                case RadioButton radio:
+                    return (radio.IsChecked ? "(x)" : "( )") + name + (string.IsNullOrEmpty(text) ? "" : " " + text);
                 case Button button:
                     return "[Button" + name + ": " + text + "]" + (button.IsEnabled ? "" : " (disabled)");
                 case CheckBox checkBox:
@@ -207,6 +228,14 @@ namespace DeviceHost
                     return "<" + element.GetType().Name + name + ": " + text + ">";
                 case ActivityIndicator indicator:
                     return indicator.IsRunning ? "(busy)" : null;
+                case BoxView _ when name != "":
+                    return "(BoxView" + name + ")";
+                case Image image when image.Source is StreamImageSource source && icon == null:
+                    // A picture from bytes (a photo, a signature) shows as its size.
+                    using (var stream = source.Stream(System.Threading.CancellationToken.None).Result)
+                    {
+                        return stream == null ? null : (Tappable(element) ? "[" : "(") + "image" + name + ": " + stream.Length + " bytes" + (Tappable(element) ? "]" : ")");
+                    }
             }
             if (text != null)
             {

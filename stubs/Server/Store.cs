@@ -33,6 +33,15 @@ namespace Server
 
             this.Data.Remove("_about");
             Stamp(this.Data, DateTime.UtcNow);
+
+            // Seeded photos (file name: base64) are files beside the data, as uploaded ones are.
+            Directory.CreateDirectory(Path.Combine(folder, "photos"));
+            foreach (var photo in (this.Data["Photos"] as JObject ?? new JObject()).Properties())
+            {
+                File.WriteAllBytes(Path.Combine(folder, "photos", photo.Name), Convert.FromBase64String((string)photo.Value));
+            }
+
+            this.Data.Remove("Photos");
             this.Save();
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for UltimateXF: LineChart keeps its ChartData (data sets of entries, each with a label and a
-// value formatter) so the screen can show it; nothing is drawn.
+// value formatter) and shows it as text (ToString); nothing is drawn.
 using System.Collections.Generic;
+using System.Linq;
 using UltimateXF.Widget.Charts.Models;
 using UltimateXF.Widget.Charts.Models.Formatters;
 using UltimateXF.Widget.Charts.Models.LineChart;
@@ -16,6 +17,14 @@ namespace UltimateXF.Widget.Charts
         {
             get { return (LineChartData)GetValue(ChartDataProperty); }
             set { SetValue(ChartDataProperty, value); }
+        }
+
+        // What the chart shows: each data set's label, its number of points and its first and last values.
+        public override string ToString()
+        {
+            return ChartData == null ? "" : string.Join(" / ", ChartData.DataSets.Select((set, index) => set.Label + ": " + set.Entries.Count + " points"
+                + string.Concat(new[] { set.Entries.FirstOrDefault(), set.Entries.LastOrDefault() }.Where(entry => entry != null)
+                    .Select(entry => " " + (set.ValueFormatter == null ? entry.Y.ToString() : set.ValueFormatter.GetFormattedValue(entry.Y, index))))));
         }
     }
 }

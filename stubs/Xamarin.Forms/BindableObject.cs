@@ -209,8 +209,9 @@ namespace Xamarin.Forms
             }
             property.PropertyChanging?.Invoke(this, old, value);
             slot.Value = value;
-            property.PropertyChanged?.Invoke(this, old, value);
+            // As in Xamarin.Forms, a two-way binding pushes the value to its source before the property's callback runs.
             OnPropertyChanged(property.PropertyName);
+            property.PropertyChanged?.Invoke(this, old, value);
         }
 
         // Puts back a value and where it came from (a trigger that stops applying).

@@ -468,9 +468,18 @@ namespace Xamarin.Forms
         // Width and Height are the requested sizes here, so the size changes when a request does.
         public event EventHandler SizeChanged;
 
+        // A focused picker has its choices open (as on Android, also when it is hidden).
+        public bool IsFocused { get; private set; }
+
         public bool Focus()
         {
+            IsFocused = true;
             return true;
+        }
+
+        public void Unfocus()
+        {
+            IsFocused = false;
         }
     }
 

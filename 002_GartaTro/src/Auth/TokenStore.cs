@@ -76,8 +76,8 @@ namespace GartaTro.Auth
         public void Clear()
         {
             this.logService.Trace("Clearing all token data");
-            this.preferences.Remove(GlobalConstants.PreferencesKey.TokenExpiryTime);
             this.preferences.Remove(GlobalConstants.PreferencesKey.RefreshToken);
+            this.preferences.Remove(GlobalConstants.PreferencesKey.TokenExpiryTime);
             this.preferences.Remove(GlobalConstants.PreferencesKey.AuthenticationToken);
             this.preferences.Remove(GlobalConstants.PreferencesKey.SiteId);
             this.preferences.Remove(GlobalConstants.PreferencesKey.ClientId);

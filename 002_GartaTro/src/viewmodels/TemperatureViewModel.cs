@@ -325,7 +325,7 @@ namespace GartaTro.ViewModels
         public void OnDeviceReady(ThermalDeviceModel thermalDeviceModel)
         {
             RefreshListData();
-            SetDisplayReading(ThermalDevicesList?.FirstOrDefault()?.Reading ?? 0);
+            SetDisplayReading(ThermalDevicesList?.FirstOrDefault(a => a.DeviceIdentifier == thermalDeviceModel.DeviceIdentifier)?.Reading ?? 0);
         }
 
         /// <summary>

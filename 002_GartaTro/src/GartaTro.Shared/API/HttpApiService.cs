@@ -332,7 +332,7 @@ namespace GartaTro.API
             var response = await this.WaitForJobAsync<UnitListModel>(new HttpRequestJob
             {
                 Resource = Resource.Locations,
-                PersistId = GlobalConstants.CacheKey.RefrigerationCabins.GenerateCacheKey(siteId.ToString() + unitId),
+                PersistId = GlobalConstants.CacheKey.RefrigerationCabins.GenerateCacheKey(siteId.ToString() + unitId + fromDate + toDate),
                 HttpMethod = HttpMethod.Get,
                 Url = this.GenerateUrl($"/refrigerationapi/Location/GetLocationDetailsByUnitID/{siteId}/{unitId}/{fromDate}/{toDate}")
             });

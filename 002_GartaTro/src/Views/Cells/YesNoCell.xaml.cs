@@ -11,7 +11,7 @@ namespace GartaTro.Views.Cells
         bool isCorrect;
         bool isIncorrect;
 
-        public static readonly BindableProperty SelectedOptionProperty = BindableProperty.Create(propertyName: "SelectedOption", returnType: typeof(bool?), declaringType: typeof(YesNoCell), defaultValue: null, defaultBindingMode: BindingMode.OneWay, propertyChanged: SelectionChanged);
+        public static readonly BindableProperty SelectedOptionProperty = BindableProperty.Create(propertyName: "SelectedOption", returnType: typeof(bool?), declaringType: typeof(YesNoCell), defaultValue: null, defaultBindingMode: BindingMode.TwoWay, propertyChanged: SelectionChanged);
         public static readonly BindableProperty TitleTextProperty = BindableProperty.Create(propertyName: "TitleText", returnType: typeof(String), declaringType: typeof(YesNoCell), defaultValue: String.Empty, defaultBindingMode: BindingMode.TwoWay, propertyChanged: TitleTextChange);
 
         public event EventHandler SelectionChangedEvent;

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using Autofac;
-using GartaTro.Models;
 using GartaTro.Services;
 using GartaTro.ViewModels;
 using Xamarin.Forms.Xaml;
@@ -19,18 +16,15 @@ namespace GartaTro.Views
             footerNavView.NavHandler = this;
             BindingContext = this.viewModel = viewModel;
             this.viewModel.GoToNextPage = ExecuteGoToDetails;
-        }
 
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
+            // Once: each subscription adds or removes a pushed notification again.
             viewModel.AppearingCommand.Execute(null);
         }
 
         private async void ExecuteGoToDetails()
         {
-            await Navigator.GoToPageWithVmAsync<NotificationDetailPage, NotificationsViewModel>(
-                new List<TypedParameter> { new TypedParameter(typeof(NotificationsListDisplayModel), viewModel.SelectedItem) });
+            // The detail shares the list's view model: dismissing refreshes this list before going back.
+            await Navigator.NavigatorService.PushPageAsync(new NotificationDetailPage(viewModel));
         }
     }
 }

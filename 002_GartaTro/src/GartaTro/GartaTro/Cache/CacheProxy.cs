@@ -439,7 +439,7 @@ namespace GartaTro.Cache
         {
             try
             {
-                if (job.HttpMethod != HttpMethod.Post || (job.Resource != Resource.ModuleLog && job.Resource != Resource.Photos))
+                if (job.HttpMethod != HttpMethod.Post || (job.Resource != Resource.ModuleLog && job.Resource != Resource.Photos && job.Resource != Resource.Traceability))
                 {
                     return;
                 }
@@ -462,6 +462,20 @@ namespace GartaTro.Cache
                 if (job.Resource == Resource.Photos)
                 {
                     photoDb.MarkSynced(JsonConvert.DeserializeObject<PhotoData>(job.Payload).FileName);
+                }
+                else if (job.Resource == Resource.Traceability)
+                {
+                    // A new trace gets the server's id, so that its next change updates it instead of adding another.
+                    string listItemId = null;
+                    job.Metadata?.TryGetValue("ListItemId", out listItemId);
+                    var trace = contextHolder.Traceabilities?.Find(x => x.ListItemId == listItemId);
+                    if (trace != null && trace.TraceabilityID == 0 && int.TryParse(response.Data, out var traceabilityId))
+                    {
+                        trace.TraceabilityID = traceabilityId;
+                        await cacheStorage.SaveAsync(
+                            GlobalConstants.CacheKey.ModuleTraceability.GenerateCacheKey(tokenStore.SiteId.ToString()),
+                            new ResponseModel<List<Traceability>> { Data = contextHolder.Traceabilities, IsSuccess = true });
+                    }
                 }
                 else if (method == HttpMethod.Post.Method)
                 {

@@ -80,7 +80,7 @@ namespace GartaTro.ViewModels
             this.context = context;
             this.logService = logService;
 
-            Modules = context?.Modules.ToObservable() ?? new ObservableCollection<ModuleModel>();
+            Modules = context?.Modules?.OrderBy(x => x.ModuleName).ToObservable() ?? new ObservableCollection<ModuleModel>();
 
             HamburgerCommand = new Command(() =>
             {

@@ -54,6 +54,7 @@ namespace GartaTro.ViewModels
 		{
 			this.cacheProxy = cacheProxy;
 			_ = PerformListSort();
+			SubscribeMessageCenter();
 			ShowAllAlarmsCommand = new BlockingUIDelegateCommand<bool>(PerformListSort);
 			OnListItemSelectedCommand = new BlockingUIDelegateCommand<NotificationsListDisplayModel>(PerformItemSelectionAsync);
 		}
@@ -67,7 +68,6 @@ namespace GartaTro.ViewModels
 				data?.Where(a => a.IsDismissed != true).OrderByDescending(a => a.RaisedOn).ToList();
 			AlarmListItems = new ObservableCollection<NotificationsListDisplayModel>(result ?? new List<NotificationsListDisplayModel>());
 			AlarmDuplicateItems = result ?? new List<NotificationsListDisplayModel>();
-			SubscribeMessageCenter();
 		}
 
 		private void SubscribeMessageCenter()

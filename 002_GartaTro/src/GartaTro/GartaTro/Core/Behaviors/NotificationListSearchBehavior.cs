@@ -58,7 +58,7 @@ namespace GartaTro.Behaviors{
                 }
                 else if (e.NewTextValue.Length > 1) // Search only if the search text has at least 2 characters.
                 {
-                    var data = DuplicateItems.Where(name => name.DisplayText.IndexOf(e.NewTextValue, StringComparison.OrdinalIgnoreCase) >= 0 || name.CabinetName.IndexOf(e.NewTextValue, StringComparison.OrdinalIgnoreCase) != -1);
+                    var data = DuplicateItems.Where(name => name.DisplayText.IndexOf(e.NewTextValue, StringComparison.OrdinalIgnoreCase) >= 0 || name.CabinetName?.IndexOf(e.NewTextValue, StringComparison.OrdinalIgnoreCase) >= 0);
 
                     if (data != null && data.Any())
                     {
@@ -72,7 +72,7 @@ namespace GartaTro.Behaviors{
                 }
                 else if (!string.IsNullOrWhiteSpace(e.OldTextValue) && e.OldTextValue.Length > e.NewTextValue.Length)
                 {
-                    var data = DuplicateItems.Where(name => name.DisplayText.IndexOf(e.NewTextValue, StringComparison.OrdinalIgnoreCase) >= 0 || name.CabinetName.IndexOf(e.NewTextValue, StringComparison.OrdinalIgnoreCase) != -1);
+                    var data = DuplicateItems.Where(name => name.DisplayText.IndexOf(e.NewTextValue, StringComparison.OrdinalIgnoreCase) >= 0 || name.CabinetName?.IndexOf(e.NewTextValue, StringComparison.OrdinalIgnoreCase) >= 0);
                     ListItems = data.ToObservable();
                 }
             }
