@@ -16,7 +16,7 @@ namespace GartaTro.Tests
         {
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Waste Disposal", "Take photos of the waste");
+                phone.StartModule("Waste Disposal", "Take photos of the waste");
                 phone.Do("tap " + Strings.Global_Next);
                 Assert.Contains("[Button #nextBtn: " + Strings.Global_Finish + "] (disabled)", phone.Wait("Sign for the disposal"));
                 phone.Do("tap signatureView");
@@ -36,7 +36,7 @@ namespace GartaTro.Tests
         {
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Waste Disposal", "Take photos of the waste");
+                phone.StartModule("Waste Disposal", "Take photos of the waste");
                 phone.Do("tap " + Strings.PhotoInstruction_TakePhoto);
                 phone.Do("tap " + Strings.PhotoInstruction_ChooseGallery);
                 phone.Do("tap " + Strings.PhotoInstruction_TakePhoto);
@@ -58,7 +58,7 @@ namespace GartaTro.Tests
                 foreach (var name in names)
                 {
                     var photo = Path.Combine(phone.DataDirectory, "server", "photos", name);
-                    Until(() => File.Exists(photo));
+                    PhoneSession.Until(() => File.Exists(photo));
                     Assert.Equal(new byte[] { 0xFF, 0xD8 }, File.ReadAllBytes(photo).Take(2));
                 }
             }
@@ -69,7 +69,7 @@ namespace GartaTro.Tests
         {
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Cooling Log", "Select the product to cool");
+                phone.StartModule("Cooling Log", "Select the product to cool");
                 phone.Do("tap Chicken Breast");
                 phone.Wait("Probe the product before cooling");
                 phone.Do("type entryView 72");
@@ -95,7 +95,7 @@ namespace GartaTro.Tests
         {
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Batch Traceability", "Select the batch status");
+                phone.StartModule("Batch Traceability", "Select the batch status");
                 phone.Do("tap Opening");
                 phone.Wait("Select a new product");
                 phone.Do("tap Salmon Fillet");
@@ -122,29 +122,15 @@ namespace GartaTro.Tests
                 var photo = (string)Step(log, "Label Photo")["PhotoNames"].Single();
                 var trace = ServerData(phone, d => d["Traceability"].Any(t => (string)t["ProductName"] == "Salmon Fillet"))["Traceability"].Single(t => (string)t["ProductName"] == "Salmon Fillet");
                 Assert.Equal(photo, (string)trace["PhotoList"].Single());
-                Until(() => File.Exists(Path.Combine(phone.DataDirectory, "server", "photos", photo)));
+                PhoneSession.Until(() => File.Exists(Path.Combine(phone.DataDirectory, "server", "photos", photo)));
             }
-        }
-
-        static void StartModule(PhoneSession phone, string module, string firstStep)
-        {
-            phone.Do("tap " + module);
-            phone.Wait("Anna Berg");
-            phone.Do("tap Anna Berg");
-            phone.Wait("PinUnlockPage");
-            foreach (var key in "1234")
-            {
-                phone.Do("tap " + key);
-            }
-            phone.Do("tap correctIcon");
-            phone.Wait(firstStep, 60);
         }
 
         // The server's data file, once it holds what is awaited.
         static JObject ServerData(PhoneSession phone, Func<JObject, bool> until, int seconds = 30)
         {
             JObject data = null;
-            Until(() =>
+            PhoneSession.Until(() =>
             {
                 try
                 {
@@ -169,16 +155,6 @@ namespace GartaTro.Tests
         static JObject Step(JObject log, string instructionName)
         {
             return log["InstructionsOutput"].OfType<JObject>().First(o => (string)o["InstructionName"] == instructionName);
-        }
-
-        static void Until(Func<bool> done, int seconds = 30)
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(seconds);
-            while (!done())
-            {
-                Assert.True(DateTime.UtcNow < deadline, "not reached in " + seconds + " s");
-                Thread.Sleep(200);
-            }
         }
     }
 }

@@ -11,20 +11,6 @@ namespace GartaTro.Tests
     // J12 delivery type / supplier / product lists, J16 custom lists, J22 traceability.
     public class ListsTests
     {
-        // Opens the module as Anna (PIN 1234).
-        static void StartModule(PhoneSession phone, string module)
-        {
-            phone.Do("tap " + module);
-            phone.Wait("Anna Berg");
-            phone.Do("tap Anna Berg");
-            phone.Wait("PinUnlockPage");
-            foreach (var key in "1234")
-            {
-                phone.Do("tap " + key);
-            }
-            phone.Do("tap correctIcon");
-        }
-
         // Waits until the server's data file holds a record that passes the check.
         static JObject WaitForServer(PhoneSession phone, string table, Func<JObject, bool> check)
         {
@@ -67,7 +53,7 @@ namespace GartaTro.Tests
             var started = DateTime.UtcNow;
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Goods Return");
+                phone.StartModule("Goods Return");
                 phone.Wait("Frozen");
                 phone.Do("tap Frozen");
                 phone.Wait("Select the returned product");
@@ -98,7 +84,7 @@ namespace GartaTro.Tests
             var started = DateTime.UtcNow;
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Cleaning Checklist");
+                phone.StartModule("Cleaning Checklist");
                 phone.Wait("Answer each cleaning check");
                 phone.Do("tap correctDisableIcon");
                 Assert.Contains("[Button #nextBtn: " + Strings.Global_Next + "] (disabled)", phone.Do("tap correctDisableIcon"));
@@ -117,7 +103,7 @@ namespace GartaTro.Tests
                 phone.Do("tap " + Strings.Global_Finish);
                 phone.Wait("DashboardPage");
 
-                StartModule(phone, "Delivery Check");
+                phone.StartModule("Delivery Check");
                 phone.Wait("Chilled");
                 phone.Do("tap Chilled");
                 phone.Wait("Select the supplier");
@@ -155,7 +141,7 @@ namespace GartaTro.Tests
         {
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Batch Traceability");
+                phone.StartModule("Batch Traceability");
                 phone.Wait("Select the batch status");
                 phone.Do("tap Opening");
                 var screen = phone.Wait("Select a new product");
@@ -177,7 +163,7 @@ namespace GartaTro.Tests
                 Assert.Equal("Chicken Breast", (string)created["ProductName"]);
                 Assert.Single(created["PhotoList"]);
 
-                StartModule(phone, "Batch Traceability");
+                phone.StartModule("Batch Traceability");
                 phone.Wait("Select the batch status");
                 phone.Do("tap Opening");
                 Assert.DoesNotContain("MLK-2231", phone.Wait("Select a new product"));

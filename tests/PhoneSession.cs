@@ -56,6 +56,34 @@ namespace GartaTro.Tests
             return phone;
         }
 
+        // Opens the module as Anna (PIN 1234) and waits for its first step.
+        public void StartModule(string module, string firstStep = null)
+        {
+            Do("tap " + module);
+            Wait("Anna Berg");
+            Do("tap Anna Berg");
+            Wait("PinUnlockPage");
+            foreach (var key in "1234")
+            {
+                Do("tap " + key);
+            }
+            Do("tap correctIcon");
+            if (firstStep != null)
+            {
+                Wait(firstStep, 60);
+            }
+        }
+
+        public static void Until(Func<bool> done, int seconds = 60)
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(seconds);
+            while (!done())
+            {
+                Assert.True(DateTime.UtcNow < deadline, "not reached in " + seconds + " s");
+                Thread.Sleep(200);
+            }
+        }
+
         // Waits until the button is there and enabled, then taps it.
         public void TapWhenEnabled(string button)
         {

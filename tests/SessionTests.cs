@@ -40,16 +40,6 @@ namespace GartaTro.Tests
             return (bool)JObject.Parse(text)["Notifications"].First(n => (int)n["NotificationID"] == notificationId)["IsDismissed"];
         }
 
-        static void Until(Func<bool> done, int seconds = 60)
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(seconds);
-            while (!done())
-            {
-                Assert.True(DateTime.UtcNow < deadline, "timed out");
-                Thread.Sleep(200);
-            }
-        }
-
         static int Count(string screen, string text)
         {
             return Regex.Matches(screen, Regex.Escape(text)).Count;
@@ -63,7 +53,7 @@ namespace GartaTro.Tests
             {
                 var dashboard = phone.Do("show");
                 var token = Preference(phone, GlobalConstants.PreferencesKey.AuthenticationToken);
-                Until(() => Preference(phone, GlobalConstants.PreferencesKey.AuthenticationToken) != token);
+                PhoneSession.Until(() => Preference(phone, GlobalConstants.PreferencesKey.AuthenticationToken) != token);
                 Assert.Equal(dashboard, phone.Do("show"));
 
                 // The server is started again with no memory of the refresh token: the refresh is refused.
@@ -111,12 +101,12 @@ namespace GartaTro.Tests
                 phone.Do("network off");
                 phone.Do("tap hamburgerWhiteIcon");
                 phone.Do("tap " + Strings.FlyoutMenu_Sync);
-                Until(() => !phone.Do("show").Contains("(disabled)"));
+                PhoneSession.Until(() => !phone.Do("show").Contains("(disabled)"));
                 Assert.Equal(Count(phone.Screen, "- item"), Count(phone.Screen, ": incorrectIcon]"));
 
                 phone.Do("network on");
                 phone.Do("tap " + Strings.SyncingPage_SyncAll);
-                Until(() => !phone.Do("show").Contains("(disabled)") && !phone.Screen.Contains("incorrectIcon"));
+                PhoneSession.Until(() => !phone.Do("show").Contains("(disabled)") && !phone.Screen.Contains("incorrectIcon"));
                 Assert.Equal(14, Count(phone.Screen, ": correctIcon]"));
                 Assert.Contains(Strings.SyncLineItem_Staff, phone.Screen);
                 phone.Do("tap " + Strings.Global_Next);
@@ -141,7 +131,7 @@ namespace GartaTro.Tests
                 Thread.Sleep(1000);
                 Assert.False(IsDismissedOnServer(phone, 2));
                 phone.Do("network on");
-                Until(() => IsDismissedOnServer(phone, 2));
+                PhoneSession.Until(() => IsDismissedOnServer(phone, 2));
             }
         }
 

@@ -16,7 +16,7 @@ namespace GartaTro.Tests
         {
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Delivery Check", "Select the delivery type");
+                phone.StartModule("Delivery Check", "Select the delivery type");
                 phone.Do("tap Chilled");
                 phone.Wait("Select the supplier");
                 phone.Do("tap Fresh Farms Ltd");
@@ -34,7 +34,7 @@ namespace GartaTro.Tests
             }
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Hot Holding", "Select the dish");
+                phone.StartModule("Hot Holding", "Select the dish");
                 phone.Do("tap Beef stew");
                 phone.Wait("Probe the dish");
                 phone.Do("type entryView 70");
@@ -61,7 +61,7 @@ namespace GartaTro.Tests
         {
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Closing Check", "Who is closing the kitchen?");
+                phone.StartModule("Closing Check", "Who is closing the kitchen?");
                 phone.Do("type multiLineInput Anna Berg");
                 phone.Do("tap " + Strings.Global_Next);
                 phone.Wait("How many fridges were checked?");
@@ -83,7 +83,7 @@ namespace GartaTro.Tests
         {
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Closing Check", "Who is closing the kitchen?");
+                phone.StartModule("Closing Check", "Who is closing the kitchen?");
                 phone.Do("type multiLineInput Anna Berg");
                 phone.Do("tap " + Strings.Global_Next);
                 phone.Wait("How many fridges were checked?");
@@ -111,7 +111,7 @@ namespace GartaTro.Tests
         {
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Closing Check", "Who is closing the kitchen?");
+                phone.StartModule("Closing Check", "Who is closing the kitchen?");
                 phone.Do("type multiLineInput Anna Berg");
                 phone.Do("tap " + Strings.Global_Next);
                 phone.Wait("How many fridges were checked?");
@@ -138,7 +138,7 @@ namespace GartaTro.Tests
         {
             using (var phone = PhoneSession.OnDashboard())
             {
-                StartModule(phone, "Delivery Check", "Select the delivery type");
+                phone.StartModule("Delivery Check", "Select the delivery type");
                 phone.Do("tap helpIcon");
                 var screen = phone.Wait("Chilled goods must arrive at 0-5°C, frozen goods at -18°C or below.");
                 Assert.Contains("=== HelpPage", screen);
@@ -148,20 +148,6 @@ namespace GartaTro.Tests
                 phone.Do("tap Chilled");
                 Assert.DoesNotContain("helpIcon", phone.Wait("Select the supplier"));
             }
-        }
-
-        static void StartModule(PhoneSession phone, string module, string firstStep)
-        {
-            phone.Do("tap " + module);
-            phone.Wait("Anna Berg");
-            phone.Do("tap Anna Berg");
-            phone.Wait("PinUnlockPage");
-            foreach (var key in "1234")
-            {
-                phone.Do("tap " + key);
-            }
-            phone.Do("tap correctIcon");
-            phone.Wait(firstStep, 60);
         }
 
         // Taps Next and waits for each following step in turn.

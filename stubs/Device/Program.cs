@@ -33,6 +33,8 @@ namespace DeviceHost
             {
                 Console.WriteLine(phone.Execute(line) + EndOfScreen);
             }
+            // Closing the app sends it to the background first, as Android does before it ends the process.
+            phone.Execute("sleep");
             return 0;
         }
     }
