@@ -125,6 +125,25 @@ namespace GartaTro.Tests
             }
         }
 
+        // A batch from the server names its photos: a tap downloads one, the next tap opens the gallery.
+        [Fact]
+        public void J25_BatchPhotosDownloadOnTapThenOpenTheGallery()
+        {
+            using (var phone = PhoneSession.OnDashboard())
+            {
+                phone.StartModule("Batch Traceability", "Select the batch status");
+                phone.Do("tap Freezing");
+                phone.Wait("[Button: " + Strings.TraceabilityPage_Existing + "]");
+                phone.Do("tap " + Strings.TraceabilityPage_Existing);
+                var notDownloaded = phone.Wait("MLK-2231").Split('\n').First(l => l.Contains("[image:")).Trim();
+                phone.Do("tap " + notDownloaded);
+                Until(phone, screen => screen.Split('\n').Count(l => l.Trim() == notDownloaded) == 1);
+                var downloaded = phone.Screen.Split('\n').First(l => l.Contains("[image:") && l.Trim() != notDownloaded).Trim();
+                phone.Do("tap " + downloaded);
+                Assert.Contains("(" + downloaded.Trim('[', ']') + ")", phone.Wait("ImageGalleryPage"));
+            }
+        }
+
         [Fact]
         public void J31_SettingsSiteLinksAndLogFileUpload()
         {

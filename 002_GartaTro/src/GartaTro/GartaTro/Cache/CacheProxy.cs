@@ -128,7 +128,11 @@ namespace GartaTro.Cache
                     _ = apiService.PostTraceabilityDataAsync(data as Traceability);
                     break;
                 case Resource.Photos:
-                    _ = apiService.UploadPhotos(data as PhotoData);
+                    // A photo known only by its name (a batch's earlier photo) is on the server already.
+                    if (!string.IsNullOrEmpty((data as PhotoData)?.PhotoBase64Data))
+                    {
+                        _ = apiService.UploadPhotos(data as PhotoData);
+                    }
                     break;
                 case Resource.NotificationAlert:
                     _ = apiService.PostAlertNotificationDismiss(Convert.ToInt32(data));
@@ -381,6 +385,9 @@ namespace GartaTro.Cache
                     break;
                 case Resource.Traceability:
                     contextHolder.Traceabilities = data as List<Traceability>;
+                    // A batch from the server names its photos: each is downloaded when it is tapped.
+                    contextHolder.Traceabilities?.Where(t => t.PhotoDataList == null && t.PhotoList != null).ToList()
+                        .ForEach(t => t.PhotoDataList = new System.Collections.ObjectModel.ObservableCollection<PhotoData>(t.PhotoList.Select(name => new PhotoData { FileName = name })));
                     break;
                 case Resource.Reasons:
                 case Resource.NotificationReasons:
