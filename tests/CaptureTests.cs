@@ -134,7 +134,7 @@ namespace GartaTro.Tests
             {
                 try
                 {
-                    data = JObject.Parse(File.ReadAllText(Path.Combine(phone.DataDirectory, "server", "data.json")));
+                    data = JObject.Parse(File.ReadAllText(phone.ServerDataFile));
                     return until(data);
                 }
                 catch (Exception e) when (e is IOException || e is Newtonsoft.Json.JsonReaderException)

@@ -14,7 +14,7 @@ namespace GartaTro.Tests
         // Waits until the server's data file holds a record that passes the check.
         static JObject WaitForServer(PhoneSession phone, string table, Func<JObject, bool> check)
         {
-            var file = Path.Combine(phone.DataDirectory, "server", "data.json");
+            var file = phone.ServerDataFile;
             for (var i = 0; i < 300; i++)
             {
                 try
@@ -180,7 +180,7 @@ namespace GartaTro.Tests
                 phone.Wait("DashboardPage");
                 var frozen = WaitForServer(phone, "Traceability", x => (string)x["BatchNumber"] == "CHK-77" && (int)x["TraceabilityStatusID"] == 2);
                 Assert.Equal((int)created["TraceabilityID"], (int)frozen["TraceabilityID"]);
-                Assert.Single(JObject.Parse(File.ReadAllText(Path.Combine(phone.DataDirectory, "server", "data.json")))["Traceability"], x => (string)x["BatchNumber"] == "CHK-77");
+                Assert.Single(JObject.Parse(File.ReadAllText(phone.ServerDataFile))["Traceability"], x => (string)x["BatchNumber"] == "CHK-77");
             }
         }
     }

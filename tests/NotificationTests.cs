@@ -38,7 +38,7 @@ namespace GartaTro.Tests
             for (var i = 0; i < 100 && (notification == null || !fits(notification)); i++)
             {
                 Thread.Sleep(100);
-                notification = JObject.Parse(File.ReadAllText(Path.Combine(phone.DataDirectory, "server", "data.json")))["Notifications"]
+                notification = JObject.Parse(File.ReadAllText(phone.ServerDataFile))["Notifications"]
                     .First(n => (int)n["NotificationID"] == id);
             }
             return notification;

@@ -45,6 +45,12 @@ namespace GartaTro.Tests
 
         public string Screen { get; private set; }
 
+        // The server stand-in's data file: what the app has sent it.
+        public string ServerDataFile
+        {
+            get { return Path.Combine(DataDirectory, "server", "data.json"); }
+        }
+
         // Signed in as the store, synced, and on the dashboard.
         public static PhoneSession OnDashboard(string tokenLifetime = "90")
         {

@@ -36,7 +36,7 @@ namespace GartaTro.Tests
 
         static bool IsDismissedOnServer(PhoneSession phone, int notificationId)
         {
-            var text = File.ReadAllText(Path.Combine(phone.DataDirectory, "server", "data.json"));
+            var text = File.ReadAllText(phone.ServerDataFile);
             return (bool)JObject.Parse(text)["Notifications"].First(n => (int)n["NotificationID"] == notificationId)["IsDismissed"];
         }
 

@@ -14,7 +14,7 @@ namespace GartaTro.Tests
             {
                 // The site prefers Fahrenheit.
                 phone.StopServer();
-                var data = Path.Combine(phone.DataDirectory, "server", "data.json");
+                var data = phone.ServerDataFile;
                 File.WriteAllText(data, File.ReadAllText(data).Replace("\"TemperatureType\": \"C\"", "\"TemperatureType\": \"F\""));
                 phone.StartServer();
                 phone.Wait("Store");

@@ -163,7 +163,7 @@ namespace GartaTro.Tests
         // The log of the module that the app posted to the server (the seed's logs are not Anna's).
         static JObject PostedLog(PhoneSession phone, string module)
         {
-            var file = Path.Combine(phone.DataDirectory, "server", "data.json");
+            var file = phone.ServerDataFile;
             for (var i = 0; i < 300; i++)
             {
                 try
