@@ -20,7 +20,8 @@ namespace GartaTro.Tests
                 phone.Wait("DashboardPage");
 
                 phone.RestartPhone();
-                phone.Wait("DashboardPage");
+                // The status bar is drawn in the client's colour (stubs/Server/seed.json).
+                Assert.Contains("* status bar: #1F6F8B", phone.Wait("DashboardPage"));
             }
         }
 

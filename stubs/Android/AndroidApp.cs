@@ -1,8 +1,10 @@
-// Stand-in for Android.App and Android.Content (Mono.Android): the activity life cycle and broadcasts.
-// The device host plays Android: it creates the launcher activity and drives it through Instrumentation;
-// a broadcast is delivered on the main looper to every receiver registered for its action.
+// Stand-in for Android.App and Android.Content (Mono.Android): the activity life cycle, broadcasts and the
+// notification manager. The device host plays Android: it creates the launcher activity with its launch intent
+// and drives it through Instrumentation; a broadcast is delivered on the main looper to every receiver registered
+// for its action; the notification manager keeps what the notification shade shows.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.OS;
 
 namespace Android.Content
@@ -62,7 +64,7 @@ namespace Android.Content
 
     public class Intent : Java.Lang.Object
     {
-        readonly Dictionary<string, int> extras = new Dictionary<string, int>();
+        readonly Dictionary<string, object> extras = new Dictionary<string, object>();
 
         public Intent(string action)
         {
@@ -77,9 +79,20 @@ namespace Android.Content
             return this;
         }
 
+        public Intent PutExtra(string name, string value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
         public int GetIntExtra(string name, int defaultValue)
         {
-            return extras.TryGetValue(name, out var value) ? value : defaultValue;
+            return extras.TryGetValue(name, out var value) ? (int)value : defaultValue;
+        }
+
+        public string GetStringExtra(string name)
+        {
+            return extras.TryGetValue(name, out var value) ? value as string : null;
         }
     }
 }
@@ -94,8 +107,22 @@ namespace Android.App
         public bool MainLauncher { get; set; }
     }
 
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ServiceAttribute : Attribute
+    {
+    }
+
+    public class Service : Context
+    {
+    }
+
     public class Activity : Context
     {
+        // The intent that started the activity.
+        public Intent Intent { get; set; }
+
+        public Android.Views.Window Window { get; } = new Android.Views.Window();
+
         protected internal virtual void OnCreate(Bundle savedInstanceState)
         {
         }
@@ -125,6 +152,105 @@ namespace Android.App
         public void CallActivityOnPause(Activity activity)
         {
             activity.OnPause();
+        }
+    }
+
+    public enum NotificationImportance
+    {
+        Default = 3,
+    }
+
+    public class NotificationChannel : Java.Lang.Object
+    {
+        public NotificationChannel(string id, string name, NotificationImportance importance)
+        {
+            Id = id;
+        }
+
+        internal string Id { get; }
+    }
+
+    public class Notification : Java.Lang.Object
+    {
+        internal string ChannelId { get; private set; }
+        internal string Title { get; private set; }
+        internal string Text { get; private set; }
+
+        public class Builder
+        {
+            readonly Notification notification = new Notification();
+
+            public Builder(Context context, string channelId)
+            {
+                notification.ChannelId = channelId;
+            }
+
+            public Builder SetContentTitle(string title)
+            {
+                notification.Title = title;
+                return this;
+            }
+
+            public Builder SetContentText(string text)
+            {
+                notification.Text = text;
+                return this;
+            }
+
+            public Notification Build()
+            {
+                return notification;
+            }
+        }
+    }
+
+    // The notification shade: a notification posted on a channel that was never created is dropped, as on Android 8+.
+    public class NotificationManager : Java.Lang.Object
+    {
+        static readonly NotificationManager instance = new NotificationManager();
+        readonly HashSet<string> channels = new HashSet<string>();
+        readonly List<KeyValuePair<int, Notification>> shown = new List<KeyValuePair<int, Notification>>();
+
+        public static NotificationManager FromContext(Context context)
+        {
+            return instance;
+        }
+
+        public void CreateNotificationChannel(NotificationChannel channel)
+        {
+            lock (shown)
+            {
+                channels.Add(channel.Id);
+            }
+        }
+
+        public void Notify(int id, Notification notification)
+        {
+            lock (shown)
+            {
+                if (channels.Contains(notification.ChannelId))
+                {
+                    Cancel(id);
+                    shown.Add(new KeyValuePair<int, Notification>(id, notification));
+                }
+            }
+        }
+
+        public void Cancel(int id)
+        {
+            lock (shown)
+            {
+                shown.RemoveAll(n => n.Key == id);
+            }
+        }
+
+        // What the shade shows: each notification's title and text.
+        internal static List<string> Shown()
+        {
+            lock (instance.shown)
+            {
+                return instance.shown.Select(n => n.Value.Title + ": " + n.Value.Text).ToList();
+            }
         }
     }
 }

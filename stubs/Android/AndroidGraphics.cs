@@ -1,5 +1,6 @@
 // Stand-in for Android.Graphics, Android.Graphics.Drawables, Android.Views and AndroidX.Core.Content (Mono.Android,
-// AndroidX): the native view and drawables a renderer sets. Nothing draws here; the objects keep what was set.
+// AndroidX): the native view and drawables a renderer sets, and a window's status bar colour. Nothing draws here;
+// the objects keep what was set.
 using Android.Content;
 using Android.Graphics.Drawables;
 
@@ -90,6 +91,17 @@ namespace Android.Views
 
         public Drawable Background { get; set; }
         public Drawable Foreground { get; set; }
+    }
+
+    // An activity's window: the status bar is drawn in the colour it is given (black until then).
+    public class Window : Java.Lang.Object
+    {
+        internal Graphics.Color StatusBarColor { get; private set; } = new Graphics.Color(0, 0, 0, byte.MaxValue);
+
+        public void SetStatusBarColor(Graphics.Color color)
+        {
+            StatusBarColor = color;
+        }
     }
 }
 

@@ -7,6 +7,7 @@ namespace Plugin.CurrentActivity
 {
     public interface ICurrentActivity
     {
+        Activity Activity { get; }
         Context AppContext { get; }
         void Init(Activity activity, Bundle bundle);
     }
@@ -18,6 +19,11 @@ namespace Plugin.CurrentActivity
         class CurrentActivityImplementation : ICurrentActivity
         {
             Activity activity;
+
+            public Activity Activity
+            {
+                get { return activity; }
+            }
 
             public Context AppContext
             {

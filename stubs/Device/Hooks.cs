@@ -1,7 +1,6 @@
-// Stand-in for the phone: what reaches the app from outside - pushes, thermometer probes, Bluetooth and network.
+// Stand-in for the phone: what reaches the app from outside - thermometer probes, Bluetooth and network.
 using System;
 using Android.Bluetooth;
-using GartaTro.Droid.Services;
 using UK.CO.Calbevo.Thermalib;
 using Xamarin.Essentials;
 
@@ -9,11 +8,6 @@ namespace DeviceHost
 {
     public static class Hooks
     {
-        public static void Push(string json)
-        {
-            PushReceiver.OnMessageReceived(json);
-        }
-
         public static void Probe(string serial, double celsius)
         {
             if (!SimulatedThermometer.SetProbeTemperature(serial, (float)celsius))

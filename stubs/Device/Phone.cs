@@ -7,7 +7,9 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Android.App;
-using GartaTro.Droid.Services;
+using Android.Content;
+using Firebase.Messaging;
+using GartaTro.Droid;
 using Xamarin.Forms;
 
 namespace DeviceHost
@@ -16,10 +18,13 @@ namespace DeviceHost
     {
         readonly UiThread ui = new UiThread();
         readonly Instrumentation android = new Instrumentation();
+        readonly string dataDirectory;
         Activity activity;
+        FirebaseMessagingService messaging;
 
         public Phone(string dataDirectory)
         {
+            this.dataDirectory = dataDirectory;
             // Android keeps an app's files in its own folder: the app's Personal/MyDocuments folder is there too.
             Directory.CreateDirectory(Path.Combine(dataDirectory, "Documents"));
             Environment.SetEnvironmentVariable("HOME", dataDirectory);
@@ -28,14 +33,13 @@ namespace DeviceHost
             SynchronizationContext.SetSynchronizationContext(null);
         }
 
-        // What the phone shows beside the app: notifications, and the address last opened in the browser.
-        static List<string> Notices()
+        // What the phone shows beside the app: the status bar's colour, the notification shade, and the address last
+        // opened in the browser.
+        List<string> Notices()
         {
-            var notices = new List<string>();
-            lock (LocalNotificationService.Shown)
-            {
-                notices.AddRange(LocalNotificationService.Shown.Select(n => "notification: " + n));
-            }
+            var color = activity.Window.StatusBarColor;
+            var notices = new List<string> { $"status bar: #{color.R:X2}{color.G:X2}{color.B:X2}" };
+            notices.AddRange(NotificationManager.Shown().Select(n => "notification: " + n));
             if (Xamarin.Essentials.Launcher.LastOpened != null)
             {
                 notices.Add("opened: " + Xamarin.Essentials.Launcher.LastOpened);
@@ -43,16 +47,23 @@ namespace DeviceHost
             return notices;
         }
 
-        // Android launches the activity marked MainLauncher.
-        public void Start()
+        // Android starts the app's messaging service, then launches the activity marked MainLauncher; a tapped push
+        // notification launches it with the push's data as the intent's extra.
+        public void Start(string notification)
         {
-            var type = AppDomain.CurrentDomain.GetAssemblies()
-                .Concat(new[] { Assembly.Load("GartaTro.Android") })
-                .SelectMany(a => a.GetTypes())
-                .First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            var types = Assembly.Load("GartaTro.Android").GetTypes();
+            messaging = (FirebaseMessagingService)Activator.CreateInstance(types
+                .First(t => t.GetCustomAttribute<ServiceAttribute>() != null && typeof(FirebaseMessagingService).IsAssignableFrom(t)));
+            messaging.Start(dataDirectory);
+            var type = types.First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             ui.Invoke(() =>
             {
                 activity = (Activity)Activator.CreateInstance(type);
+                activity.Intent = new Intent("android.intent.action.MAIN");
+                if (notification != null)
+                {
+                    activity.Intent.PutExtra(MainActivity.NotificationExtra, notification);
+                }
                 android.CallActivityOnCreate(activity, null);
                 android.CallActivityOnResume(activity);
             });
@@ -94,7 +105,7 @@ namespace DeviceHost
                         Wait(rest);
                         break;
                     case "push":
-                        Hooks.Push(rest);
+                        messaging.OnMessageReceived(new RemoteMessage(new Dictionary<string, string> { { MainActivity.NotificationExtra, rest } }));
                         break;
                     case "probe":
                         var probe = rest.Split(' ');

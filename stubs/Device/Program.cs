@@ -13,6 +13,7 @@ namespace DeviceHost
         public static int Main(string[] args)
         {
             var data = Path.Combine(Path.GetTempPath(), "gartatro-device");
+            string notification = null;
             for (var i = 0; i < args.Length - 1; i++)
             {
                 if (args[i] == "--data")
@@ -21,12 +22,12 @@ namespace DeviceHost
                 }
                 if (args[i] == "--notification")
                 {
-                    // The intent extra of a tapped system notification.
-                    GartaTro.Droid.MainActivity.NotificationExtra = args[i + 1];
+                    // The data of a tapped push notification.
+                    notification = args[i + 1];
                 }
             }
             var phone = new Phone(Path.GetFullPath(data));
-            phone.Start();
+            phone.Start(notification);
             Console.WriteLine(phone.Show() + EndOfScreen);
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")

@@ -1,5 +1,6 @@
-// Stand-in for Xamarin.Essentials: WebAuthenticator, a browser that GETs the start URL with its cookies and
-// follows the redirects until the callback URI, whose query and fragment become the result's Properties.
+// Stand-in for Xamarin.Essentials: WebAuthenticator, a browser that GETs the start URL with the cookies of
+// Android's cookie manager and follows the redirects until the callback URI, whose query and fragment become
+// the result's Properties.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -10,11 +11,9 @@ namespace Xamarin.Essentials
 {
     public static class WebAuthenticator
     {
-        private static CookieContainer cookies = new CookieContainer();
-
         public static async Task<WebAuthenticatorResult> AuthenticateAsync(Uri url, Uri callbackUrl)
         {
-            using (var client = new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false }))
+            using (var client = new HttpClient(new HttpClientHandler { CookieContainer = Android.Webkit.CookieManager.Instance.Cookies, AllowAutoRedirect = false }))
             {
                 while (!IsCallback(url, callbackUrl))
                 {
@@ -31,11 +30,6 @@ namespace Xamarin.Essentials
             }
 
             return new WebAuthenticatorResult(url);
-        }
-
-        public static void ClearCookies()
-        {
-            cookies = new CookieContainer();
         }
 
         private static bool IsCallback(Uri url, Uri callbackUrl)

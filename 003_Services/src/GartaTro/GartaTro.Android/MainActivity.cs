@@ -6,7 +6,6 @@ using Autofac;
 using GartaTro.Droid.Services;
 using GartaTro.Services;
 using Plugin.CurrentActivity;
-using Xamarin.Essentials;
 using Xamarin.Forms.Platform.Android;
 
 namespace GartaTro.Droid
@@ -14,7 +13,8 @@ namespace GartaTro.Droid
     [Activity(MainLauncher = true)]
     public class MainActivity : FormsAppCompatActivity
     {
-        public static string NotificationExtra { get; set; }
+        // The launch intent's extra, and the push's data, that hold a tapped notification.
+        public const string NotificationExtra = "NotificationMessage";
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -23,18 +23,13 @@ namespace GartaTro.Droid
             CrossCurrentActivity.Current.Init(this, savedInstanceState);
             Xamarin.Forms.Forms.Init(this, savedInstanceState);
 
-            if (string.IsNullOrEmpty(Preferences.Get(GlobalConstants.PreferencesKey.AzureDeviceToken, string.Empty)))
-            {
-                PushReceiver.OnNewToken(System.Guid.NewGuid().ToString("N"));
-            }
-
             var app = new App();
             app.containerBuilder.RegisterType<ThermalDeviceService>().As<IThermalDeviceService>().SingleInstance();
             app.containerBuilder.RegisterType<StatusBarColorService>().As<IStatusBarColorService>().SingleInstance();
             app.containerBuilder.RegisterType<PushNotificationService>().As<IPushNotificationService>().SingleInstance();
             app.containerBuilder.RegisterType<CookieStore>().As<ICookieStore>().SingleInstance();
             app.containerBuilder.RegisterType<LocalNotificationService>().As<ILocalNotificationService>().SingleInstance();
-            app.InitApplication(NotificationExtra);
+            app.InitApplication(Intent.GetStringExtra(NotificationExtra));
 
             RegisterReceiver(new BluetoothStateReceiver(), new IntentFilter(BluetoothAdapter.ActionStateChanged));
 

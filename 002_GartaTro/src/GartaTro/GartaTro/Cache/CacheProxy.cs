@@ -405,6 +405,9 @@ namespace GartaTro.Cache
                 case Resource.SiteDetail:
                     contextHolder.CurrentSiteDetails = data as Site;
                     break;
+                case Resource.ClientDetails:
+                    ResourceManager.SetResources((data as ClientDetailModel)?.ClientStylePreference);
+                    break;
                 case Resource.Locations:
                     contextHolder.Refrigeration = data as LocationModel;
                     break;

@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using Xamarin.Essentials;
+using Android.Webkit;
 
 namespace GartaTro.Droid.Services
 {
@@ -7,7 +7,7 @@ namespace GartaTro.Droid.Services
     {
         public Task<bool> ClearAsync()
         {
-            WebAuthenticator.ClearCookies();
+            CookieManager.Instance.RemoveAllCookies(null);
             return Task.FromResult(true);
         }
     }

@@ -1,14 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using Android.App;
 using GartaTro.Models;
+using Plugin.CurrentActivity;
 
 namespace GartaTro.Droid.Services
 {
-    // Local notifications: each is shown on the device at its time, unless cancelled first.
+    // Local notifications: each is posted to the notification manager at its time, unless cancelled first.
     public class LocalNotificationService : GartaTro.Services.ILocalNotificationService
     {
-        public static readonly List<string> Shown = new List<string>();
+        const string ChannelId = "GartaTro";
 
         readonly Dictionary<int, Timer> pending = new Dictionary<int, Timer>();
 
@@ -28,10 +30,13 @@ namespace GartaTro.Droid.Services
             {
                 pending.Remove(request.NotificationId);
             }
-            lock (Shown)
-            {
-                Shown.Add(request.Title + ": " + request.Description);
-            }
+            var context = CrossCurrentActivity.Current.AppContext;
+            var manager = NotificationManager.FromContext(context);
+            manager.CreateNotificationChannel(new NotificationChannel(ChannelId, ChannelId, NotificationImportance.Default));
+            manager.Notify(request.NotificationId, new Notification.Builder(context, ChannelId)
+                .SetContentTitle(request.Title)
+                .SetContentText(request.Description)
+                .Build());
         }
 
         public void Cancel(int notificationId)
@@ -44,6 +49,7 @@ namespace GartaTro.Droid.Services
                     pending.Remove(notificationId);
                 }
             }
+            NotificationManager.FromContext(CrossCurrentActivity.Current.AppContext).Cancel(notificationId);
         }
     }
 }

@@ -1,3 +1,5 @@
+using Android.App;
+using Firebase.Messaging;
 using GartaTro.Models;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
@@ -6,16 +8,17 @@ using Xamarin.Forms;
 namespace GartaTro.Droid.Services
 {
     // The push messaging service: keeps the device's token and hands an incoming push to the notification views.
-    public static class PushReceiver
+    [Service]
+    public class PushReceiver : FirebaseMessagingService
     {
-        public static void OnNewToken(string token)
+        public override void OnNewToken(string token)
         {
             Preferences.Set(GlobalConstants.PreferencesKey.AzureDeviceToken, token);
         }
 
-        public static void OnMessageReceived(string json)
+        public override void OnMessageReceived(RemoteMessage message)
         {
-            var notification = JsonConvert.DeserializeObject<NotificationsListDisplayModel>(json);
+            var notification = JsonConvert.DeserializeObject<NotificationsListDisplayModel>(message.Data[MainActivity.NotificationExtra]);
             Device.BeginInvokeOnMainThread(() => MessagingCenter.Send<string, NotificationsListDisplayModel>(
                 GlobalConstants.MessagingCenterMessageKeys.NotificationMessageCenterKey,
                 GlobalConstants.MessagingCenterMessageKeys.NotificationMessageCenterSubscriberKey,

@@ -1,14 +1,14 @@
+using Plugin.CurrentActivity;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 
 namespace GartaTro.Droid.Services
 {
     public class StatusBarColorService : GartaTro.Services.IStatusBarColorService
     {
-        public static Color StatusBarColor { get; private set; }
-
         public void SetStatusBarColor(Color color, bool darkStatusBarTint)
         {
-            StatusBarColor = color;
+            CrossCurrentActivity.Current.Activity.Window.SetStatusBarColor(color.ToAndroid());
         }
     }
 }
