@@ -136,6 +136,8 @@ namespace GartaTro.Tests
                 phone.Wait("[Button: " + Strings.TraceabilityPage_Existing + "]");
                 phone.Do("tap " + Strings.TraceabilityPage_Existing);
                 var notDownloaded = phone.Wait("MLK-2231").Split('\n').First(l => l.Contains("[image:")).Trim();
+                // The first time the list appears, its rows name their product.
+                Assert.Contains("Whole Milk", phone.Screen);
                 phone.Do("tap " + notDownloaded);
                 Until(phone, screen => screen.Split('\n').Count(l => l.Trim() == notDownloaded) == 1);
                 var downloaded = phone.Screen.Split('\n').First(l => l.Contains("[image:") && l.Trim() != notDownloaded).Trim();

@@ -173,8 +173,8 @@ namespace GartaTro.Tests
                 phone.Wait("Select a new product");
                 phone.Do("tap " + Strings.TraceabilityPage_Existing);
                 // The batch opened above is listed without a new sync, beside the server's.
-                Assert.Contains("MLK-2231", phone.Wait("CHK-77"));
-                phone.Do("tap CHK-77");
+                Assert.Contains("Whole Milk", phone.Wait("CHK-77"));
+                phone.Do("tap Chicken Breast");
                 phone.Wait("Label the batch");
                 phone.Do("tap " + Strings.Global_Finish);
                 phone.Wait("DashboardPage");

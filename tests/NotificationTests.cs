@@ -113,6 +113,18 @@ namespace GartaTro.Tests
                 phone.Wait("#notificationIcon");
                 phone.Do("tap notificationIcon");
                 Assert.DoesNotContain(Alert, phone.Wait(Alarm));
+
+                // An alert the app has not synced yet, opened from its system notification.
+                var unsynced = Notification(9, "Fridge seals need checking", 1, null);
+                phone.StopServer();
+                var data = JObject.Parse(File.ReadAllText(phone.ServerDataFile));
+                ((JArray)data["Notifications"]).Add(JObject.Parse(unsynced));
+                File.WriteAllText(phone.ServerDataFile, data.ToString());
+                phone.StartServer();
+                phone.RestartPhone("--notification \"" + unsynced.Replace("\"", "\\\"") + "\"");
+                phone.Wait("[Button #notificationCompletionButton: " + Strings.Global_Dismiss + "]");
+                phone.Do("tap " + Strings.Global_Dismiss);
+                Assert.Equal(true, (bool?)OnServer(phone, 9, n => (bool?)n["IsDismissed"] == true)["IsDismissed"]);
             }
         }
 

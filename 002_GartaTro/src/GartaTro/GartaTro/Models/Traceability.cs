@@ -8,6 +8,7 @@ namespace GartaTro.Models
     public class Traceability : BaseNotifyPropertyChanged, IBaseListDisplayModel
     {
         private bool isCellItemSelected;
+        private string title;
 
         public int TraceabilityID { get; set; }
 
@@ -45,7 +46,15 @@ namespace GartaTro.Models
 
         public DateTime ModifiedOn { get; set; }
 
-        public string Title { get; set; }
+        public string Title
+        {
+            get => title;
+            set
+            {
+                title = value;
+                NotifyPropertyChanged(nameof(DisplayText));
+            }
+        }
 
         public string SubTitle => $"{GlobalConstants.LoggingConstants.NUBD}: {NUBD.ToLocalTime().ToString(GlobalConstants.DateTimeFormatConstants.DateFormat)}";
 

@@ -114,7 +114,7 @@ namespace GartaTro.ViewModels
                 else
                 {
                     // update in cache
-                    CachedNotificationsList.Find(ss => ss.NotificationID == SelectedItem.NotificationID).IsDismissed = true;
+                    CachedNotificationsList.Find(ss => ss.NotificationID == SelectedItem.NotificationID)?.IsDismissed = true;
                     await cacheStorage.SaveAsync(GlobalConstants.CacheKey.AllNotifications.GenerateCacheKey(tokenStore.SiteId), new ResponseModel<List<NotificationsListDisplayModel>> { Data = CachedNotificationsList, IsSuccess = true });
 
                     App.Instance.IsLoaderVisible = true;
