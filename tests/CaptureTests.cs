@@ -86,7 +86,7 @@ namespace GartaTro.Tests
                 var log = ServerLog(phone, "Cooling Log");
                 Assert.Equal(2, (int)log["Status"]);
                 Assert.Equal("72", (string)Step(log, "Start Temperature")["Value"]);
-                phone.Wait("* notification: Alert: " + Strings.Notification_TimerFinished + "Cooling Log", 90);
+                phone.Wait("* notification: Alert: Timer has finished: Cooling Log", 90);
             }
         }
 

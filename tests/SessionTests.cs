@@ -56,6 +56,12 @@ namespace GartaTro.Tests
                 PhoneSession.Until(() => Preference(phone, GlobalConstants.PreferencesKey.AuthenticationToken) != token);
                 Assert.Equal(dashboard, phone.Do("show"));
 
+                // Reopened once the token is due: the splash screen gives the refresher its time.
+                phone.Do("sleep");
+                Thread.Sleep(6000);
+                phone.RestartPhone();
+                phone.Wait("DashboardPage");
+
                 // The server is started again with no memory of the refresh token: the refresh is refused.
                 phone.StopServer();
                 Directory.Delete(Path.Combine(phone.DataDirectory, "server"), true);

@@ -30,11 +30,12 @@ namespace GartaTro.Tests
         {
             using (var phone = new PhoneSession(account: "other"))
             {
+                phone.Wait("Store");
                 phone.Do("tap Store");
                 Assert.Contains(Strings.Global_Unauthorised, phone.Wait("ALERT"));
                 phone.Do("tap " + Strings.Global_Ok);
                 phone.RestartPhone();
-                Assert.Contains("=== LoginPage", phone.Screen);
+                Assert.Contains("=== LoginPage", phone.Wait("Store"));
 
                 phone.Do("network off");
                 phone.Do("tap Store");

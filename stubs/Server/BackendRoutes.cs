@@ -70,15 +70,8 @@ namespace Server
             api.MapGet("/clientapi/ClientCustomList/GetCustomListByClientIDForMobileView/{clientId}", (string clientId, HttpContext http) =>
                 Read(store, () => ByClient(store, "CustomLists", clientId, http)));
 
-            api.MapGet("/siteapi/Site/GetSiteDetailBySiteID/{id}", (string id, HttpContext http) => Read(store, () =>
-            {
-                // The sync page passes the client id here, so a client id finds that client's site too.
-                var sites = store.List("Sites");
-                var number = int.TryParse(id, out var n) ? n : -1;
-                return sites.FirstOrDefault(x => (int)x["SiteID"] == number) ??
-                    sites.FirstOrDefault(x => (int)x["ClientID"] == number) ??
-                    sites.FirstOrDefault(x => (int)x["SiteID"] == TokenInt(http, "extension_siteid"));
-            }, "Site not found."));
+            api.MapGet("/siteapi/Site/GetSiteDetailBySiteID/{id}", (string id) =>
+                Read(store, () => store.List("Sites").FirstOrDefault(x => (string)x["SiteID"] == id), "Site not found."));
 
             api.MapGet("/clientapi/Client/GetClientDetailByClientID/{clientId}", (string clientId, HttpContext http) =>
                 Read(store, () => ByClient(store, "Clients", clientId, http).FirstOrDefault(), "Client not found."));
@@ -428,7 +421,7 @@ namespace Server
 
         private static int SiteId(string path, HttpContext http)
         {
-            return int.TryParse(path, out var site) ? site : TokenInt(http, "extension_siteid");
+            return int.TryParse(path, out var site) ? site : 0;
         }
 
         private static JArray BySite(Store store, string list, string siteId, HttpContext http)
@@ -439,7 +432,7 @@ namespace Server
 
         private static JArray ByClient(Store store, string list, string clientId, HttpContext http)
         {
-            var client = int.TryParse(clientId, out var value) ? value : TokenInt(http, "extension_clientid");
+            var client = int.TryParse(clientId, out var value) ? value : 0;
             return new JArray(store.List(list).Where(x => (int?)x["ClientID"] == client));
         }
 

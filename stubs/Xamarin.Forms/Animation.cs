@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Forms: animations. Nothing is drawn, so an animation waits a short real time
-// (its length, at most 50 ms; never synchronously) and then sets the final values.
+// Stand-in for Xamarin.Forms: animations. Nothing is drawn, so an animation waits its length in real time
+// (never synchronously) and then sets the final values.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -62,7 +62,7 @@ namespace Xamarin.Forms
         public static async Task<bool> Run(object owner, uint length, Action finish)
         {
             var token = TokenFor(owner);
-            await Task.Delay((int)Math.Max(1, Math.Min(length, 50))).ConfigureAwait(false);
+            await Task.Delay((int)Math.Max(1, length)).ConfigureAwait(false);
             var done = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             Device.BeginInvokeOnMainThread(() =>
             {
