@@ -81,12 +81,28 @@ namespace GartaTro.Tests
                 Assert.Contains("Start the cooling timer", phone.Screen);
                 var data = ServerData(phone, d => d["Reminders"].Any());
                 Assert.Equal("Cooling Timer", (string)data["Reminders"][0]["Reminder"]["TaskName"]);
-                phone.Do("tap " + Strings.Global_GoToDashboard);
-                phone.Wait("DashboardPage");
+                phone.Do("tap " + Strings.Global_Back);
+                phone.Wait("Probe the product before cooling");
                 var log = ServerLog(phone, "Cooling Log");
                 Assert.Equal(2, (int)log["Status"]);
                 Assert.Equal("72", (string)Step(log, "Start Temperature")["Value"]);
+                phone.Do("tap " + Strings.Global_Next);
                 phone.Wait("* notification: Alert: Timer has finished: Cooling Log", 90);
+
+                // Finished in the same walk: the log left in progress is updated, not posted again.
+                PhoneSession.Until(() => !phone.Do("show").Contains("(disabled)"), 30);
+                phone.Do("tap " + Strings.Global_Next);
+                phone.Wait("Probe the product after cooling");
+                phone.Do("type entryView 4");
+                phone.Do("tap " + Strings.Global_Next);
+                phone.Wait("When did cooling finish?");
+                phone.Do("tap " + Strings.Global_Next);
+                phone.Wait("Cooling done");
+                phone.Do("tap " + Strings.Global_Finish);
+                phone.Wait("DashboardPage");
+                Func<JToken, bool> anna = l => (string)l["ModuleName"] == "Cooling Log" && (string)l["CreatedBy"] == "Anna Berg";
+                var logs = ServerData(phone, d => d["ModuleLogs"].Any(l => anna(l) && (int)l["Status"] == 1))["ModuleLogs"].Where(anna);
+                Assert.Equal(1, (int)logs.Single()["Status"]);
             }
         }
 

@@ -143,6 +143,19 @@ namespace GartaTro.Tests
                 var downloaded = phone.Screen.Split('\n').First(l => l.Contains("[image:") && l.Trim() != notDownloaded).Trim();
                 phone.Do("tap " + downloaded);
                 Assert.Contains("(" + downloaded.Trim('[', ']') + ")", phone.Wait("ImageGalleryPage"));
+
+                // Once the batch is updated, its other photo is still downloaded on tap.
+                phone.Do("back");
+                phone.Wait("MLK-2231");
+                phone.Do("tap MLK-2231");
+                phone.Wait("Label the batch");
+                phone.Do("tap " + Strings.Global_Finish);
+                phone.Wait("DashboardPage");
+                phone.StartModule("Batch Traceability", "Select the batch status");
+                phone.Do("tap Closing");
+                phone.Wait("MLK-2231");
+                phone.Do("tap " + notDownloaded);
+                Until(phone, screen => screen.Split('\n').Count(l => l.Contains("[image:") && l.Trim() != notDownloaded) == 2);
             }
         }
 

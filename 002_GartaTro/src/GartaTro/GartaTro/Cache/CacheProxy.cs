@@ -86,6 +86,7 @@ namespace GartaTro.Cache
                     if (string.IsNullOrWhiteSpace(log.OfflineID))
                     {
                         log.OfflineID = Guid.NewGuid().ToString();
+                        contextHolder.CurrentModuleLog.OfflineID = log.OfflineID;
                     }
 
                     await SaveModuleLogOfflineAsync(log, false);
@@ -103,7 +104,7 @@ namespace GartaTro.Cache
                         GlobalConstants.CacheKey.ModuleTraceability.GenerateCacheKey(id),
                         new ResponseModel<List<Traceability>> { Data = contextHolder.Traceabilities, IsSuccess = true });
                     break;
-                case PhotoData photo:
+                case PhotoData photo when !string.IsNullOrEmpty(photo.PhotoBase64Data):
                     photoDb.SavePhoto(photo, false);
                     break;
             }
