@@ -164,15 +164,11 @@ namespace Android.App
     {
         public NotificationChannel(string id, string name, NotificationImportance importance)
         {
-            Id = id;
         }
-
-        internal string Id { get; }
     }
 
     public class Notification : Java.Lang.Object
     {
-        internal string ChannelId { get; private set; }
         internal string Title { get; private set; }
         internal string Text { get; private set; }
 
@@ -182,7 +178,6 @@ namespace Android.App
 
             public Builder(Context context, string channelId)
             {
-                notification.ChannelId = channelId;
             }
 
             public Builder SetContentTitle(string title)
@@ -204,11 +199,10 @@ namespace Android.App
         }
     }
 
-    // The notification shade: a notification posted on a channel that was never created is dropped, as on Android 8+.
+    // The notification shade.
     public class NotificationManager : Java.Lang.Object
     {
         static readonly NotificationManager instance = new NotificationManager();
-        readonly HashSet<string> channels = new HashSet<string>();
         readonly List<KeyValuePair<int, Notification>> shown = new List<KeyValuePair<int, Notification>>();
 
         public static NotificationManager FromContext(Context context)
@@ -218,21 +212,14 @@ namespace Android.App
 
         public void CreateNotificationChannel(NotificationChannel channel)
         {
-            lock (shown)
-            {
-                channels.Add(channel.Id);
-            }
         }
 
         public void Notify(int id, Notification notification)
         {
             lock (shown)
             {
-                if (channels.Contains(notification.ChannelId))
-                {
-                    Cancel(id);
-                    shown.Add(new KeyValuePair<int, Notification>(id, notification));
-                }
+                Cancel(id);
+                shown.Add(new KeyValuePair<int, Notification>(id, notification));
             }
         }
 
