@@ -29,5 +29,37 @@ namespace GartaTro.Tests
 
             Assert.Equal(new List<int> { 4, 0, 7, 1 }, pin);
         }
+
+        [Fact]
+        public void CabinetCardKeepsItsStateColourWhenItsTemperatureChanges()
+        {
+            Application.Current = new Application();
+            foreach (var colour in new[] { "primaryWhite", "disabledText", "alarmImageOutLineColor" })
+            {
+                Application.Current.Resources[colour] = Color.White;
+            }
+            var card = new CabinetCardView { State = RefrigerationState.Alarm };
+            var temperature = new FormattedString();
+            temperature.Spans.Add(new Span { Text = "9.5", TextColor = Color.Black });
+            card.TempratureText = temperature;
+
+            Assert.Equal(Color.Red, card.FindByName<Label>("tempratureLabel").FormattedText.Spans.Single().TextColor);
+        }
+
+        // The dashboard's controls: a card whose title and image are cleared, and the arc's command on a tap.
+        [Fact]
+        public void CardTakesANullTitleAndImageAndTheArcRunsItsCommand()
+        {
+            Application.Current = new Application();
+            var card = new CardView { TitleText = "Delivery Check", Image = "delivery.png" };
+            card.TitleText = null;
+            card.Image = null;
+            Assert.Null(card.FindByName<Label>("title").Text);
+
+            object tapped = null;
+            var arc = new CircularArcView { Command = new Command(parameter => tapped = parameter), CommandParameter = "dashboard" };
+            arc.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(arc);
+            Assert.Equal("dashboard", tapped);
+        }
     }
 }

@@ -194,7 +194,8 @@ namespace GartaTro.Tests
         [Fact]
         public void J30_CabinetHistoryForADayAWeekAndACustomRange()
         {
-            using (var phone = PhoneSession.OnDashboard())
+            // A phone five hours ahead of the server's UTC: every range still ends now.
+            using (var phone = PhoneSession.OnDashboard(timeZone: "Etc/GMT-5"))
             {
                 phone.Do("tap " + Strings.DashboardPage_Refrigeration);
                 phone.Wait("Blast Freezer");

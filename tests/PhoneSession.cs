@@ -17,10 +17,13 @@ namespace GartaTro.Tests
         static readonly string Root = FindRoot();
         Process phone;
         Process server;
+        readonly string timeZone;
         public readonly string DataDirectory = Path.Combine(Path.GetTempPath(), "gartatro-test-" + Guid.NewGuid().ToString("N"));
 
-        public PhoneSession(bool withServer = true, string account = "store", string tokenLifetime = "90")
+        // timeZone: the phone's time zone (TZ), e.g. "Etc/GMT-5"; the server's stays UTC.
+        public PhoneSession(bool withServer = true, string account = "store", string tokenLifetime = "90", string timeZone = null)
         {
+            this.timeZone = timeZone;
             if (withServer)
             {
                 StartServer(account, tokenLifetime);
@@ -31,7 +34,7 @@ namespace GartaTro.Tests
         // options: more of the device's start options, e.g. "--notification JSON" (a tapped push notification).
         public void StartPhone(string options = "")
         {
-            phone = Start("stubs/Device/bin/Debug/net10.0/Device.dll", "--data " + Path.Combine(DataDirectory, "phone") + " " + options);
+            phone = Start("stubs/Device/bin/Debug/net10.0/Device.dll", "--data " + Path.Combine(DataDirectory, "phone") + " " + options, timeZone);
             Screen = ReadScreen();
         }
 
@@ -52,9 +55,9 @@ namespace GartaTro.Tests
         }
 
         // Signed in as the store, synced, and on the dashboard.
-        public static PhoneSession OnDashboard(string tokenLifetime = "90")
+        public static PhoneSession OnDashboard(string tokenLifetime = "90", string timeZone = null)
         {
-            var phone = new PhoneSession(tokenLifetime: tokenLifetime);
+            var phone = new PhoneSession(tokenLifetime: tokenLifetime, timeZone: timeZone);
             phone.Wait("Store");
             phone.Do("tap Store");
             phone.TapWhenEnabled("Next");
@@ -162,7 +165,7 @@ namespace GartaTro.Tests
             return text.ToString();
         }
 
-        static Process Start(string dll, string arguments)
+        static Process Start(string dll, string arguments, string timeZone = null)
         {
             var info = new ProcessStartInfo("dotnet", Path.Combine(Root, dll) + " " + arguments)
             {
@@ -173,6 +176,10 @@ namespace GartaTro.Tests
             };
             // Many servers on one machine must not run out of file watchers.
             info.Environment["DOTNET_hostBuilder__reloadConfigOnChange"] = "false";
+            if (timeZone != null)
+            {
+                info.Environment["TZ"] = timeZone;
+            }
             return Process.Start(info);
         }
 

@@ -1,7 +1,8 @@
-// Stand-in for Android.App and Android.Content (Mono.Android): the activity life cycle, broadcasts and the
-// notification manager. The device host plays Android: it creates the launcher activity with its launch intent
-// and drives it through Instrumentation; a broadcast is delivered on the main looper to every receiver registered
-// for its action; the notification manager keeps what the notification shade shows.
+// Stand-in for Android.App and Android.Content (Mono.Android): the activity life cycle, broadcasts, the
+// notification manager and the framework's drawables. The device host plays Android: it creates the launcher
+// activity with its launch intent and drives it through Instrumentation; a broadcast is delivered on the main
+// looper to every receiver registered for its action; the notification manager keeps what the notification shade
+// shows, and refuses a notification without a small icon, as Android does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -134,6 +135,10 @@ namespace Android.App
         protected internal virtual void OnPause()
         {
         }
+
+        protected internal virtual void OnDestroy()
+        {
+        }
     }
 
     // What Android uses to call an activity's life-cycle methods.
@@ -171,6 +176,7 @@ namespace Android.App
     {
         internal string Title { get; private set; }
         internal string Text { get; private set; }
+        internal int SmallIcon { get; private set; }
 
         public class Builder
         {
@@ -178,6 +184,12 @@ namespace Android.App
 
             public Builder(Context context, string channelId)
             {
+            }
+
+            public Builder SetSmallIcon(int icon)
+            {
+                notification.SmallIcon = icon;
+                return this;
             }
 
             public Builder SetContentTitle(string title)
@@ -216,6 +228,10 @@ namespace Android.App
 
         public void Notify(int id, Notification notification)
         {
+            if (notification.SmallIcon == 0)
+            {
+                throw new ArgumentException("Invalid notification (no valid small icon)");
+            }
             lock (shown)
             {
                 Cancel(id);
@@ -238,6 +254,18 @@ namespace Android.App
             {
                 return instance.shown.Select(n => n.Value.Title + ": " + n.Value.Text).ToList();
             }
+        }
+    }
+}
+
+namespace Android
+{
+    // The framework's own resources.
+    public sealed class Resource
+    {
+        public sealed class Drawable
+        {
+            public const int IcDialogInfo = 0x01080001;
         }
     }
 }

@@ -122,7 +122,7 @@ namespace GartaTro.Views
         {
             if (NavHandler != null)
             {
-                NavHandler.SaveLogAsync();
+                await NavHandler.SaveLogAsync();
                 await NavHandler.GoToLoopStartPage();
 
             }

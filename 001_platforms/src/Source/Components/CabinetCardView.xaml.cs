@@ -58,7 +58,7 @@ namespace MobileComponents
 
 		private static void TempratureTextPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			(bindable as CabinetCardView)?.tempratureLabel?.FormattedText?.Spans?.ForEach(x => x.TextColor = Color.Black);
+			StatePropertyChanged(bindable, null, ((CabinetCardView)bindable).State);
 		}
 
 		public ICommand Command

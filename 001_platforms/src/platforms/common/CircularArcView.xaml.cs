@@ -53,6 +53,10 @@ namespace MobileComponents
         private void TapGestureRecognizer_OnTapped(object sender, EventArgs e)
         {
             Tapped?.Invoke(this, e);
+            if (Command?.CanExecute(CommandParameter) == true)
+            {
+                Command.Execute(CommandParameter);
+            }
         }
 
         protected override void DoPaintSurface(SKPaintSurfaceEventArgs skPaintSurfaceEventArgs)

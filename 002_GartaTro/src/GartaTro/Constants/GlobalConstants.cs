@@ -149,7 +149,7 @@ namespace GartaTro
             /// <summary>
             /// Key for messaging center
             /// </summary>
-            public const string UpdateRefreshTokenUtcKey = "Update_Session_Utc";
+            public const string UpdateRefreshTokenUtcKey = "Update_Refresh_Token_Utc";
 
             /// <summary>
             /// Key for messaging center

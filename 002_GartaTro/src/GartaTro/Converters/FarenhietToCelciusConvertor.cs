@@ -14,7 +14,7 @@ namespace GartaTro.Converters
         {
             if (double.TryParse(value.ToString(), out double farenheitValue))
             {
-                UnitConverters.FahrenheitToCelsius(farenheitValue);
+                return UnitConverters.FahrenheitToCelsius(farenheitValue);
             }
 
             return value;

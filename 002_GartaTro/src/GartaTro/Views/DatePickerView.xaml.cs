@@ -9,7 +9,7 @@ namespace GartaTro.Views
     public partial class DatePickerView : ContentView
     {
         public static readonly BindableProperty SelectedDateProperty = BindableProperty.Create(
-             nameof(SelectedDate), typeof(DateTime), typeof(DatePickerView), new DateTime(), defaultBindingMode: BindingMode.TwoWay);
+             nameof(SelectedDate), typeof(DateTime), typeof(DatePickerView), new DateTime(), defaultBindingMode: BindingMode.TwoWay, propertyChanged: SelectedDateChanged);
 
         public DateTime SelectedDate
         {
@@ -21,8 +21,14 @@ namespace GartaTro.Views
         {
             InitializeComponent();
 
-            lblDate.Text = DateTime.Now.ToShortDateString();
-            lblDay.Text = DateTime.Now.DayOfWeek.ToString();
+            SelectedDate = DateTime.Now;
+        }
+
+        static void SelectedDateChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            var view = (DatePickerView)bindable;
+            view.lblDate.Text = ((DateTime)newValue).ToShortDateString();
+            view.lblDay.Text = ((DateTime)newValue).DayOfWeek.ToString();
         }
 
         private void DatePicker_DateSelected(object sender, DateChangedEventArgs e)

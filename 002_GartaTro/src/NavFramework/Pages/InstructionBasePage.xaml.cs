@@ -327,7 +327,7 @@ namespace GartaTro
             else
                 BaseViewModelSource.AddToCurrentLog(CurrentNode.InstructionData);
             Microsoft.AppCenter.Analytics.Analytics.TrackEvent("FinishedModuleLog");
-            BaseViewModelSource.CreateModuleLog(isComplete).ConfigureAwait(false);
+            await BaseViewModelSource.CreateModuleLog(isComplete).ConfigureAwait(false);
         }
 
        async Task INavHandler.SaveLogAsync()

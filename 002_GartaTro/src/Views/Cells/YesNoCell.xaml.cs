@@ -47,6 +47,9 @@ namespace GartaTro.Views.Cells
 
         static void SelectionChanged(BindableObject bindable, object oldValue, object newValue)
         {
+            var cell = (YesNoCell)bindable;
+            cell.IsCorrect = (bool?)newValue == true;
+            cell.IsIncorrect = (bool?)newValue == false;
             (bindable as YesNoCell)?.SelectionChangedEvent?.Invoke(bindable, EventArgs.Empty);
         }
 

@@ -16,6 +16,8 @@ namespace GartaTro.Droid
         // The launch intent's extra, and the push's data, that hold a tapped notification.
         public const string NotificationExtra = "NotificationMessage";
 
+        BluetoothStateReceiver bluetoothStateReceiver;
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -31,9 +33,16 @@ namespace GartaTro.Droid
             app.containerBuilder.RegisterType<LocalNotificationService>().As<ILocalNotificationService>().SingleInstance();
             app.InitApplication(Intent.GetStringExtra(NotificationExtra));
 
-            RegisterReceiver(new BluetoothStateReceiver(), new IntentFilter(BluetoothAdapter.ActionStateChanged));
+            bluetoothStateReceiver = new BluetoothStateReceiver();
+            RegisterReceiver(bluetoothStateReceiver, new IntentFilter(BluetoothAdapter.ActionStateChanged));
 
             LoadApplication(app);
+        }
+
+        protected override void OnDestroy()
+        {
+            UnregisterReceiver(bluetoothStateReceiver);
+            base.OnDestroy();
         }
     }
 }

@@ -455,12 +455,6 @@ namespace GartaTro.Cache
                     return;
                 }
 
-                // The processor hands the output to the job right after this message.
-                for (var i = 0; i < 50 && job.RawOutput == null; i++)
-                {
-                    await Task.Delay(100);
-                }
-
                 var response = job.RawOutput == null ? null : JsonConvert.DeserializeObject<ResponseModel<string>>(job.RawOutput);
                 if (response?.IsSuccess != true)
                 {

@@ -128,8 +128,8 @@ namespace GartaTro.ModuleLogsOfflineConverter
                     AddProperty(expando, listDynamicMenu, instructionOutputLogModel.InstructionName + " - " + GlobalConstants.LoggingConstants.CorrectiveActionsDescriptions, instructionOutputLogModel.Description);
                     break;
                 case (int)InstructionTypeEnum.DATETIME:
-                    DateTime.TryParseExact(instructionOutputLogModel.Value, GlobalConstants.LoggingConstants.DateTimeInstructionDateFormat, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime outputDateTime);
-                    AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.DateString + "-" + instructionOutputLogModel.InstructionName, outputDateTime.ToString(GlobalConstants.LoggingConstants.ISODateFormat));
+                    var isDateTimeParsed = DateTime.TryParseExact(instructionOutputLogModel.Value, GlobalConstants.LoggingConstants.DateTimeInstructionDateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime outputDateTime);
+                    AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.DateString + "-" + instructionOutputLogModel.InstructionName, isDateTimeParsed ? outputDateTime.ToString(GlobalConstants.LoggingConstants.ISODateFormat) : instructionOutputLogModel.Value);
 
                     int dateOption = 3;
 

@@ -99,7 +99,7 @@ namespace GartaTro.ViewModels
             }
             ResponseModel<UnitListModel> response;
             App.Instance.IsLoaderVisible = true;
-            response = await service.GetCabinetDetailsByUnitIDAsync(tokenStore.SiteId, unitListModel.UnitId, FromDate.ToString(GlobalConstants.DateTimeFormatConstants.RefrigerationDateFormat), ToDate.ToString(GlobalConstants.DateTimeFormatConstants.RefrigerationDateFormat));
+            response = await service.GetCabinetDetailsByUnitIDAsync(tokenStore.SiteId, unitListModel.UnitId, FromDate.ToUniversalTime().ToString(GlobalConstants.DateTimeFormatConstants.RefrigerationDateFormat), ToDate.ToUniversalTime().ToString(GlobalConstants.DateTimeFormatConstants.RefrigerationDateFormat));
             App.Instance.IsLoaderVisible = false;
             if (response?.Data != null)
             {

@@ -160,8 +160,8 @@ namespace GartaTro.ViewModels
                         {
                             moduleLog = new ModuleLogModel();
                             this.context.AllModuleLogs.Add(moduleLog);
-                            this.context.CurrentModuleLog = moduleLog;
                         }
+                        this.context.CurrentModuleLog = moduleLog;
                     }
 
                     App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.StartInstructionCalled, module.ModuleName));

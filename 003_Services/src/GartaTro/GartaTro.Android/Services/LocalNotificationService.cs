@@ -34,6 +34,7 @@ namespace GartaTro.Droid.Services
             var manager = NotificationManager.FromContext(context);
             manager.CreateNotificationChannel(new NotificationChannel(ChannelId, ChannelId, NotificationImportance.Default));
             manager.Notify(request.NotificationId, new Notification.Builder(context, ChannelId)
+                .SetSmallIcon(Android.Resource.Drawable.IcDialogInfo)
                 .SetContentTitle(request.Title)
                 .SetContentText(request.Description)
                 .Build());

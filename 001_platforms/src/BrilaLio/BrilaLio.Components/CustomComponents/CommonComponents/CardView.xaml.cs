@@ -27,7 +27,7 @@ namespace MobileComponents
 
         public string TitleText
         {
-            get => GetValue(TitleTextProperty).ToString();
+            get => GetValue(TitleTextProperty)?.ToString();
             set => SetValue(TitleTextProperty, value);
         }
 
@@ -42,7 +42,7 @@ namespace MobileComponents
 
         public string Image
         {
-            get => GetValue(ImageProperty).ToString();
+            get => GetValue(ImageProperty)?.ToString();
             set => SetValue(ImageProperty, value);
         }
         public static readonly BindableProperty CommandProperty =
@@ -141,7 +141,7 @@ namespace MobileComponents
         {
             var currentView = (CardView)bindable;
 
-            currentView.title.Text = newValue.ToString();
+            currentView.title.Text = newValue?.ToString();
             currentView.title.FontSize = currentView.FontSize;
             if (!(string.IsNullOrWhiteSpace(currentView.FontFamily)))
             {
@@ -152,7 +152,7 @@ namespace MobileComponents
         private static void ImageSourcePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var imageProperty = (CardView)bindable;
-            imageProperty.image.Source = ImageSource.FromFile(newValue.ToString());
+            imageProperty.image.Source = newValue == null ? null : ImageSource.FromFile(newValue.ToString());
         }
 
         /// <summary>

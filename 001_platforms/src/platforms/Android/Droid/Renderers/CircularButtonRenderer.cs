@@ -27,7 +27,7 @@ namespace MobileComponents.Droid
                 Drawable circleShapeDrawable = GetCircleShapeDrawable(backgroundColor.ToAndroid(), Control.Width, Control.Height);
                 LayerDrawable layerList = new LayerDrawable(new Drawable[] { shadowDrawable, circleShapeDrawable });
                 Control.Background = layerList;
-                if ((int)Android.OS.Build.VERSION.SdkInt > 21)
+                if ((int)Android.OS.Build.VERSION.SdkInt > 22)
                 {
                     Control.Foreground = ContextCompat.GetDrawable(Context, Resource.Drawable.rippleEffect);
                 }

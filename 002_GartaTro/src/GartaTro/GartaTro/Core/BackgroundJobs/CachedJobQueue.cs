@@ -72,7 +72,7 @@ namespace GartaTro.BackgroundJobs
             }
 
             var jobs = await this.cache.GetByKeyAsync<T[]>(loadId.ToString());
-            foreach (var job in jobs)
+            foreach (var job in jobs ?? new T[0])
             {
                 Enqueue(job);
             }

@@ -202,6 +202,9 @@ namespace GartaTro.BackgroundJobs
 
             if (rawOutput != null)
             {
+                job.RawOutput = rawOutput;
+                job.IsOutputCached = isIdenticalToCached;
+
                 //publish request succeeded event to queue
                 messagingCenter.Send<IJobProcessor<HttpRequestJob>, HttpRequestJob>(this, GlobalConstants.MessagingCenterMessageKeys.OnRequestSucceeded, job);
 
@@ -209,8 +212,6 @@ namespace GartaTro.BackgroundJobs
                 Analytics.TrackEvent("HttpJobCompleted");
 
                 logService.Trace("{0}: Job complete", job.QueueId);
-                job.RawOutput = rawOutput;
-                job.IsOutputCached = isIdenticalToCached;
                 jobQueue.Dequeue();
             }
             else

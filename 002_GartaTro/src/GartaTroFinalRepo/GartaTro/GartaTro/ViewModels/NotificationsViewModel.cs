@@ -114,7 +114,8 @@ namespace GartaTro.ViewModels
                 else
                 {
                     // update in cache
-                    CachedNotificationsList.Find(ss => ss.NotificationID == SelectedItem.NotificationID)?.IsDismissed = true;
+                    var cachedNotification = CachedNotificationsList.Find(ss => ss.NotificationID == SelectedItem.NotificationID);
+                    if (cachedNotification != null) cachedNotification.IsDismissed = true;
                     await cacheStorage.SaveAsync(GlobalConstants.CacheKey.AllNotifications.GenerateCacheKey(tokenStore.SiteId), new ResponseModel<List<NotificationsListDisplayModel>> { Data = CachedNotificationsList, IsSuccess = true });
 
                     App.Instance.IsLoaderVisible = true;
