@@ -455,7 +455,7 @@ namespace GartaTro.Cache
                     return;
                 }
 
-                var response = job.RawOutput == null ? null : JsonConvert.DeserializeObject<ResponseModel<string>>(job.RawOutput);
+                var response = JsonConvert.DeserializeObject<ResponseModel<string>>(job.RawOutput);
                 if (response?.IsSuccess != true)
                 {
                     return;
