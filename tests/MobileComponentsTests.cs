@@ -1,6 +1,7 @@
-// MobileComponents' controls driven through their own code, as the app uses them.
+// MobileComponents' controls, and the app's tab layout, driven through their own code, as the app uses them.
 using System.Collections.Generic;
 using System.Linq;
+using GartaTro.Views;
 using MobileComponents;
 using Xamarin.Forms;
 using Xunit;
@@ -60,6 +61,22 @@ namespace GartaTro.Tests
             var arc = new CircularArcView { Command = new Command(parameter => tapped = parameter), CommandParameter = "dashboard" };
             arc.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(arc);
             Assert.Equal("dashboard", tapped);
+        }
+
+        // Tabs added to a tab layout's own collection, as markup content adds them, are laid out there alone.
+        [Fact]
+        public void TabsAddedToOneTabLayoutAreLaidOutThereAlone()
+        {
+            Application.Current = new Application();
+            Application.Current.Resources["selectedTabStyle"] = new Style(typeof(Tab));
+            Application.Current.Resources["unselectedTabStyle"] = new Style(typeof(Tab));
+            var traceability = new TabLayout();
+            var refrigeration = new TabLayout();
+            traceability.Tabs.Add(new Tab { Text = "New" });
+            traceability.Tabs.Add(new Tab { Text = "Existing" });
+
+            Assert.Empty(refrigeration.Tabs);
+            Assert.Equal(new[] { "New", "Existing" }, traceability.FindByName<Grid>("tabsGrid").Children.Cast<Tab>().Select(tab => tab.Text));
         }
     }
 }

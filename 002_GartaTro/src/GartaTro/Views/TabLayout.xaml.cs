@@ -11,7 +11,12 @@ namespace GartaTro.Views
     public partial class TabLayout : ContentView
     {
         public static readonly BindableProperty TabsProperty =
-        BindableProperty.Create("Tabs", typeof(ObservableCollection<Tab>), typeof(TabLayout), new ObservableCollection<Tab>(), propertyChanged: TabsPropertyChanged);
+        BindableProperty.Create("Tabs", typeof(ObservableCollection<Tab>), typeof(TabLayout), propertyChanged: TabsPropertyChanged, defaultValueCreator: bindable =>
+        {
+            var tabs = new ObservableCollection<Tab>();
+            tabs.CollectionChanged += (sender, args) => TabsPropertyChanged(bindable, null, tabs);
+            return tabs;
+        });
 
         public TabLayout()
         {
