@@ -1,6 +1,5 @@
 using Autofac;
 using MobileComponents;
-// using MobileComponents.Services; (no such namespace in the first commit)
 using MobileComponents.SharedConstants;
 using Newtonsoft.Json;
 using GartaTro.Auth;
@@ -22,12 +21,10 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using GartaTro.API;
-// using GartaTro.DataAccess; (merged from the api-android App part; no such namespace in the first commit)
 using IdentityModel.OidcClient.Browser;
 using GartaTro.Core;
 using GartaTro.ViewModels;
 using GartaTro.Models;
-// using GartaTro.DataAccess.DTO; (merged from the api-android App part; no such namespace in the first commit)
 using GartaTro.Modules;
 using MonkeyCache.LiteDB;
 using MonkeyCache;

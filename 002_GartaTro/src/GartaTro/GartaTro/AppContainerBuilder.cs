@@ -7,7 +7,6 @@ using IdentityModel.OidcClient.Browser;
 using Xamarin.Forms;
 using GartaTro.Core;
 using GartaTro.ViewModels;
-// using GartaTro.DataAccess.DTO; (no such namespace in the first commit)
 using GartaTro.Logger;
 using GartaTro.Modules;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using GartaTro.Commands;
 using GartaTro.Enums;
 using GartaTro.Locale;
 using GartaTro.Models;
-// using GartaTro.Tools; (no such namespace in the first commit)
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

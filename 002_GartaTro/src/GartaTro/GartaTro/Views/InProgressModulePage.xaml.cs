@@ -1,4 +1,3 @@
-// using GartaTro.Utility; (no such namespace in the first commit)
 using GartaTro.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

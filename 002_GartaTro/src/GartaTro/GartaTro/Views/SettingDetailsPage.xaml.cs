@@ -6,10 +6,8 @@ using GartaTro.Locale;
 using GartaTro.Enums;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-// using GartaTro.Views.Controls; (no such namespace in the first commit)
 using GartaTro.Models;
 using Microsoft.AppCenter.Analytics;
-// using GartaTro.Data; (no such namespace in the first commit)
 
 
 namespace GartaTro.Views

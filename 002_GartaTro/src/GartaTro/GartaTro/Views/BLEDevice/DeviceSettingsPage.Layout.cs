@@ -3,7 +3,6 @@ using MobileComponents;
 using GartaTro.Converters;
 using GartaTro.Core;
 using GartaTro.Locale;
-// using GartaTro.Model; (no such namespace in the first commit)
 using GartaTro.ViewModels;
 using System;
 using Xamarin.Forms;
