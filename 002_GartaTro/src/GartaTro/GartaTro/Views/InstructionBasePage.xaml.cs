@@ -301,9 +301,9 @@ namespace GartaTro
         public void UpdateFooterHasNext()
         {
             var nextNode = CurrentNode.GetNearestRightNode(CurrentNode);
-            var hasNext = CurrentNode?.InstructionData?.IsInsideLoop == true && !CurrentNode.HasNext && !CurrentNode.HasNext && !CheckRightNode(nextNode);
-            var loadSkipRight = nextNode != null;
-            UpdateHasNext?.Invoke(loadSkipRight, hasNext);
+            var isLoop = CurrentNode?.InstructionData?.IsInsideLoop == true && !CurrentNode.HasNext && !CurrentNode.HasNext && !CheckRightNode(nextNode);
+            var hasNext = nextNode != null;
+            UpdateHasNext?.Invoke(hasNext, isLoop);
         }
 
         private bool CheckRightNode(Modules.InstructionTreeNode node)
