@@ -36,7 +36,7 @@ namespace GartaTro.Views
         }
         async Task INavHandler.SaveLogAsync()
         {
-            string ans = CurrentInstruction.InstructionTypeID == 6 ? string.Empty : null;
+            string ans = CurrentInstruction.InstructionTypeID == (int)InstructionTypeID.Information ? string.Empty : null;
             viewModel.SaveLog(ans);
         }
 
