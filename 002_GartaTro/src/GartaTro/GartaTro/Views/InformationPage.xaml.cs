@@ -36,8 +36,7 @@ namespace GartaTro.Views
         }
         async Task INavHandler.SaveLogAsync()
         {
-            string ans = CurrentInstruction.InstructionTypeID == (int)InstructionTypeID.Information ? string.Empty : null;
-            viewModel.SaveLog(ans);
+            viewModel.SaveLog(CurrentInstruction.InstructionTypeID == (int)InstructionTypeID.Information ? string.Empty : null);
         }
 
 
