@@ -3,6 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Autofac;
 using GartaTro.Converters;
+using GartaTro.Enums;
 using GartaTro.Locale;
 using GartaTro.Services;
 using GartaTro.ViewModels;
@@ -26,13 +27,13 @@ namespace GartaTro.Views
             this.viewModel.GoToBack = ExecuteGoToBackCommand;
             this.viewModel.GoToReasonPage = ExecuteGoToReasons;
 
-            notificationCompletionButton.Text = viewModel?.SelectedItem?.NotificationTypeID == 2 ? Strings.Global_Resolve : Strings.Global_Dismiss;
+            notificationCompletionButton.Text = viewModel?.SelectedItem?.NotificationTypeID == (int)NotificationsTypes.Alarm ? Strings.Global_Resolve : Strings.Global_Dismiss;
 
 
-            this.viewModel.IsAlarm = viewModel?.SelectedItem?.NotificationTypeID == 2;
+            this.viewModel.IsAlarm = viewModel?.SelectedItem?.NotificationTypeID == (int)NotificationsTypes.Alarm;
 
 
-            if (this.viewModel?.SelectedItem?.NotificationTypeID == 2)
+            if (this.viewModel?.SelectedItem?.NotificationTypeID == (int)NotificationsTypes.Alarm)
             {
                 viewModel.CreateAlarmNotificationLogs();
             }
