@@ -8,7 +8,7 @@ namespace GartaTro.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CabinetCollectionView : ContentView
     {
-        public double CabinetViewHeight { get => (App.Instance.DeviceWidth - (double)25) / 2; }
+        public double CabinetViewHeight { get => (App.Instance.DeviceWidth - 25) / 2; }
 
         public CabinetCollectionView()
         {
