@@ -56,14 +56,12 @@ namespace GartaTro.Views.BLEDevice
             pageLayout.Children.Add(settingsLayout);
             pageLayout.Children.Add(footerNavView);
 
-            var contentView = new ContentView
+            Content = new ContentView
             {
                 Resources = resources,
                 ControlTemplate = (ControlTemplate)Resources["BasePageLayoutTemplate"],
                 Content = pageLayout
             };
-
-            Content = contentView;
         }
 
         private Frame CreateUnitFrame()
