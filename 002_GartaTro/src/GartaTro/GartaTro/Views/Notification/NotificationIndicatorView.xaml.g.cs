@@ -24,7 +24,7 @@ namespace GartaTro.Views {
         {
             InitializeComponent();
             scale = notificationIndicator.Scale;
-            MessagingCenter.Subscribe<string, NotificationsListDisplayModel>(GlobalConstants.MessagingCenterMessageKeys.NotificationMessageCenterKey, GlobalConstants.MessagingCenterMessageKeys.NotificationMessageCenterSubscriberKey, (sender, messageJson) =>
+            MessagingCenter.Subscribe<string, NotificationsListDisplayModel>(GlobalConstants.MessagingCenterMessageKeys.NotificationMessageCenterKey, GlobalConstants.MessagingCenterMessageKeys.NotificationMessageCenterSubscriberKey, (sender, notification) =>
             {
                 this.IsNotificationIndicatorVisible = true;
                 PerformScalling(); ;
