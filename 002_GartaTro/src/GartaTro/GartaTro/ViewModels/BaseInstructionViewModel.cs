@@ -218,7 +218,7 @@ namespace GartaTro.ViewModels
             CurrentInstruction.InstructionLog.InstructionLogId = CurrentInstruction.InstructionName;
             CurrentInstruction.InstructionLog.IsTraceable = CurrentInstruction.IsTraceable;
             GartaTro.Modules.Instruction instruction;
-            if ((instruction = CurrentModule.Instruction.Find((GartaTro.Modules.Instruction x) => x.InstructionName?.Equals(CurrentInstruction.InstructionName, StringComparison.OrdinalIgnoreCase) ?? false)) != null)
+            if ((instruction = CurrentModule.Instruction.Find(x => x.InstructionName?.Equals(CurrentInstruction.InstructionName, StringComparison.OrdinalIgnoreCase) ?? false)) != null)
             {
                 instruction.InstructionLog = CurrentInstruction.InstructionLog;
             }
