@@ -198,7 +198,7 @@ namespace GartaTro.ViewModels
                     ModuleID = contextHolder.CurrentModule.ModuleID,
                     SiteID = tokenStore.SiteId,
                     ClientID = tokenStore.ClientId,
-                    StatusID = 2
+                    StatusID = (int)ModuleLogStatus.Incomplete
                 };
                 //API to get Incomplete Logs
                 var response = await cacheProxy.FetchItemAsync<List<ModuleLogModel>>(Resource.InProgressModuleLogs, request.ModuleID, request, true);
@@ -218,7 +218,7 @@ namespace GartaTro.ViewModels
             bool isInstructionFound = false;
             foreach (var instruction in instructions)
             {
-                if (instruction.InstructionTypeID == 12)
+                if (instruction.InstructionTypeID == (int)InstructionTypeID.Timer)
                     return true;
                 isInstructionFound = isInstructionFound || IsTimerInstructionExists(instruction.FalseConditionInstructions);
                 isInstructionFound = isInstructionFound || IsTimerInstructionExists(instruction.TrueConditionInstructions);

@@ -52,7 +52,7 @@ namespace GartaTro.ViewModels
 
             IsManualTemperatureEnabled = contextHolder?.CurrentPreferences?.IsManualTemperature != false;
 
-            TemperatureType = contextHolder?.CurrentPreferences?.TemperatureType?.Equals(GlobalConstants.PreferencesKey.CelsiusUnit, StringComparison.OrdinalIgnoreCase) != false ? 0 : 1;
+            TemperatureType = contextHolder?.CurrentPreferences?.TemperatureType?.Equals(GlobalConstants.PreferencesKey.CelsiusUnit, StringComparison.OrdinalIgnoreCase) != false ? (int)Enums.TemperatureUnit.Celsius : (int)Enums.TemperatureUnit.Fahrenheit;
 
             AppearingCommand = new Command(() => PerFormOnAppear());
             ConnectDeviceCommand = new Command<ThermalDeviceModel>(ConnectDisconnectDevice);

@@ -188,7 +188,7 @@ namespace GartaTro.ViewModels
             time = time.AddMinutes(representationTime.Minute);
             time = time.AddSeconds(representationTime.Second);
             time = time.AddMilliseconds(representationTime.Millisecond);
-            return (int)(time.Ticks / 10000);
+            return (int)(time.Ticks / TimeSpan.TicksPerMillisecond);
         }
 
         public void ValidateTimer()

@@ -349,11 +349,11 @@ namespace GartaTro.ViewModels
                         var calendarDateType = long.Parse(calendarType.Value.ToString());
                         if (DateTime.TryParse(property.Value?.ToString(), out DateTime result))
                         {
-                            if (calendarDateType == 1)
+                            if (calendarDateType == (int)DateType.IsDateOnly)
                             {
                                 displayModel.FieldValue = result.ToLocalTime().ToShortDateString();
                             }
-                            else if (calendarDateType == 2)
+                            else if (calendarDateType == (int)DateType.IsTimeOnly)
                             {
                                 displayModel.FieldValue = result.ToLocalTime().ToLongTimeString();
                             }
