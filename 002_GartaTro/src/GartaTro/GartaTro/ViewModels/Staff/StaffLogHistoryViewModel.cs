@@ -172,7 +172,7 @@ namespace GartaTro.ViewModels
                     }
                     if (valueReceived.Key.Trim().Equals(GlobalConstants.LoggingConstants.CreatedOnString, System.StringComparison.InvariantCultureIgnoreCase))
                     {
-                        staffKeyValuePair.FieldValue = valueReceived.Value is DateTime ? ((DateTime)(DateTime.Parse(valueReceived.Value.ToString())).ToLocalTime()).ToString() : string.Empty;
+                        staffKeyValuePair.FieldValue = valueReceived.Value is DateTime ? DateTime.Parse(valueReceived.Value.ToString()).ToLocalTime().ToString() : string.Empty;
                     }
 
                     if (valueReceived.Key.Trim().Equals(GlobalConstants.LoggingConstants.ModuleLogIDString, System.StringComparison.InvariantCultureIgnoreCase))
