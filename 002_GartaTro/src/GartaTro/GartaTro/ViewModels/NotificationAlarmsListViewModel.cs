@@ -59,11 +59,11 @@ namespace GartaTro.ViewModels
 			OnListItemSelectedCommand = new BlockingUIDelegateCommand<NotificationsListDisplayModel>(PerformItemSelectionAsync);
 		}
 
-		private async Task PerformListSort(bool val = false)
+		private async Task PerformListSort(bool showAll = false)
 		{
 			var apiData = await cacheProxy.FetchItemAsync<List<NotificationsListDisplayModel>>(Resource.Notifications, tokenStore.SiteId.ToString(), forceRefresh: true);
 			var data = apiData?.Data?.Where(a => a.NotificationTypeID == (int)NotificationsTypes.Alarm).GroupBy(x => x.NotificationID).Select(x => x.First());
-			var result = val ?
+			var result = showAll ?
 				data?.OrderByDescending(a => a.IsDismissed != true).ThenByDescending(a => a.RaisedOn).ToList() :
 				data?.Where(a => a.IsDismissed != true).OrderByDescending(a => a.RaisedOn).ToList();
 			AlarmListItems = new ObservableCollection<NotificationsListDisplayModel>(result ?? new List<NotificationsListDisplayModel>());

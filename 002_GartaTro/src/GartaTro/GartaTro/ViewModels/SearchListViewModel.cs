@@ -158,10 +158,10 @@ namespace GartaTro.ViewModels
 
         public void ClearListSelection() => ListItems?.ForEach(x => x.IsCellItemSelected = false);
 
-        internal void SetSelectedItem(IBaseListDisplayModel index)
+        internal void SetSelectedItem(IBaseListDisplayModel item)
         {
             ListItems?.ForEach(x => x.IsCellItemSelected = false);
-            index.IsCellItemSelected = true;
+            item.IsCellItemSelected = true;
         }
 
         internal void SetCurrentStaff(Staff staff) => this.contextHolder.CurrentStaff = staff;

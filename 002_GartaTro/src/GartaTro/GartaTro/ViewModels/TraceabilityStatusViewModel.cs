@@ -58,10 +58,10 @@ namespace GartaTro.ViewModels
             GoToNextPage.Invoke();
         }
 
-        private void SetSelectedItem(Traceability index)
+        private void SetSelectedItem(Traceability item)
         {
             ListItems.ToList().ForEach(x => x.IsCellItemSelected = false);
-            index.IsCellItemSelected = true;
+            item.IsCellItemSelected = true;
         }
         #endregion
         #region public methods

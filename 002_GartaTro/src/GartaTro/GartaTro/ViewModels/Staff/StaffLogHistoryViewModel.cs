@@ -98,8 +98,8 @@ namespace GartaTro.ViewModels
 
         private async Task OnStaffSelected(InstructionDisplayModel item)
         {
-            var dynamicList = GetDisplayableList(item);
-            await OnSelectionComplete?.Invoke(dynamicList);
+            var displayableList = GetDisplayableList(item);
+            await OnSelectionComplete?.Invoke(displayableList);
         }
 
         private void FilterByStaffName(string staffName)
