@@ -124,7 +124,7 @@ namespace GartaTro
             /// <summary>
             /// Key for messaging center
             /// </summary>
-            // public const string ModulesSynced = "Modules_Synced"; (the key is kept once, in GartaTro/GartaTro/GlobalConstants.cs)
+            // public const string ModulesSynced = "Modules_Synced";
 
             /// <summary>
             /// Key for messaging center
