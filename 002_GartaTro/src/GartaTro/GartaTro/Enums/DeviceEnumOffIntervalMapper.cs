@@ -26,7 +26,7 @@ namespace GartaTro.Enums
         /// </summary>
         /// <param name="item"></param>
         /// <returns></returns>
-        public static double GetString(DeviceAutoOFFIntervalEnum item)
+        public static double GetInterval(DeviceAutoOFFIntervalEnum item)
         {
             return mapper[item];
         }

@@ -185,7 +185,7 @@ namespace GartaTro.ViewModels
             #region Loading Picker
             EnumExtensions.GetEnumList<DeviceAutoOFFIntervalEnum>().ForEach(offintervals =>
             {
-                AutoOFFIntervalList?.Add(DeviceEnumOffIntervalMapper.GetString(offintervals).ToString());
+                AutoOFFIntervalList?.Add(DeviceEnumOffIntervalMapper.GetInterval(offintervals).ToString());
             });
             EnumExtensions.EnumToDictionary<DeviceMeasureIntervalEnum>().ForEach(measureintervals =>
             {
