@@ -17,8 +17,7 @@ namespace GartaTro
                 var stream = assembly.GetManifestResourceStream($"{Namespace}.{FileName}");
                 using (var reader = new StreamReader(stream))
                 {
-                    var result = reader.ReadToEnd();
-                    _data = JObject.Parse(result);
+                    _data = JObject.Parse(reader.ReadToEnd());
                 }
             }
             catch (System.Exception)
@@ -56,8 +55,7 @@ namespace GartaTro
 
         public bool GetBool(string key, bool defaultValue = true)
         {
-            var node = GetNode(key);
-            return node?.ToObject<bool>() ?? defaultValue;
+            return GetNode(key)?.ToObject<bool>() ?? defaultValue;
         }
 
         public string this[string name]

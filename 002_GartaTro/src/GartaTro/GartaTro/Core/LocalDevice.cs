@@ -37,8 +37,7 @@ namespace GartaTro.Core
 
         public bool IsInternetAvailable()
         {
-            var networkAccess = Connectivity.NetworkAccess;
-            return networkAccess == NetworkAccess.Internet;
+            return Connectivity.NetworkAccess == NetworkAccess.Internet;
         }
 
         public string DatabasePath()

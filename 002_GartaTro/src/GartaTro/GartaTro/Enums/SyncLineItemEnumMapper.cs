@@ -48,8 +48,7 @@ namespace GartaTro.Enums
         /// <returns>returns the enum type Resource</returns>
         public static Resource GetEnum(this string itemValue)
         {
-            var item = mapper.FirstOrDefault(x => x.Value.Equals(itemValue));
-            return item.Key;
+            return mapper.FirstOrDefault(x => x.Value.Equals(itemValue)).Key;
         }
     }
 }
