@@ -99,11 +99,11 @@ namespace GartaTro.API
         private ResponseModel<List<TResult>> ExtractDataList<TResult, TResponse>(ResponseModel<TResponse> original)
             where TResponse : IResponseListMapper<TResult>
         {
-            if (original != null && original.Data as IResponseListMapper<TResult> != null)
+            if (original != null && original.Data != null)
             {
                 return new ResponseModel<List<TResult>>
                 {
-                    Data = (original.Data as IResponseListMapper<TResult>)?.DataList,
+                    Data = original.Data?.DataList,
                     IsSuccess = true
                 };
             }
