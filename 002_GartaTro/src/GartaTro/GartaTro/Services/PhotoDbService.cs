@@ -55,12 +55,12 @@ namespace GartaTro.Services
             }
         }
 
-        public List<PhotoData> GetPhotos(List<string> fieldNames)
+        public List<PhotoData> GetPhotos(List<string> fileNames)
         {
             using (var db = Open())
             {
                 var photos = db.GetCollection(CollectionName);
-                return fieldNames
+                return fileNames
                     .Select(name => photos.FindById(name))
                     .Where(doc => doc != null)
                     .Select(doc => new PhotoData
