@@ -467,66 +467,66 @@ namespace GartaTro.Services
                 return date1.CompareTo(date2);
             }
         }
-        private static bool IsObjectValidForTypes(object obj1, object obj2, int operatorType , Instruction instruction)
+        private static bool IsObjectValidForTypes(object field1Value, object field2Value, int operatorType , Instruction instruction)
         {
             bool isTrue = false;
-            if (obj1 == null || obj2 == null)
+            if (field1Value == null || field2Value == null)
             {
                 return isTrue;
             }
 
             if (operatorType == (int)OperatorType.GreaterThan)
             {
-                if (obj1 is double || obj1 is string)
+                if (field1Value is double || field1Value is string)
                 {
-                    isTrue = double.Parse(obj1.ToString()) > double.Parse(obj2.ToString());
+                    isTrue = double.Parse(field1Value.ToString()) > double.Parse(field2Value.ToString());
                 }
-                else if (obj1 is DateTime && obj2 is DateTime)
+                else if (field1Value is DateTime && field2Value is DateTime)
                 {
 
-                    isTrue = CompareDateTypes((DateTime)obj1, (DateTime)obj2, instruction.IsOnlyDate,
+                    isTrue = CompareDateTypes((DateTime)field1Value, (DateTime)field2Value, instruction.IsOnlyDate,
                         instruction.IsOnlyTime) > 0;
                 }
-                else if (obj1 is int)
+                else if (field1Value is int)
                 {
-                    isTrue = int.Parse(obj1.ToString()) > int.Parse(obj2.ToString());
+                    isTrue = int.Parse(field1Value.ToString()) > int.Parse(field2Value.ToString());
                 }
             }
             else if (operatorType == (int)OperatorType.LessThan)
             {
-                if (obj1 is double || obj1 is string)
+                if (field1Value is double || field1Value is string)
                 {
-                    isTrue = double.Parse(obj1.ToString()) < double.Parse(obj2.ToString());
+                    isTrue = double.Parse(field1Value.ToString()) < double.Parse(field2Value.ToString());
                 }
-                else if (obj1 is DateTime && obj2 is DateTime)
+                else if (field1Value is DateTime && field2Value is DateTime)
                 {
 
-                    isTrue = CompareDateTypes((DateTime) obj1, (DateTime) obj2, instruction.IsOnlyDate,
+                    isTrue = CompareDateTypes((DateTime) field1Value, (DateTime) field2Value, instruction.IsOnlyDate,
                         instruction.IsOnlyTime) < 0;
                 }
-                else if (obj1 is int)
+                else if (field1Value is int)
                 {
-                    isTrue = int.Parse(obj1.ToString()) < int.Parse(obj2.ToString());
+                    isTrue = int.Parse(field1Value.ToString()) < int.Parse(field2Value.ToString());
                 }
             }
             else
             {
-                if (obj1 is double || obj1 is string)
+                if (field1Value is double || field1Value is string)
                 {
-                    isTrue = double.Parse(obj1.ToString()).Equals(double.Parse(obj2.ToString()));
+                    isTrue = double.Parse(field1Value.ToString()).Equals(double.Parse(field2Value.ToString()));
                 }
-                else if (obj1 is DateTime && obj2 is DateTime)
+                else if (field1Value is DateTime && field2Value is DateTime)
                 {
-                    isTrue = CompareDateTypes((DateTime) obj1, (DateTime) obj2, instruction.IsOnlyDate,
+                    isTrue = CompareDateTypes((DateTime) field1Value, (DateTime) field2Value, instruction.IsOnlyDate,
                         instruction.IsOnlyTime) == 0;
                 }
-                else if (obj1 is int)
+                else if (field1Value is int)
                 {
-                    isTrue = int.Parse(obj1.ToString()).Equals(int.Parse(obj2.ToString()));
+                    isTrue = int.Parse(field1Value.ToString()).Equals(int.Parse(field2Value.ToString()));
                 }
-                else if (obj1 is bool)
+                else if (field1Value is bool)
                 {
-                    isTrue = (bool) obj1 == bool.Parse(obj2.ToString());
+                    isTrue = (bool) field1Value == bool.Parse(field2Value.ToString());
                 }
             }
 
