@@ -28,10 +28,10 @@ namespace GartaTro.Auth
             StoreCard.WidthRequest = UserCard.WidthRequest = mWidth;
         }
 
-        private async void NotifyError(string Error, string Message, string inputText)
+        private async void NotifyError(string Error, string Message, string buttonText)
         {
 
-            await MainThread.InvokeOnMainThreadAsync(() => Application.Current.MainPage.DisplayAlert(Error, Message, inputText));
+            await MainThread.InvokeOnMainThreadAsync(() => Application.Current.MainPage.DisplayAlert(Error, Message, buttonText));
 
 
         }
