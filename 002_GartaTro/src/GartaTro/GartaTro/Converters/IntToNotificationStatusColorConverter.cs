@@ -1,3 +1,4 @@
+using GartaTro.Enums;
 using GartaTro.Models;
 using System;
 using System.Globalization;
@@ -15,7 +16,7 @@ namespace GartaTro.Converters
             var priorityColor = new Color();
             if (value is NotificationsListDisplayModel notificationsListDisplayModel)
             {
-                if (notificationsListDisplayModel.NotificationTypeID == 2)
+                if (notificationsListDisplayModel.NotificationTypeID == (int)NotificationsTypes.Alarm)
                 {
                     priorityColor = notificationsListDisplayModel.IsDismissed == true ? Color.Green : (Color)Application.Current.Resources["alarmImageOutLineColor"];
                 }

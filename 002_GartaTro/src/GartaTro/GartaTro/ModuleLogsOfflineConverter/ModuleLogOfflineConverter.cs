@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using GartaTro.Cache;
+using GartaTro.Enums;
 using GartaTro.Logger;
 using GartaTro.Models;
 using GartaTro.Modules;
@@ -131,20 +132,20 @@ namespace GartaTro.ModuleLogsOfflineConverter
                     var isDateTimeParsed = DateTime.TryParseExact(instructionOutputLogModel.Value, GlobalConstants.LoggingConstants.DateTimeInstructionDateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime outputDateTime);
                     AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.DateString + "-" + instructionOutputLogModel.InstructionName, isDateTimeParsed ? outputDateTime.ToString(GlobalConstants.LoggingConstants.ISODateFormat) : instructionOutputLogModel.Value);
 
-                    int dateOption = 3;
+                    int dateOption = (int)DateType.IsDateTime;
 
                     if (instructionOutputLogModel.IsDateOnly == true && instructionOutputLogModel.IsTimeOnly == true)
                     {
-                        dateOption = 3;
+                        dateOption = (int)DateType.IsDateTime;
                     }
 
                     if (instructionOutputLogModel.IsDateOnly == true && instructionOutputLogModel.IsTimeOnly == false)
                     {
-                        dateOption = 1;
+                        dateOption = (int)DateType.IsDateOnly;
                     }
                     if (instructionOutputLogModel.IsDateOnly == false && instructionOutputLogModel.IsTimeOnly == true)
                     {
-                        dateOption = 2;
+                        dateOption = (int)DateType.IsTimeOnly;
                     }
 
                     AddProperty(expando, listDynamicMenu, instructionOutputLogModel.InstructionName + "-" + GlobalConstants.LoggingConstants.DateTypeString, dateOption);
@@ -174,10 +175,10 @@ namespace GartaTro.ModuleLogsOfflineConverter
                     AddProperty(expando, listDynamicMenu, instructionOutputLogModel.InstructionName, instructionOutputLogModel.SupplierName);
                     break;
                 case (int)InstructionTypeEnum.THERMOMETERINPUT:
-                    AddProperty(expando, listDynamicMenu, instructionOutputLogModel.InstructionName, instructionOutputLogModel.Value + (instructionOutputLogModel.TemperatureType == 0 ? GlobalConstants.LoggingConstants.Celcius : GlobalConstants.LoggingConstants.Fahrenheit));
+                    AddProperty(expando, listDynamicMenu, instructionOutputLogModel.InstructionName, instructionOutputLogModel.Value + (instructionOutputLogModel.TemperatureType == (int)TemperatureUnit.Celsius ? GlobalConstants.LoggingConstants.Celcius : GlobalConstants.LoggingConstants.Fahrenheit));
                     break;
                 case (int)InstructionTypeEnum.TIMERINPUT:
-                    int timeLogOption = 3;
+                    int timeLogOption = (int)DateType.IsDateTime;
                     AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.DateString + "-" + instructionOutputLogModel.InstructionName + " " + GlobalConstants.LoggingConstants.TimerStart, instructionOutputLogModel.StartTime.ToUniversalTime());
                     AddProperty(expando, listDynamicMenu, instructionOutputLogModel.InstructionName + " " + GlobalConstants.LoggingConstants.TimerStart + "-" + GlobalConstants.LoggingConstants.DateTypeString, timeLogOption);
                     AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.DateString + "-" + instructionOutputLogModel.InstructionName + " " + GlobalConstants.LoggingConstants.TimerEnd, instructionOutputLogModel.DateTime);
@@ -194,7 +195,7 @@ namespace GartaTro.ModuleLogsOfflineConverter
                     AddProperty(expando, listDynamicMenu, instructionOutputLogModel.InstructionName, instructionOutputLogModel.Value);
                     break;
                 case (int)InstructionTypeEnum.NewBatch:
-                    int nubdTypeLogOption = 1;
+                    int nubdTypeLogOption = (int)DateType.IsDateOnly;
                     AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.Name, instructionOutputLogModel.ProductName);
                     AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.DateString + "-" + GlobalConstants.LoggingConstants.NUBD, instructionOutputLogModel.NUBD);
                     AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.NUBD + "-" + GlobalConstants.LoggingConstants.DateTypeString, nubdTypeLogOption);
@@ -208,7 +209,7 @@ namespace GartaTro.ModuleLogsOfflineConverter
 
                         if (instructionOutputLogModel.DateTime != null)
                         {
-                            int oubdTypeLogOption = 1;
+                            int oubdTypeLogOption = (int)DateType.IsDateOnly;
 
                             AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.DateString + "-" + GlobalConstants.LoggingConstants.OUBD, instructionOutputLogModel.OUBD);
                             AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.OUBD + "-" + GlobalConstants.LoggingConstants.DateTypeString, oubdTypeLogOption);
