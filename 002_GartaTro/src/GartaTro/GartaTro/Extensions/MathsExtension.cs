@@ -16,9 +16,7 @@ namespace GartaTro.Extensions
         /// <returns></returns>
         public static double FahrenheitToCelsius(double input, int decimalplace)
         {
-            double jCExValue;
-            jCExValue = Math.Round(UnitConverters.FahrenheitToCelsius(input), decimalplace);
-            return jCExValue;
+            return Math.Round(UnitConverters.FahrenheitToCelsius(input), decimalplace);
         }
 
         /// <summary>
@@ -29,9 +27,7 @@ namespace GartaTro.Extensions
         /// <returns></returns>
         public static double CelsiusToFahrenheit(double input, int decimalplace)
         {
-            double jCExValue;
-            jCExValue = Math.Round(UnitConverters.CelsiusToFahrenheit(input), decimalplace);
-            return jCExValue;
+            return Math.Round(UnitConverters.CelsiusToFahrenheit(input), decimalplace);
         }
     }
 }

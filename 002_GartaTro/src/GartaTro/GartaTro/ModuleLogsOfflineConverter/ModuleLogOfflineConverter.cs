@@ -81,8 +81,7 @@ namespace GartaTro.ModuleLogsOfflineConverter
 
         private async Task<IDictionary<string, string>> GetModuleLogOfflineOnlineIdMapper()
         {
-            var idMap = await this.cacheStorage.GetByKeyAsync<IDictionary<string, string>>(GlobalConstants.CacheKey.GlobalModuleLogsIdMapper);
-            return idMap;
+            return await this.cacheStorage.GetByKeyAsync<IDictionary<string, string>>(GlobalConstants.CacheKey.GlobalModuleLogsIdMapper);
         }
         public List<ModuleLogModel> GetAllModuleLogsWithDyamicProperties(List<ModuleLogModel> moduleLogModels)
         {
