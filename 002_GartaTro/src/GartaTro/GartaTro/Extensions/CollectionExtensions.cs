@@ -42,10 +42,10 @@ namespace GartaTro.Extensions
         /// </summary>
         public static IEnumerable<dynamic> Combine<T, U>(this T one, U two)
         {
-            var obj1 = one.GetType().GetProperties().Where(p => p.CanRead && p.GetValue(one, null) != null).Select(p => p.GetValue(one, null));
-            var obj2 = two.GetType().GetProperties().Where(p => p.CanRead && p.GetValue(two, null) != null).Select(p => p.GetValue(two, null));
+            var firstValues = one.GetType().GetProperties().Where(p => p.CanRead && p.GetValue(one, null) != null).Select(p => p.GetValue(one, null));
+            var secondValues = two.GetType().GetProperties().Where(p => p.CanRead && p.GetValue(two, null) != null).Select(p => p.GetValue(two, null));
 
-            return new List<dynamic>(obj1.Concat(obj2));
+            return new List<dynamic>(firstValues.Concat(secondValues));
         }
 
         public static IEnumerable<TSource> DistinctBy<TSource, TKey>(this IEnumerable<TSource> source,Func<TSource, TKey> keySelector)

@@ -35,8 +35,8 @@ namespace GartaTro.Extensions
                 return default;
             }
 
-            var Base64Stream = Convert.FromBase64String(base64);
-            return ImageSource.FromStream(() => new MemoryStream(Base64Stream));
+            var imageBytes = Convert.FromBase64String(base64);
+            return ImageSource.FromStream(() => new MemoryStream(imageBytes));
         }
     }
 }
