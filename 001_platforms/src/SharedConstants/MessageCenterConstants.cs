@@ -10,11 +10,3 @@ namespace MobileComponents.SharedConstants
         public const string ExceptionOccuredEvent = "ExceptionOccured";
     }
 }
-
-// CardView.xaml.cs reaches the constants through a top-level "using SharedConstants;".
-namespace SharedConstants
-{
-    public class MessageCenterConstants : MobileComponents.SharedConstants.MessageCenterConstants
-    {
-    }
-}

@@ -1,5 +1,5 @@
 using MobileComponents.Extensions;
-using SharedConstants;
+using MobileComponents.SharedConstants;
 using System;
 using System.Windows.Input;
 using Xamarin.Forms;
