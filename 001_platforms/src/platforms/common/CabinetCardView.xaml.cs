@@ -84,11 +84,11 @@ namespace MobileComponents
 		public static readonly BindableProperty Base64StringProperty =
 			BindableProperty.Create(nameof(Base64String), typeof(string), typeof(CabinetCardView), null,
 				propertyChanged: Base64StringUpdated);
-		public static readonly BindableProperty IconFilePathProperty = BindableProperty.Create(nameof(ResourceId), typeof(string), typeof(CabinetCardView), null, propertyChanged: IconPathUpdated);
+		public static readonly BindableProperty ResourceIdProperty = BindableProperty.Create(nameof(ResourceId), typeof(string), typeof(CabinetCardView), null, propertyChanged: IconPathUpdated);
 		public string ResourceId
 		{
-			get => (string)GetValue(IconFilePathProperty);
-			set => SetValue(IconFilePathProperty, value);
+			get => (string)GetValue(ResourceIdProperty);
+			set => SetValue(ResourceIdProperty, value);
 		}
 		public string Base64String
 		{

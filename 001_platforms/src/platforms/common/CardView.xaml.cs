@@ -151,8 +151,8 @@ namespace MobileComponents
 
         private static void ImageSourcePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var imageProperty = (CardView)bindable;
-            imageProperty.image.Source = newValue == null ? null : ImageSource.FromFile(newValue.ToString());
+            var currentView = (CardView)bindable;
+            currentView.image.Source = newValue == null ? null : ImageSource.FromFile(newValue.ToString());
         }
 
         /// <summary>
