@@ -329,26 +329,26 @@ namespace GartaTro.Droid.Services
 
         public void ConnectDevice(string DeviceID, int TimeOutInSecs = 0)
         {
-            var p0 = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+            var device = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
             if (TimeOutInSecs == 0)
             {
-                if (p0 != null && !p0.IsConnected)
+                if (device != null && !device.IsConnected)
                 {
-                    p0?.RequestConnection();
+                    device?.RequestConnection();
                 }
             }
             else
             {
-                p0?.RequestConnection(TimeOutInSecs);
+                device?.RequestConnection(TimeOutInSecs);
             }
         }
 
         public void DisconnectDevice(string DeviceID)
         {
-            var p0 = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
-            if (p0 != null && p0.IsConnected)
+            var device = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+            if (device != null && device.IsConnected)
             {
-                p0?.RequestDisconnection();
+                device?.RequestDisconnection();
             }
         }
 
@@ -368,20 +368,20 @@ namespace GartaTro.Droid.Services
 
         public void SetDisplayUnit(DeviceUnit deviceUnit, string DeviceID)
         {
-            var p0 = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+            var device = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
 
             switch (deviceUnit)
             {
                 case DeviceUnit.Celsius:
-                    p0.TemperatureDisplayUnit = UK.CO.Calbevo.Thermalib.DeviceUnit.Celsius;
+                    device.TemperatureDisplayUnit = UK.CO.Calbevo.Thermalib.DeviceUnit.Celsius;
                     break;
 
                 case DeviceUnit.Fahrenheit:
-                    p0.TemperatureDisplayUnit = UK.CO.Calbevo.Thermalib.DeviceUnit.Fahrenheit;
+                    device.TemperatureDisplayUnit = UK.CO.Calbevo.Thermalib.DeviceUnit.Fahrenheit;
                     break;
             }
 
-            p0.Refresh();
+            device.Refresh();
             deviceService?.OnDeviceUnitChanged();
         }
 
@@ -392,11 +392,11 @@ namespace GartaTro.Droid.Services
 
         public void SetAutoOFFInterval(string DeviceID, double ValueInMinutes)
         {
-            var r0 = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+            var device = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
 
-            if (r0 != null && r0.HasFeature(1))
+            if (device != null && device.HasFeature(1))
             {
-                r0.AutoOffInterval = Convert.ToInt32(ValueInMinutes);
+                device.AutoOffInterval = Convert.ToInt32(ValueInMinutes);
             }
         }
 
@@ -407,10 +407,10 @@ namespace GartaTro.Droid.Services
 
         public void SetMeasureInterval(string DeviceID, int ValueInSecs)
         {
-            var v0 = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
-            if (v0 != null)
+            var device = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+            if (device != null)
             {
-                v0.MeasurementInterval = ValueInSecs;
+                device.MeasurementInterval = ValueInSecs;
             }
         }
 
@@ -418,19 +418,19 @@ namespace GartaTro.Droid.Services
         {
             List<ThermalDeviceModel> deviceList = new List<ThermalDeviceModel>();
 
-            foreach (var a in mThermaLib?.DeviceList)
+            foreach (var device in mThermaLib?.DeviceList)
             {
                 deviceList.Add(new ThermalDeviceModel
                 {
-                    DeviceName = a?.DeviceName,
-                    BatteryLevel = a.BatteryLevel,
-                    DeviceAddress = a?.DeviceAddress,
-                    DeviceIdentifier = a?.Identifier,
-                    IsReady = a.IsReady,
-                    IsConnected = a.IsConnected,
-                    Reading = a.Sensors?.FirstOrDefault()?.Reading ?? 0,
-                    DeviceUnit = GetUnitType(a),
-                    DeviceState = GetDeviceState(a.ConnectionState),
+                    DeviceName = device?.DeviceName,
+                    BatteryLevel = device.BatteryLevel,
+                    DeviceAddress = device?.DeviceAddress,
+                    DeviceIdentifier = device?.Identifier,
+                    IsReady = device.IsReady,
+                    IsConnected = device.IsConnected,
+                    Reading = device.Sensors?.FirstOrDefault()?.Reading ?? 0,
+                    DeviceUnit = GetUnitType(device),
+                    DeviceState = GetDeviceState(device.ConnectionState),
                 });
             }
             return deviceList;
