@@ -57,22 +57,22 @@ namespace GartaTro.ViewModels
             ImageList = new ObservableCollection<PhotoLogDisplayModel>();
         }
 
-        internal void GetAllImages(IList<string> fieldNames)
+        internal void GetAllImages(IList<string> fileNames)
         {
-            if (fieldNames.IsNullOrEmpty())
+            if (fileNames.IsNullOrEmpty())
             {
                 return;
             }
             App.Instance.IsLoaderVisible = true;
             try
             {
-                ImageList = fieldNames.Select(x => new PhotoLogDisplayModel()
+                ImageList = fileNames.Select(x => new PhotoLogDisplayModel()
                 {
                     FileName = x,
                     Photo = ImageSource.FromResource(PngConstants.DownloadIcon),
                     IsDownloaded = false
                 }).ToObservable();
-                var allPhotosFromDb = photoDb.GetPhotos(fieldNames.ToList());
+                var allPhotosFromDb = photoDb.GetPhotos(fileNames.ToList());
 
                 allPhotosFromDb?.ForEach(x =>
                 {
