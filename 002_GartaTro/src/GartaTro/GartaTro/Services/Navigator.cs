@@ -235,7 +235,7 @@ namespace GartaTro.Services
 
         public static async Task GoToPageAsync<T>(bool isModal = false) where T : Page
         {
-            var page = App.DiContainer.Resolve<T>(); ;
+            var page = App.DiContainer.Resolve<T>();
 
             if (isModal)
             {

@@ -38,7 +38,7 @@ namespace GartaTro.Services
                     
                     // Setting lighter color of primary
                     var primaryColor = ((Color)Application.Current.Resources["primaryColor"]);
-                    var primaryLight = primaryColor.WithLuminosity(primaryColor.Luminosity + (primaryColor.Luminosity * GlobalConstants.LuminosityIntensity)); ;
+                    var primaryLight = primaryColor.WithLuminosity(primaryColor.Luminosity + (primaryColor.Luminosity * GlobalConstants.LuminosityIntensity));
 
                     Application.Current.Resources["primaryLight"] = primaryLight;
                     Application.Current.Resources["menuBackground"] = primaryLight;
@@ -50,7 +50,7 @@ namespace GartaTro.Services
                     var primaryColorValue = ((Color)Application.Current.Resources["primaryColor"]);
                     if (primaryColorValue.GetColorIntensity() == ColorIntensityEnum.Light)
                     {
-                        Application.Current.Resources["secondaryColor"] = Application.Current.Resources["primaryBlack"]; ;
+                        Application.Current.Resources["secondaryColor"] = Application.Current.Resources["primaryBlack"];
                     } else
                     {
                         Application.Current.Resources["secondaryColor"] = Application.Current.Resources["primaryWhite"];

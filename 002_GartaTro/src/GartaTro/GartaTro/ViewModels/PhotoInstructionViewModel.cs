@@ -126,13 +126,13 @@ namespace GartaTro.ViewModels
                 DisplayAlert(Strings.Global_Error, Strings.Global_PermissionsUnavailable);
                 return null;
             }
-            return (await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions()
+            return await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions()
             {
                 Directory = GlobalConstants.MediaSaveDirectory,
                 Name = GlobalConstants.MediaDefaultName,
                 PhotoSize = PhotoSize.Medium,
                 CompressionQuality = GlobalConstants.CompressionConstant
-            })) ?? null;
+            });
         }
 
         /// <summary>
@@ -145,11 +145,11 @@ namespace GartaTro.ViewModels
                 DisplayAlert(Strings.Global_Error, Strings.Global_PermissionsUnavailable);
                 return null;
             }
-            return (await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions
+            return await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions
             {
                 PhotoSize = PhotoSize.Medium,
                 CompressionQuality = GlobalConstants.CompressionConstant
-            })) ?? null;
+            });
         }
 
         private string GenerateUniqueFileName()

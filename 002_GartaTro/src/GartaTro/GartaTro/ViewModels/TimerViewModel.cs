@@ -64,7 +64,7 @@ namespace GartaTro.ViewModels
                 timer.SetTime(TimeSpan.FromMinutes(minutes));
                 timer.Start();
                 IsNextEnabled = false;
-                await CreateTimerNotification(notificationService, minutes, cacheProxy).ConfigureAwait(false); ;
+                await CreateTimerNotification(notificationService, minutes, cacheProxy).ConfigureAwait(false);
             });
         }
         #endregion

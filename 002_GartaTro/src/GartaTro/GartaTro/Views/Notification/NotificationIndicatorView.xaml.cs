@@ -27,7 +27,7 @@ namespace GartaTro.Views {
             MessagingCenter.Subscribe<string, NotificationsListDisplayModel>(GlobalConstants.MessagingCenterMessageKeys.NotificationMessageCenterKey, GlobalConstants.MessagingCenterMessageKeys.NotificationMessageCenterSubscriberKey, (sender, notification) =>
             {
                 this.IsNotificationIndicatorVisible = true;
-                PerformScalling(); ;
+                PerformScalling();
             });
         }
 
