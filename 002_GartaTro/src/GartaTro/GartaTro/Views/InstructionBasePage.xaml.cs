@@ -301,7 +301,7 @@ namespace GartaTro
         public void UpdateFooterHasNext()
         {
             var nextNode = CurrentNode.GetNearestRightNode(CurrentNode);
-            var isLoop = CurrentNode?.InstructionData?.IsInsideLoop == true && !CurrentNode.HasNext && !CurrentNode.HasNext && !CheckRightNode(nextNode);
+            var isLoop = CurrentNode?.InstructionData?.IsInsideLoop == true && !CurrentNode.HasNext && !CheckRightNode(nextNode);
             var hasNext = nextNode != null;
             UpdateHasNext?.Invoke(hasNext, isLoop);
         }
