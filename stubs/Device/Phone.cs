@@ -30,6 +30,7 @@ namespace DeviceHost
             Environment.SetEnvironmentVariable("HOME", dataDirectory);
             Xamarin.Essentials.Platform.AppDataDirectory = dataDirectory;
             Xamarin.Forms.Device.MainThreadPost = ui.Post;
+            Xamarin.Forms.Device.MainThread = ui.Thread;
             SynchronizationContext.SetSynchronizationContext(null);
         }
 

@@ -19,6 +19,11 @@ namespace DeviceHost
             thread.Start();
         }
 
+        public Thread Thread
+        {
+            get { return thread; }
+        }
+
         public bool IsIdle
         {
             get { return queue.Count == 0 && Volatile.Read(ref running) == 0; }

@@ -20,6 +20,14 @@ namespace Xamarin.Forms
         // Posts an action to the UI thread; set by the host that runs one. Null runs actions inline.
         public static Action<Action> MainThreadPost { get; set; }
 
+        // The UI thread, set by the host with MainThreadPost.
+        public static System.Threading.Thread MainThread { get; set; }
+
+        public static bool IsInvokeRequired
+        {
+            get { return MainThread != null && System.Threading.Thread.CurrentThread != MainThread; }
+        }
+
         public static void BeginInvokeOnMainThread(Action action)
         {
             var post = MainThreadPost;

@@ -106,9 +106,17 @@ namespace Xamarin.Forms
         DataTemplate lastTemplate;
         bool lastGrouped;
 
+        // Android changes its views on the UI thread only: items changed on another thread are shown from there.
         void SourceChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            Rebuild(lastSource, lastTemplate, lastGrouped);
+            if (Device.IsInvokeRequired)
+            {
+                Device.BeginInvokeOnMainThread(() => SourceChanged(sender, e));
+            }
+            else if (sender == observed)
+            {
+                Rebuild(lastSource, lastTemplate, lastGrouped);
+            }
         }
 
         Element CreateView(object item, DataTemplate template)
@@ -269,6 +277,11 @@ namespace Xamarin.Forms
 
         void RebuildItems()
         {
+            if (Device.IsInvokeRequired)
+            {
+                Device.BeginInvokeOnMainThread(RebuildItems);
+                return;
+            }
             builder.Rebuild(ItemsSource, ItemTemplate, IsGroupingEnabled);
         }
 
@@ -489,6 +502,11 @@ namespace Xamarin.Forms
 
         void RebuildItems()
         {
+            if (Device.IsInvokeRequired)
+            {
+                Device.BeginInvokeOnMainThread(RebuildItems);
+                return;
+            }
             builder.Rebuild(ItemsSource, ItemTemplate, false);
         }
 
