@@ -29,6 +29,12 @@ namespace GartaTro.Tests
             okIcon.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(okIcon);
 
             Assert.Equal(new List<int> { 4, 0, 7, 1 }, pin);
+
+            // A wrong PIN refused again while the first shake still runs shakes (and vibrates) once.
+            var vibrations = Xamarin.Essentials.Vibration.Count;
+            pinUnlockView.HandleIncorrectPin(true);
+            pinUnlockView.HandleIncorrectPin(true);
+            Assert.Equal(vibrations + 1, Xamarin.Essentials.Vibration.Count);
         }
 
         [Fact]

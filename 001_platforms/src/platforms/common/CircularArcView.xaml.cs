@@ -33,7 +33,7 @@ namespace MobileComponents
         }
 
         public static readonly BindableProperty CommandProperty =
-            BindableProperty.Create("Command", typeof(ICommand), typeof(SvgImageView));
+            BindableProperty.Create("Command", typeof(ICommand), typeof(CircularArcView));
 
         public ICommand Command
         {
@@ -66,7 +66,7 @@ namespace MobileComponents
             var point = new SKPoint(info.Width / 2, 0);
             var size = new SKSize(info.Width, info.Height);
 
-            var paint = new SKPaint
+            using var paint = new SKPaint
             {
                 Color = FillColor != Color.Transparent ? FillColor.ToSKColor() : SKColors.Black,
                 Style = SKPaintStyle.Fill

@@ -57,7 +57,7 @@ namespace MobileComponents
                 animations.Add(new Animation((v) => child.Scale = v, scale, scale *1.5));
 
                 //Shinking animation
-                animations.Add(new Animation((v) => child.Scale = v, scale, scale));
+                animations.Add(new Animation((v) => child.Scale = v, scale * 1.5, scale));
 
                 var previousIndex = parentGrid.Children.IndexOf(child) - 1;
                 if (previousIndex != -1)

@@ -59,17 +59,17 @@ namespace MobileComponents.platforms.common
                     await AssociatedObject.TranslateTo(5, 0, TranslateDuration);
 
                     AssociatedObject.TranslationX = 0;
+                    isAnimating = false;
                 });
             }
             catch (FeatureNotSupportedException)
             {
+                isAnimating = false;
             }
             catch (Exception ex)
             {
+                isAnimating = false;
             }
-
-
-            isAnimating = false;
         }
 
         void OnBindingContextChanged(object sender, EventArgs e)
