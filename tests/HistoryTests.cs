@@ -63,14 +63,22 @@ namespace GartaTro.Tests
                 OpenHistory(phone, "Hot Holding");
                 Until(phone, s => s.Contains("  Anna Berg") && s.Contains("  Ben Ortiz"));
 
-                phone.Do("pick " + Staff + " Ben Ortiz");
-                Until(phone, s => s.Contains("  Ben Ortiz") && !s.Contains("- item 2"));
-                phone.Do("pick Ben Ortiz " + Strings.Global_All);
-                Until(phone, s => s.Contains("- item 2"));
-
                 var today = DateTime.Now.ToString("yyyy-MM-dd");
                 var yesterday = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
                 var weekAgo = DateTime.Now.AddHours(-168).ToString("yyyy-MM-dd");
+                var eightDaysAgo = DateTime.Now.AddDays(-8).ToString("yyyy-MM-dd");
+
+                phone.Do("pick " + Staff + " Ben Ortiz");
+                Until(phone, s => s.Contains("  Ben Ortiz") && !s.Contains("- item 2"));
+                // Dates changed under a staff filter keep it.
+                phone.Do("pick " + weekAgo + " " + eightDaysAgo);
+                Until(phone, s => !s.Contains("(busy)"));
+                Assert.DoesNotContain("- item 2", phone.Screen);
+                phone.Do("pick " + eightDaysAgo + " " + weekAgo);
+                Until(phone, s => !s.Contains("(busy)"));
+                phone.Do("pick Ben Ortiz " + Strings.Global_All);
+                Until(phone, s => s.Contains("- item 2"));
+
                 phone.Do("pick " + today + " " + yesterday);
                 Until(phone, s => s.Contains("  Ben Ortiz") && !s.Contains("- item 2"));
 

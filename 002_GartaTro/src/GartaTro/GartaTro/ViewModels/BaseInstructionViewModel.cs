@@ -416,7 +416,7 @@ namespace GartaTro.ViewModels
                         traceabilityData.StatusName = instruction.StatusName;
                         break;
                     case InstructionTypeID.NewExistingProduct:                        
-                        traceabilityData.NUBD = instruction.NUBD ?? DateTime.Now;
+                        traceabilityData.NUBD = instruction.NUBD ?? DateTime.UtcNow;
                         traceabilityData.ProductID = instruction.ProductId.GetValueOrDefault();
                         traceabilityData.ProductName = instruction.ProductName;
                         traceabilityData.BatchNumber = instruction.BatchNumber;

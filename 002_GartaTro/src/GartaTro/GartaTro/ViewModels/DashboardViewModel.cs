@@ -171,13 +171,13 @@ namespace GartaTro.ViewModels
 
                     await App.DiContainer.Resolve<API.INavigatorService>().PushPageAsync(page, true);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext()).Unwrap();
         }
 
         // Checks if premises exists or not and adds refrigeration cabinet module on Dashboard
         internal void CheckIfPremiseExistsAndAddData()
         {
-            if (context.CurrentSiteDetails?.PremiseID != 0)
+            if ((context.CurrentSiteDetails?.PremiseID ?? 0) != 0)
             {
                 if (Modules.Any(x => x.ModuleID.Equals(Locale.Strings.DashboardPage_Refrigeration)) is false)
                 {

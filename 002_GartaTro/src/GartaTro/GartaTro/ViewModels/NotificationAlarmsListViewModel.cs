@@ -18,7 +18,7 @@ namespace GartaTro.ViewModels
 	public class NotificationAlarmsListViewModel : BaseViewModel
 	{
 		private readonly ICacheProxy cacheProxy = null;
-		private ObservableCollection<NotificationsListDisplayModel> listItems;
+		private ObservableCollection<NotificationsListDisplayModel> listItems = new ObservableCollection<NotificationsListDisplayModel>();
 		private List<NotificationsListDisplayModel> duplicateItems;
 
 		public ICommand OnListItemSelectedCommand { get; set; }
@@ -53,7 +53,7 @@ namespace GartaTro.ViewModels
 		public NotificationAlarmsListViewModel(ICacheProxy cacheProxy)
 		{
 			this.cacheProxy = cacheProxy;
-			_ = PerformListSort();
+			_ = PerformListSort().ContinueWith(task => LogService.LogException(task.Exception), TaskContinuationOptions.OnlyOnFaulted);
 			SubscribeMessageCenter();
 			ShowAllAlarmsCommand = new BlockingUIDelegateCommand<bool>(PerformListSort);
 			OnListItemSelectedCommand = new BlockingUIDelegateCommand<NotificationsListDisplayModel>(PerformItemSelectionAsync);

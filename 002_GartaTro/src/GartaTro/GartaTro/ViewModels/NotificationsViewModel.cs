@@ -130,6 +130,7 @@ namespace GartaTro.ViewModels
             catch (Exception e)
             {
                 logService.LogException(e);
+                App.Instance.IsLoaderVisible = false;
             }
         }
 

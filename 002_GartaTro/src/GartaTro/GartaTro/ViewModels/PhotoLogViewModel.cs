@@ -106,7 +106,7 @@ namespace GartaTro.ViewModels
             {
                 await Navigator.NavigateToImagePreviewPage(selectedItem.Photo);
             }
-            else
+            else if (selectedItem != null)
             {
                 await DownloadPhoto(selectedItem);
             }
@@ -114,9 +114,16 @@ namespace GartaTro.ViewModels
 
         private async Task DownloadPhoto(PhotoLogDisplayModel photoModel)
         {
+            ResponseModel<PhotoData> photoRetrieved;
             App.Instance.IsLoaderVisible = true;
-            var photoRetrieved = await cacheProxy.FetchPhotoItemAsync(photoModel.FileName, photoModel.FileName);
-            App.Instance.IsLoaderVisible = false;
+            try
+            {
+                photoRetrieved = await cacheProxy.FetchPhotoItemAsync(photoModel.FileName, photoModel.FileName);
+            }
+            finally
+            {
+                App.Instance.IsLoaderVisible = false;
+            }
             if (photoRetrieved != null && photoRetrieved.IsSuccess && photoRetrieved.Data != null)
             {
                 var imageDisplay = imageList.FirstOrDefault(i => i.FileName.Equals(photoModel.FileName));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 
@@ -130,7 +131,7 @@ namespace GartaTro.ViewModels
             await cacheProxy.ClearCacheForSync();
             DisableButton(SyncItems.Count);
             App.Instance.EmptyExpiredPhotos();
-            Task.WhenAll(GetAllSyncTask());
+            await Task.WhenAll(GetAllSyncTask());
             await Task.Delay(1000);
 
         }
@@ -205,9 +206,7 @@ namespace GartaTro.ViewModels
         /// </summary> 
         private void UpdateCounter()
         {
-            itemCount--;
-
-            if (itemCount == 0)
+            if (Interlocked.Decrement(ref itemCount) == 0)
             {
                 IsNextEnabled = true;
             }

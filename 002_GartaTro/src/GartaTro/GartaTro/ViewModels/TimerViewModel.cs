@@ -199,9 +199,9 @@ namespace GartaTro.ViewModels
             {
                 await Task.Delay(100); //sometimes the UI ain't initialized till this arrives, just a pass
                 var timerLog = await GetTimerTimeLeft();
-                if (timerLog.Minutes > 0 || timerLog.Minutes <= 0 && timerLog.Seconds > 0)
+                if ((int)timerLog.TotalMinutes > 0 || (int)timerLog.TotalMinutes <= 0 && timerLog.Seconds > 0)
                 {
-                    timer.SetTime(timerLog.Minutes, timerLog.Seconds);
+                    timer.SetTime((int)timerLog.TotalMinutes, timerLog.Seconds);
                     if (!timer.IsRunning)
                     {
                         timer.Start();
@@ -219,7 +219,7 @@ namespace GartaTro.ViewModels
                         IsStartTimerEnabled = false;
                     }
                 }
-            });
+            }).ContinueWith(task => LogService.LogException(task.Exception), TaskContinuationOptions.OnlyOnFaulted);
         }
         public async Task<bool> SaveTimerStartTime(TimerInstance timerObj)
         {

@@ -190,6 +190,7 @@ namespace GartaTro.ViewModels
                 DisplayList.Add(x);
             });
             DisplayListMaster = new ObservableCollection<InstructionDisplayModel>(DisplayList);
+            FilterByStaffName(SelectedStaffFilter?.StaffName);
         }
 
         private async Task<List<ModuleLogModel>> GetOfflineProcessedData(ModuleLogRequestModel reqModel, List<ModuleLogModel> responseData, bool isOffline) {
