@@ -69,6 +69,25 @@ namespace GartaTro.Tests
             Assert.Equal("dashboard", tapped);
         }
 
+        // The app's cells and entry take a null text: it reads back null and clears the label.
+        [Fact]
+        public void CellsAndEntryTakeANullText()
+        {
+            Application.Current = new Application();
+            Application.Current.Resources["ListCellCard"] = new Style(typeof(Frame));
+            Application.Current.Resources["CellTitle"] = new Style(typeof(Label));
+            Application.Current.Resources["inputMultiLine"] = new Style(typeof(Editor));
+            Application.Current.Resources["inputSingleLine"] = new Style(typeof(Entry));
+            var trace = new GartaTro.Views.Cells.TraceabilityViewCell { TitleText = null, SubTitleText = null, TraceabilityTypeIconSource = null };
+            Assert.Null(trace.TitleText ?? trace.SubTitleText ?? trace.TraceabilityTypeIconSource);
+            var sync = new GartaTro.Views.Cells.SyncingCell { TitleText = null };
+            Assert.Null(sync.TitleText);
+            var image = new GartaTro.Views.Cells.ImageTextCell { TitleText = "Chilled" };
+            image.TitleText = null;
+            Assert.Null(image.TitleText ?? image.FindByName<Label>("titleLabel").Text);
+            Assert.Null(new GartaTro.Views.InputView { InputText = null }.InputText);
+        }
+
         // Tabs added to a tab layout's own collection, as markup content adds them, are laid out there alone.
         [Fact]
         public void TabsAddedToOneTabLayoutAreLaidOutThereAlone()

@@ -48,7 +48,7 @@ namespace GartaTro.API
         {
             job.IgnoreCache = this.IgnoreCache;
 
-            var tokenSource = new CancellationTokenSource(DefaultTimeout);
+            using var tokenSource = new CancellationTokenSource(DefaultTimeout);
             this.requestCancelTokens[job.QueueId] = tokenSource;
 
             this.scheduler.Schedule(job);

@@ -133,7 +133,7 @@ namespace GartaTro.Auth
         public void Run()
         {
             this.logService.Info("Starting refresh thread");
-            while (this.isRunning)
+            while (this.isRunning && this.backingThread == Thread.CurrentThread)
             {
                 Thread.Sleep(100);
                 this.OnLoop();

@@ -245,7 +245,7 @@ namespace GartaTro.BackgroundJobs
         public void Run()
         {
             logService.Info($"Starting processing jobs");
-            while (isRunning)
+            while (isRunning && backingThread == Thread.CurrentThread)
             {
                 Thread.Sleep(100); //add delay so it doesn't eat resources
 

@@ -24,6 +24,12 @@ namespace GartaTro.Behaviors
             bindable.ItemTapped += ListView_ItemTapped;
         }
 
+        protected override void OnDetachingFrom(ListView bindable)
+        {
+            bindable.ItemTapped -= ListView_ItemTapped;
+            base.OnDetachingFrom(bindable);
+        }
+
         private void ListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
             if (Command?.CanExecute(e.Item) == true)

@@ -47,6 +47,8 @@ namespace GartaTro.Cache
             GlobalConstants.CacheKey.ProductSupplierMappings,
         };
 
+        // Guards the cached in-progress lists, which a save and the job processors' success messages change at once.
+        private static readonly System.Threading.SemaphoreSlim InProgressLogsLock = new System.Threading.SemaphoreSlim(1, 1);
         private readonly IApiService apiService;
         private readonly ICacheStorage cacheStorage;
         private readonly ContextHolder contextHolder;
@@ -422,22 +424,30 @@ namespace GartaTro.Cache
         private async Task SaveModuleLogOfflineAsync(ModuleLogModel log, bool isSynced, bool onlyIfKept = false)
         {
             var key = GlobalConstants.CacheKey.InProgressModuleLogs.GenerateCacheKey($"{log.SiteID}-{log.ModuleID}");
-            var cached = await cacheStorage.GetByKeyAsync<ResponseModel<List<ModuleLogModel>>>(key) ?? new ResponseModel<List<ModuleLogModel>> { IsSuccess = true };
-            var logs = cached.Data ?? new List<ModuleLogModel>();
-
-            if (logs.RemoveAll(x => IsSameLog(x, log)) == 0 && onlyIfKept)
+            await InProgressLogsLock.WaitAsync();
+            try
             {
-                return;
-            }
+                var cached = await cacheStorage.GetByKeyAsync<ResponseModel<List<ModuleLogModel>>>(key) ?? new ResponseModel<List<ModuleLogModel>> { IsSuccess = true };
+                var logs = cached.Data ?? new List<ModuleLogModel>();
 
-            if (log.Status == (int)ModuleLogStatus.Incomplete)
+                if (logs.RemoveAll(x => IsSameLog(x, log)) == 0 && onlyIfKept)
+                {
+                    return;
+                }
+
+                if (log.Status == (int)ModuleLogStatus.Incomplete)
+                {
+                    log.IsSynced = isSynced;
+                    logs.Add(log);
+                }
+
+                cached.Data = logs;
+                await cacheStorage.SaveAsync(key, cached);
+            }
+            finally
             {
-                log.IsSynced = isSynced;
-                logs.Add(log);
+                InProgressLogsLock.Release();
             }
-
-            cached.Data = logs;
-            await cacheStorage.SaveAsync(key, cached);
         }
 
         private static bool IsSameLog(ModuleLogModel a, ModuleLogModel b)

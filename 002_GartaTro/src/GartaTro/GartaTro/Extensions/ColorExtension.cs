@@ -7,7 +7,7 @@ namespace GartaTro.Extensions
     {
         public static ColorIntensityEnum GetColorIntensity(this Color color)
         {
-            var cieBrightness = 1 - ((0.299 * color.R) + (0.587 * color.G) + (0.114 * color.B / 255));
+            var cieBrightness = 1 - ((0.299 * color.R) + (0.587 * color.G) + (0.114 * color.B));
 
             return cieBrightness < 0.5 ? ColorIntensityEnum.Dark : ColorIntensityEnum.Light;
         }

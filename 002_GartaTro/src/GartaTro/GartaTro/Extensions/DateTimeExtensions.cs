@@ -22,7 +22,7 @@ namespace GartaTro.Extensions
             }
             catch
             {
-                if (timeSpan.Milliseconds < 0)
+                if (timeSpan.Ticks < 0)
                     return DateTime.MinValue;
 
                 return DateTime.MaxValue;

@@ -76,7 +76,7 @@ namespace GartaTro.ModuleLogsOfflineConverter
                 this.semaphore.Release();
             }
 
-            return onlineId;
+            return onlineId ?? string.Empty;
         }
 
         private async Task<IDictionary<string, string>> GetModuleLogOfflineOnlineIdMapper()
@@ -206,7 +206,7 @@ namespace GartaTro.ModuleLogsOfflineConverter
                             AddProperty(expando, listDynamicMenu, GlobalConstants.LoggingConstants.BatchNumber, instructionOutputLogModel.BatchNumber);
                         }
 
-                        if (instructionOutputLogModel.DateTime != null)
+                        if (instructionOutputLogModel.OUBD != null)
                         {
                             int oubdTypeLogOption = (int)DateType.IsDateOnly;
 

@@ -204,6 +204,11 @@ namespace GartaTro.Modules
                     result = FindNodeByInstructionName(key, searchNode.FalseChildNode);
                 }
 
+                if (result == null && searchNode.TraceabilityChildNode != null)
+                {
+                    result = FindNodeByInstructionName(key, searchNode.TraceabilityChildNode);
+                }
+
                 if (result == null && searchNode.RightNode != null)
                 {
                     result = FindNodeByInstructionName(key, searchNode.RightNode);

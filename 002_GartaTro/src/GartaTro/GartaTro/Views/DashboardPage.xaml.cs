@@ -80,7 +80,7 @@ namespace GartaTro
             Task.Run(async () =>
             {
                await this.LoadPageAsync();
-            });
+            }).ContinueWith(task => App.Logger.LogException(task.Exception), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>

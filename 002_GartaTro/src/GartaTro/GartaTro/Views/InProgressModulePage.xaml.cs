@@ -19,6 +19,7 @@ namespace GartaTro
 		{
 			return this.GoToNextPage(endTrace).ContinueWith(res =>
 			{
+				res.GetAwaiter().GetResult();
 				Services.Navigator.RemovePageFromStack(this);
 			});
 		}

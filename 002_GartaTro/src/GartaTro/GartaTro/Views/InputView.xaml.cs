@@ -31,7 +31,7 @@ namespace GartaTro.Views {
 
         public string InputText {
             get {
-                return this.GetValue(InputTextProperty).ToString();
+                return this.GetValue(InputTextProperty)?.ToString();
             }
             set {
                 this.SetValue(InputTextProperty, value);

@@ -15,14 +15,12 @@ namespace GartaTro.Views.Cells
 
         static void TitleTextChange(BindableObject bindable, object oldValue, object newValue)
         {
-            if (newValue is null) return;
-
-            ((ImageTextCell)bindable).titleLabel.Text = newValue.ToString();
+            ((ImageTextCell)bindable).titleLabel.Text = newValue?.ToString();
         }
 
         public string TitleText
         {
-            get { return GetValue(TitleTextProperty).ToString(); }
+            get { return GetValue(TitleTextProperty)?.ToString(); }
             set { SetValue(TitleTextProperty, value); }
         }
 

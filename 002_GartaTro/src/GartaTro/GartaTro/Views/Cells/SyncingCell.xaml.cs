@@ -25,7 +25,7 @@ namespace GartaTro.Views.Cells
         #region Title
         public string TitleText
         {
-            get { return GetValue(TitleTextProperty).ToString(); }
+            get { return GetValue(TitleTextProperty)?.ToString(); }
             set { SetValue(TitleTextProperty, value); }
         }
 
@@ -36,7 +36,7 @@ namespace GartaTro.Views.Cells
 
         public static void TitlePropertyChanged(BindableObject @object, object oldValue, object newVal)
         {
-            (@object as SyncingCell).titleLabel.Text = newVal.ToString();
+            (@object as SyncingCell).titleLabel.Text = newVal?.ToString();
         }
         #endregion
 

@@ -86,19 +86,19 @@ namespace GartaTro.Views.Cells
 
         public string TraceabilityTypeIconSource
         {
-            get => GetValue(TraceabilityTypeIconSourceProperty).ToString();
+            get => GetValue(TraceabilityTypeIconSourceProperty)?.ToString();
             set => SetValue(TraceabilityTypeIconSourceProperty, value);
         }
 
         public string TitleText
         {
-            get => GetValue(TitleTextProperty).ToString();
+            get => GetValue(TitleTextProperty)?.ToString();
             set => SetValue(TitleTextProperty, value);
         }
 
         public string SubTitleText
         {
-            get => GetValue(SubTitleTextProperty).ToString();
+            get => GetValue(SubTitleTextProperty)?.ToString();
             set => SetValue(SubTitleTextProperty, value);
         }
 
