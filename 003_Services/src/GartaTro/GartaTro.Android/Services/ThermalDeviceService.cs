@@ -172,13 +172,11 @@ namespace GartaTro.Droid.Services
             {
                 device.RequestConnection();
                 App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.ConnectionStatus, device.SerialNumber.PadRight(1) + device.DeviceName.PadRight(1) + device.DeviceAddress + GlobalConstants.EventLogConstants.ConnectionRequest));
-                device?.RequestConnection();
             }
-            else
+            else if (device != null)
             {
                 device.RequestDisconnection();
                 App.Logger.Trace(this.GetType().Name.LogEvent(GlobalConstants.EventLogConstants.ConnectionStatus, device.SerialNumber.PadRight(1) + device.DeviceName.PadRight(1) + device.DeviceAddress + GlobalConstants.EventLogConstants.DisconnectionRequest));
-                device?.RequestDisconnection();
             }
             return device?.IsConnected ?? false;
         }
@@ -369,6 +367,10 @@ namespace GartaTro.Droid.Services
         public void SetDisplayUnit(DeviceUnit deviceUnit, string DeviceID)
         {
             var device = mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID);
+            if (device == null)
+            {
+                return;
+            }
 
             switch (deviceUnit)
             {
@@ -387,7 +389,7 @@ namespace GartaTro.Droid.Services
 
         public int GetAutoOFFInterval(string DeviceID)
         {
-            return (mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID)?.AutoOffInterval).Value;
+            return (mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID)?.AutoOffInterval).GetValueOrDefault();
         }
 
         public void SetAutoOFFInterval(string DeviceID, double ValueInMinutes)
@@ -402,7 +404,7 @@ namespace GartaTro.Droid.Services
 
         public int GetMeasureInterval(string DeviceID)
         {
-            return (mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID)?.MeasurementInterval).Value;
+            return (mThermaLib.DeviceList?.ToList()?.Find(a => a.Identifier == DeviceID)?.MeasurementInterval).GetValueOrDefault();
         }
 
         public void SetMeasureInterval(string DeviceID, int ValueInSecs)
