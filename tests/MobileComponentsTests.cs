@@ -1,4 +1,4 @@
-// MobileComponents' controls, and the app's tab layout, driven through their own code, as the app uses them.
+// MobileComponents' controls, and the app's tab layout, cells and entry, driven through their own code, as the app uses them.
 using System.Collections.Generic;
 using System.Linq;
 using GartaTro.Views;
